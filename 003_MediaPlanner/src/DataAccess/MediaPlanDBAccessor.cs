@@ -12,10 +12,10 @@ using System.Collections;
 using MediaPlanner.Collections;
 using MediaPlanner.ObjectModel;
 using Wintellect.PowerCollections;
+using Dspot_Plugin;
 
-using ADB;
-using ADB.FilterCompiler;
 using Type = System.Type;
+using Day = MediaPlanner.ObjectModel.Day;
 
 namespace MediaPlanner.DataAccess
 {
@@ -46,7 +46,7 @@ namespace MediaPlanner.DataAccess
 		private const string AccountsTable = "mp_accounts";
 		#endregion
 
-		private const int LogErrorMessage = 2;
+		private const PluginMessageType LogErrorMessage = PluginMessageType.Error;
 
 		SqlConnection dbConnection;
 		MediaPlannerControl component;
@@ -168,15 +168,14 @@ namespace MediaPlanner.DataAccess
 					else {
 						int covenanteeId = (int)row["covenantee_id"];
 						Covenantee cov;
-						// The cache is filled here, but line 173 still calls GetCovenantee
-						// directly, so each row costs a query either way. The cache is cleared at
+						// Covenantees are cached by id for this load; the cache is cleared at
 						// the end of this method.
 						if(!covenanteesCache.TryGetValue(covenanteeId, out cov)) {
 							cov = GetCovenantee(covenanteeId);
 							covenanteesCache[covenanteeId] = cov;
 						}
 							
-						phonogram.Covenantee = GetCovenantee(covenanteeId);
+						phonogram.Covenantee = cov;
 						phonogram.CovenanteeID = covenanteeId;
 					}
 					phonogram.Type = TrailerShowType.FromValue((Int16)row["type"]);
@@ -447,9 +446,8 @@ namespace MediaPlanner.DataAccess
 
 		internal DataTable CreatePaymentsTableView(long covenanteeId, long accountId)
 		{
-			// The concatenation puts no space before "and", so the id runs straight into it.
 			string queryText = "select mp_payments.id,\r\n                         mp_payments.payment_date,\r\n                         mp_payments.price,\r\n                         mp_payments.order_number,\r\n						 mp_accounts.number as account_number\r\n                         from mp_payments INNER JOIN mp_accounts \r\n                         ON mp_payments.account_id = mp_accounts.id \r\n                         where mp_accounts.covenantee_id = "
-				+ covenanteeId + "and mp_accounts.id = " + accountId;
+				+ covenanteeId + " and mp_accounts.id = " + accountId;
 			return Select(queryText);
 		}
 
@@ -1756,7 +1754,7 @@ namespace MediaPlanner.DataAccess
 		public DataTable CreateTrailersTableViewForCovenantee(int covenanteeId)
 		{
 			string query = GetTrailersSelectCmd() + @"
-                  INNER JOIN " + MediaPlansTable + @" ON " + PhonogramsTable + @".mediaplans_id = " + MediaPlansTable + @".id
+                  INNER JOIN " + MediaPlansTable + @" ON " + PhonogramsTable + @".mediaplan_id = " + MediaPlansTable + @".id
                   WHERE " + MediaPlansTable + ".covenantees_id = " + covenanteeId;
 			return Select(query);
 		}
@@ -2338,15 +2336,11 @@ namespace MediaPlanner.DataAccess
 			return GetAccounts(covenantee, null);
 		}
 
-		/// <summary>
-		/// The string adds no space before "and", so a non-null organization produces text glued to
-		/// the id.
-		/// </summary>
 		public List<Account> GetAccounts(Covenantee covenantee, Organization organization)
 		{
 			return GetAllRows<Account>(AccountsTable, RowToAccount,
 				"covenantee_id = " + covenantee.Id
-				+ (organization != null ? "and organization_id = " + organization.Id : "")
+				+ (organization != null ? " and organization_id = " + organization.Id : "")
 				);
 		}
 
@@ -2362,10 +2356,10 @@ namespace MediaPlanner.DataAccess
 			return GetAllRows<Account>(AccountsTable, RowToAccount,
 				"covenantee_id = " + covenantee.Id
 				+ (organization != null 
-					? "and organization_id = " + organization.Id 
+					? " and organization_id = " + organization.Id 
 					: " and organization_id is NULL")
 				+ (mediaplan != null 
-					? "and mediaplan_id = " + mediaplan.Id
+					? " and mediaplan_id = " + mediaplan.Id
 					: " and mediaplan_id is NULL")
 				);
 		}

@@ -177,6 +177,15 @@ namespace MediaPlanner.ObjectModel
 					null;
 			}
 		}
+		public int? DDB_ID
+		{
+			get
+			{
+				return Type == TrailerShowType.Show ?
+					(int?)GetExternalPhonogram().DDB_ID :
+					null;
+			}
+		}
 		public bool RemovedFlag
 		{
 			get
