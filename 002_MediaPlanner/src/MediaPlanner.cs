@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Resources;
-using MediaPlannerControl;
 using Dspot_Plugin;
 
 namespace MediaPlanner
@@ -14,11 +13,11 @@ namespace MediaPlanner
 	[GuidAttribute("61304808-4112-4bc3-AC28-64EADE91FD58")]
 	public class MediaPlannerComponent : MediaPlannerInterface 
 	{
-		MediaPlannerControl.MediaPlannerControl control;
+		MediaPlannerControl control;
 
 		public MediaPlannerComponent()
 		{
-			control = new MediaPlannerControl.MediaPlannerControl();
+			control = new MediaPlannerControl();
 		}
 
 		/// <summary>

@@ -39,6 +39,11 @@ namespace MediaPlanner.ObjectModel
             set { description = value; }
         }
 
+        public IList<UserGroup> Groups
+        {
+            get { return groups.AsReadOnly(); }
+        }
+
         public void AddToGroup(UserGroup group)
         {
             if (!groups.Contains(group))

@@ -1,0 +1,42 @@
+using System;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MediaPlanner.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void HostStartsThePlugInAsTheDemoUser()
+        {
+            var host = new Form();
+            MediaPlannerInterface plugin = new MediaPlannerComponent();
+            var callback = new RecordingCallback();
+            plugin.SetSettingsNode(new MemorySettingsNode());
+            plugin.Initialize(host.Handle, TestEnvironment.ConnectionString, TestEnvironment.SalesUserId, 0, callback);
+            plugin.SetWindowPosition(0, 0, 640, 480);
+
+            var control = Assert.IsType<MediaPlannerControl>(Assert.Single(host.Controls));
+            Assert.Equal(new System.Drawing.Size(640, 480), control.Size);
+            Assert.Equal("sales", control.GetCurrentUser().Login);
+            Assert.NotNull(control.Settings);
+            Assert.False(string.IsNullOrEmpty(plugin.GetVersion()));
+            Assert.True(plugin.CanDestroy(host.Handle));
+            Assert.True(plugin.Destroy(host.Handle));
+            Assert.True(control.IsDisposed);
+        }
+
+        [Fact]
+        public void RightsFollowTheUsersPredefinedGroups()
+        {
+            var sales = TestEnvironment.CreateControl(TestEnvironment.SalesUserId);
+            Assert.True(sales.CheckPermission(Permissions.ModifyVersion0OwnMediaPlan, true));
+            Assert.False(sales.CheckPermission(Permissions.CloseDay, true));
+            var traffic = TestEnvironment.CreateControl(TestEnvironment.TrafficUserId);
+            Assert.True(traffic.CheckPermission(Permissions.CloseDay, true));
+            Assert.False(traffic.CheckPermission(Permissions.EditOwnCovenantees, true));
+            var chief = TestEnvironment.CreateControl(TestEnvironment.ChiefUserId);
+            Assert.True(chief.CheckPermission(Permissions.SetMediaPlanUser, true));
+        }
+    }
+}
