@@ -23,7 +23,7 @@ namespace MediaPlanner.Tests
         [Fact]
         public void OnlyCodeAndTypeSurviveSerialization()
         {
-            var shortcut = new MpShortcut(ShortCutType.SpotPlay) { ShortCutObjectId = Guid.NewGuid() };
+            var shortcut = new MpShortcut(ShortCutType.SpotPlay) { ShortCutObjectId = 7 };
             int calls = 0;
             shortcut.OnCallEvent += delegate { calls++; };
             var formatter = new BinaryFormatter();
@@ -33,7 +33,7 @@ namespace MediaPlanner.Tests
             var copy = (MpShortcut)formatter.Deserialize(stream);
             Assert.Equal(shortcut.ShortCutCode, copy.ShortCutCode);
             Assert.Equal(ShortCutType.SpotPlay, copy.ShortCutType);
-            Assert.Equal(Guid.Empty, copy.ShortCutObjectId);
+            Assert.Equal(0, copy.ShortCutObjectId);
             copy.CallEvent();
             Assert.Equal(0, calls);
             Assert.True(copy.ShortcutByCode(shortcut) && copy.ShortcutByType(shortcut));

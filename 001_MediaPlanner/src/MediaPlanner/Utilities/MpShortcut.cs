@@ -4,14 +4,14 @@ using System.Windows.Forms;
 namespace MediaPlanner.Utilities {
     /// <summary>
     /// Only the key code and type survive serialization. After deserialization the object id is
-    /// Guid.Empty and the event has no subscribers.
+    /// 0 and the event has no subscribers.
     /// </summary>
     [Serializable]
     public class MpShortcut {
         
         #region Dep vars
         [NonSerialized]
-        private Guid shortCutObjectId;
+        private int shortCutObjectId;
 		
 		private int shortCutCode;
         
@@ -26,7 +26,7 @@ namespace MediaPlanner.Utilities {
         /// Конструктор по умолчанию
         /// </summary>
         public MpShortcut() {
-            shortCutObjectId = Guid.Empty;
+            shortCutObjectId = 0;
             // Only this constructor subscribes a handler. Instances made by the other
             // constructors, including copies, start with no subscribers.
             OnCallEvent += CallEvent;
@@ -67,7 +67,7 @@ namespace MediaPlanner.Utilities {
         /// <summary>
         /// Лолучает идентификатор автоматически создаваемого объекта (Spot)
         /// </summary>
-        public Guid ShortCutObjectId {
+        public int ShortCutObjectId {
             get {
                 return shortCutObjectId;
             }
