@@ -21,6 +21,16 @@ namespace storm.controls
         private string filterValue;
 
         /// <summary>
+        /// The grid whose header clicks the cell listens to.
+        /// </summary>
+        private DataGridView listenedGrid;
+
+        /// <summary>
+        /// The filter's drop-down menu, made on first use.
+        /// </summary>
+        private ContextMenuStrip filterMenu;
+
+        /// <summary>
         /// Raised when the filter is set, changed or cleared.
         /// </summary>
         public event EventHandler FilterUsed;
@@ -98,39 +108,59 @@ namespace storm.controls
                     filters.Add(header);
             }
 
-            // A row held by the currency manager's position cannot be hidden while bound, so the
-            // binding is suspended around the change and the current cell leaves a row to hide.
+            List<DataGridViewRow> shown = new List<DataGridViewRow>();
+            List<DataGridViewRow> hidden = new List<DataGridViewRow>();
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                if (row.IsNewRow)
+                    continue;
+                bool visible = true;
+                foreach (DataGridViewHeaderCellEx filter in filters)
+                {
+                    if (!filter.Matches(row))
+                    {
+                        visible = false;
+                        break;
+                    }
+                }
+                (visible ? shown : hidden).Add(row);
+            }
+
+            foreach (DataGridViewRow row in shown)
+                row.Visible = true;
+
+            // The row at the currency manager's position cannot be hidden, so the position first
+            // moves to the first shown row; when no row is shown, that one row stays.
             CurrencyManager manager = null;
             if (grid.DataSource != null && grid.BindingContext != null)
                 manager = grid.BindingContext[grid.DataSource, grid.DataMember] as CurrencyManager;
-            if (manager != null)
-                manager.SuspendBinding();
-            try
+            int position = manager != null ? manager.Position : -1;
+            if (position >= 0 && position < grid.Rows.Count && hidden.Contains(grid.Rows[position]))
             {
-                foreach (DataGridViewRow row in grid.Rows)
+                if (shown.Count > 0)
                 {
-                    if (row.IsNewRow)
-                        continue;
-                    bool visible = true;
-                    foreach (DataGridViewHeaderCellEx filter in filters)
+                    grid.CurrentCell = null;
+                    manager.Position = shown[0].Index;
+                    foreach (DataGridViewCell cell in shown[0].Cells)
                     {
-                        if (!filter.Matches(row))
+                        if (cell.Visible)
                         {
-                            visible = false;
+                            grid.CurrentCell = cell;
                             break;
                         }
                     }
-                    if (row.Visible == visible)
-                        continue;
-                    if (!visible && grid.CurrentCell != null && grid.CurrentCell.RowIndex == row.Index)
-                        grid.CurrentCell = null;
-                    row.Visible = visible;
+                }
+                else
+                {
+                    hidden.Remove(grid.Rows[position]);
                 }
             }
-            finally
+            if (grid.CurrentCell != null && hidden.Contains(grid.Rows[grid.CurrentCell.RowIndex]))
+                grid.CurrentCell = null;
+            foreach (DataGridViewRow row in hidden)
             {
-                if (manager != null)
-                    manager.ResumeBinding();
+                row.Selected = false;
+                row.Visible = false;
             }
         }
 
@@ -169,64 +199,115 @@ namespace storm.controls
                 graphics.DrawPolygon(SystemPens.ControlDarkDark, funnel);
         }
 
-        protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
+        /// <summary>
+        /// The header listens to its grid's header clicks, since not every runtime passes a
+        /// header cell its own mouse events.
+        /// </summary>
+        protected override void OnDataGridViewChanged()
         {
-            if (DataGridView != null && FilterType != FilterType.None && e.Button == MouseButtons.Left)
-            {
-                Rectangle header = DataGridView.GetCellDisplayRectangle(ColumnIndex, -1, false);
-                if (GetButtonBounds(header.Size).Contains(e.X, e.Y))
-                {
-                    ShowFilterMenu(new Point(header.Left, header.Bottom));
-                    return;
-                }
-            }
-            base.OnMouseDown(e);
+            if (listenedGrid != null)
+                listenedGrid.ColumnHeaderMouseClick -= Grid_ColumnHeaderMouseClick;
+            listenedGrid = DataGridView;
+            if (listenedGrid != null)
+                listenedGrid.ColumnHeaderMouseClick += Grid_ColumnHeaderMouseClick;
+            base.OnDataGridViewChanged();
         }
 
         /// <summary>
-        /// Opens the filter under the header: a text box for <see cref="FilterType.Text"/>, the
-        /// column's values for <see cref="FilterType.List"/>, and an item that clears the filter.
+        /// A left click on the filter button opens the filter.
+        /// </summary>
+        private void Grid_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.ColumnIndex != ColumnIndex || e.Button != MouseButtons.Left || FilterType == FilterType.None)
+                return;
+            Rectangle header = DataGridView.GetCellDisplayRectangle(ColumnIndex, -1, false);
+            if (GetButtonBounds(header.Size).Contains(e.X, e.Y))
+                ShowFilterMenu(new Point(header.Left, header.Bottom));
+        }
+
+        /// <summary>
+        /// Opens the filter under the header: for <see cref="FilterType.Text"/> a text box, where
+        /// Enter sets the typed text (an empty text clears the filter) and Escape leaves; for
+        /// <see cref="FilterType.List"/> a menu of the column's values and "(All)", which clears it.
         /// </summary>
         private void ShowFilterMenu(Point location)
         {
-            ContextMenuStrip menu = new ContextMenuStrip();
-            menu.Closed += delegate { menu.BeginInvoke(new MethodInvoker(menu.Dispose)); };
+            if (FilterType == FilterType.Text)
+                ShowTextFilter(location);
+            else
+                ShowListFilter(location);
+        }
+
+        private void ShowTextFilter(Point location)
+        {
+            Form box = new Form();
+            box.FormBorderStyle = FormBorderStyle.None;
+            box.ShowInTaskbar = false;
+            box.StartPosition = FormStartPosition.Manual;
+            TextBox text = new TextBox();
+            text.Dock = DockStyle.Fill;
+            text.Text = filterValue ?? string.Empty;
+            box.Controls.Add(text);
+            box.ClientSize = new Size(Math.Max(120, OwningColumn.Width), text.PreferredHeight);
+            box.Location = DataGridView.PointToScreen(location);
+
+            bool closing = false;
+            EventHandler close = delegate
+            {
+                if (closing)
+                    return;
+                closing = true;
+                box.Close();
+            };
+            text.KeyDown += delegate(object sender, KeyEventArgs e)
+            {
+                if (e.KeyCode == Keys.Enter)
+                {
+                    e.SuppressKeyPress = true;
+                    string value = text.Text;
+                    close(box, EventArgs.Empty);
+                    SetFilter(value.Length == 0 ? null : value);
+                }
+                else if (e.KeyCode == Keys.Escape)
+                {
+                    e.SuppressKeyPress = true;
+                    close(box, EventArgs.Empty);
+                }
+            };
+            box.Deactivate += close;
+            box.Show(DataGridView.FindForm());
+            text.SelectAll();
+            text.Focus();
+        }
+
+        private void ShowListFilter(Point location)
+        {
+            // One menu serves every opening; its items are made anew each time.
+            if (filterMenu == null)
+                filterMenu = new ContextMenuStrip();
+            ContextMenuStrip menu = filterMenu;
+            ToolStripItem[] oldItems = new ToolStripItem[menu.Items.Count];
+            menu.Items.CopyTo(oldItems, 0);
+            menu.Items.Clear();
+            foreach (ToolStripItem item in oldItems)
+                item.Dispose();
 
             ToolStripMenuItem clear = new ToolStripMenuItem("(All)");
             clear.Checked = !IsFilter;
             clear.Click += delegate { SetFilter(null); };
             menu.Items.Add(clear);
 
-            if (FilterType == FilterType.Text)
+            SortedDictionary<string, bool> values = new SortedDictionary<string, bool>();
+            foreach (DataGridViewRow row in DataGridView.Rows)
+                if (!row.IsNewRow)
+                    values[Convert.ToString(row.Cells[ColumnIndex].FormattedValue)] = true;
+            foreach (string value in values.Keys)
             {
-                ToolStripTextBox text = new ToolStripTextBox();
-                text.Text = filterValue ?? string.Empty;
-                text.KeyDown += delegate(object sender, KeyEventArgs e)
-                {
-                    if (e.KeyCode != Keys.Enter)
-                        return;
-                    e.Handled = true;
-                    e.SuppressKeyPress = true;
-                    SetFilter(text.Text.Length == 0 ? null : text.Text);
-                    menu.Close();
-                };
-                menu.Items.Add(text);
-                menu.Opened += delegate { text.Focus(); };
-            }
-            else
-            {
-                SortedDictionary<string, bool> values = new SortedDictionary<string, bool>();
-                foreach (DataGridViewRow row in DataGridView.Rows)
-                    if (!row.IsNewRow)
-                        values[Convert.ToString(row.Cells[ColumnIndex].FormattedValue)] = true;
-                foreach (string value in values.Keys)
-                {
-                    string picked = value;
-                    ToolStripMenuItem item = new ToolStripMenuItem(value.Length == 0 ? "(Blank)" : value);
-                    item.Checked = picked == filterValue;
-                    item.Click += delegate { SetFilter(picked); };
-                    menu.Items.Add(item);
-                }
+                string picked = value;
+                ToolStripMenuItem item = new ToolStripMenuItem(value.Length == 0 ? "(Blank)" : value);
+                item.Checked = picked == filterValue;
+                item.Click += delegate { SetFilter(picked); };
+                menu.Items.Add(item);
             }
             menu.Show(DataGridView, location);
         }
