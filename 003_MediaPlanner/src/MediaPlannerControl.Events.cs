@@ -7,6 +7,7 @@ using MediaPlanner.Reports;
 using System.Diagnostics;
 using MediaPlanner.Utilities;
 using MediaPlanner.Properties;
+using Dspot_Plugin;
 
 namespace MediaPlanner
 {
@@ -587,7 +588,7 @@ namespace MediaPlanner
                 // Slots are freed only when the plan is going back to a status at or below Reserv.
                 // The reserved grid blocks of version 1 are deleted and saved before the status is
                 // restored below.
-                if (mediaPlan.PrevStatus != null && mediaPlan.PrevStatus <= MediaPlanStatus.Reserv)
+                if (mediaPlan.PrevStatus != null && mediaPlan.PrevStatus <= MediaPlanStatus.Reserved)
                 {
                     MediaGrid grid = component.GetMediaGrid(mediaPlan.Schedule);
                     grid.ClearBlocks();
@@ -632,7 +633,7 @@ namespace MediaPlanner
                 return;
             }
 
-            if (dlg.ArrangeType == PhonogramArrangeType.None)
+            if (dlg.ArrangeType == PhonogramArrangeType.DoNothig)
             {
                 return;
             }
@@ -640,7 +641,7 @@ namespace MediaPlanner
             Schedule schedule = dlg.CurrentSchedule;
             if (schedule == null)
             {
-                SendMessage(MessageIcon.Error, "Schedule is not selected");
+                SendMessage(PluginMessageType.Error, "Schedule is not selected");
                 return;
             }
 
@@ -671,7 +672,7 @@ namespace MediaPlanner
 
             foreach (string s in res)
             {
-                component.SendMessage(MessageIcon.Error, s);
+                component.SendMessage(PluginMessageType.Error, s);
             }
         }
 

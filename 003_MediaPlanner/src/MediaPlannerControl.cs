@@ -11,11 +11,7 @@ using MediaPlanner.Utilities;
 using MediaPlanner.Forms;
 using JesseJohnston;
 using storm.controls;
-using PowerCollections;
-using DB = MediaPlanner.Utilities.DB;
 
-using MediaPlanner.Reports.Boards;
-using MediaPlanner.Reports.Invoice;
 using MediaPlanner.Reports;
 using System.ComponentModel;
 using MediaPlanner.Controls;
@@ -136,9 +132,9 @@ namespace MediaPlanner
             List<ReportTemplate> templates = component.DataAccessor.GetReportTemplates();
             foreach (ReportTemplate template in templates)
             {
-                // Invoice, request-on-account and media plan templates are left out of this menu.
+                // Request-on-account (invoice) and media plan templates are left out of this menu.
                 if (template.ReportType != ReportTypes.RequestOnAccount
-                    && template.ReportType != ReportTypes.Invoice
+                    && template.ReportType != ReportTypes.RequestOnAccount
                     && template.ReportType != ReportTypes.MediaPlan)
                 {
                     ToolStripItem reportMenuItem = new ToolStripMenuItem();
@@ -259,7 +255,7 @@ namespace MediaPlanner
                 MessageBox.Show(Properties.Resources.Str_CovenanteeNotCreated);
                 return;
             }
-            Covenantee covenantee = GetSelectedCovenantee();
+            Covenantee covenantee = Getcovenantee();
             MediaPlan mediaPlan = GetSelectedMediaPlan();
             using (BillForm form = new BillForm(component, covenantee, mediaPlan, -1, this))
             {
@@ -275,7 +271,7 @@ namespace MediaPlanner
 
         private void addPaymentBtn_Click(object sender, EventArgs e)
         {
-            using (PaymentForm form = new PaymentForm(component, GetSelectedCovenantee()))
+            using (PaymentForm form = new PaymentForm(component, Getcovenantee()))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -328,7 +324,7 @@ namespace MediaPlanner
             {
                 return;
             }
-            using (PaymentForm form = new PaymentForm(component, GetSelectedCovenantee(), id))
+            using (PaymentForm form = new PaymentForm(component, Getcovenantee(), id))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -517,7 +513,7 @@ namespace MediaPlanner
                 // else.
                 bool isManager = covenantee.ResponsibleManager != null && covenantee.ResponsibleManager.Id == component.GetCurrentUser().Id;
                 bool browseOthers = component.CheckPermission(Permissions.BrowseOthersCovenantees);
-                bool modify = component.CheckPermission(isManager ? Permissions.ModifyOwnCovenantees : Permissions.ModifyOthersCovenantees);
+                bool modify = component.CheckPermission(isManager ? Permissions.EditOwnCovenantees : Permissions.EditOthersCovenantees);
                 //new covenantee
                 if (covenantee.IsNew())
                 {
