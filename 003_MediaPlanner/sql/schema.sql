@@ -184,3 +184,12 @@ CREATE TABLE mp_reports (
 	xml text NOT NULL DEFAULT '',
 	xslt text NOT NULL DEFAULT ''
 );
+
+-- One row per object (media plan) opened for editing; the user who holds it and since when.
+CREATE TABLE mp_locks (
+	id serial PRIMARY KEY,
+	name varchar(255) NOT NULL UNIQUE,
+	users_id integer NOT NULL,
+	owner varchar(255) NOT NULL,
+	begin_date timestamp NOT NULL DEFAULT getdate()
+);

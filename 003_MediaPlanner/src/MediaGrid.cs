@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using MediaPlanner.ObjectModel;
-using Norratix.Plugin;
-using Norratix.Utils;
-using Db;
+using Dspot_Plugin;
 using Wintellect.PowerCollections;
 using MediaPlanner.Properties;
 
@@ -707,7 +705,7 @@ namespace MediaPlanner
 
 			object released = phRef["released"];
 			bool? brel = (released != DBNull.Value) ? (bool?)released : null;
-			parameters["released"] = (brel.HasValue) ? brel.Value : DBNull.Value;
+			parameters["released"] = (brel.HasValue) ? (object)brel.Value : DBNull.Value;
 			parameters["release_date"] = phRef["release_date"];
 			parameters["is_bonus"] = phRef["is_bonus"];
 

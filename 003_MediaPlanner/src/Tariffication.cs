@@ -5,7 +5,6 @@ using System.Data;
 using System.Collections;
 using System.Windows.Forms;
 using MediaPlanner.ObjectModel;
-using Utils;
 using Wintellect.PowerCollections;
 
 namespace MediaPlanner
@@ -231,7 +230,7 @@ namespace MediaPlanner
 			DateTime from = mediaGridView.MediaPlan.BeginDate;
 			DateTime to = mediaGridView.MediaPlan.EndDate;
 			
-			foreach (DateTime date in Utils.Utils.EachDay(from, to))
+			foreach (DateTime date in Utils.EachDay(from, to))
 				if (!days.ContainsKey(date))
 				{
 					DayInfo info = GetDayInfo(date);

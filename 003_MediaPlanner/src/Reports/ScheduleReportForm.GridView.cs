@@ -1,0 +1,17 @@
+using System;
+
+namespace MediaPlanner.Reports
+{
+    public partial class ScheduleReportForm
+    {
+        /// <summary>
+        /// The media plan editor's grid report: the schedule of the view's plan over the editor's
+        /// period.
+        /// </summary>
+        public void SeletedMediaGridView(MediaGridView view, DateTime begin, DateTime end)
+        {
+            SelectedSchedule = view.MediaPlan.Schedule;
+            SelectPeriod(begin, end);
+        }
+    }
+}
