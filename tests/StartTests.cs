@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using MediaPlanner.Utilities;
+using storm.controls;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,6 +27,22 @@ namespace MediaPlanner.Tests
             Assert.True(plugin.CanDestroy(host.Handle));
             Assert.True(plugin.Destroy(host.Handle));
             Assert.True(control.IsDisposed);
+        }
+
+        [Fact]
+        public void LogbookWritesTheEnabledActionsOnly()
+        {
+            var control = TestEnvironment.CreateControl(TestEnvironment.SalesUserId);
+            string folder = Path.Combine(Path.GetTempPath(), "mp-logbook-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            control.Settings.LogbookEnableCheck = true;
+            control.Settings.LogbookPath = folder;
+            control.Settings.LogbookActions = new ImmutableList<LogbookAction>(new[] {
+                new LogbookAction(Actions.CreateBill, true), new LogbookAction(Actions.DeleteBill, false) });
+            control.WriteLog("5", "", "bill 7", Actions.CreateBill);
+            control.WriteLog("5", "bill 7", "", Actions.DeleteBill);
+            string line = Assert.Single(File.ReadAllLines(Assert.Single(Directory.GetFiles(folder))));
+            Assert.Contains("UserName: sales , Mp:5, PrevState: , AfterState: bill 7;", line);
         }
 
         [Fact]
