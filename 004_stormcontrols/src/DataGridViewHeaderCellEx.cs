@@ -2,6 +2,7 @@ namespace storm.controls
 {
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
 
@@ -24,6 +25,11 @@ namespace storm.controls
         /// The grid whose header clicks the cell listens to.
         /// </summary>
         private DataGridView listenedGrid;
+
+        /// <summary>
+        /// The bound list whose reset applies the filters again.
+        /// </summary>
+        private CurrencyManager listenedList;
 
         /// <summary>
         /// The filter's drop-down menu, made on first use.
@@ -69,6 +75,7 @@ namespace storm.controls
             {
                 DataGridView.DataBindingComplete -= Grid_DataBindingComplete;
                 DataGridView.DataBindingComplete += Grid_DataBindingComplete;
+                ListenToList(DataGridView);
                 ApplyFilters(DataGridView);
                 DataGridView.InvalidateCell(this);
             }
@@ -93,6 +100,26 @@ namespace storm.controls
         private static void Grid_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
             ApplyFilters((DataGridView)sender);
+        }
+
+        /// <summary>
+        /// Not every runtime raises DataBindingComplete when the bound list is reset, so the
+        /// list's reset applies the filters again too.
+        /// </summary>
+        private void ListenToList(DataGridView grid)
+        {
+            if (listenedList != null)
+                listenedList.ListChanged -= List_ListChanged;
+            listenedList = grid.DataSource != null && grid.BindingContext != null
+                ? grid.BindingContext[grid.DataSource, grid.DataMember] as CurrencyManager : null;
+            if (listenedList != null)
+                listenedList.ListChanged += List_ListChanged;
+        }
+
+        private void List_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.Reset && DataGridView != null)
+                ApplyFilters(DataGridView);
         }
 
         /// <summary>
