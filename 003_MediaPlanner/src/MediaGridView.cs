@@ -550,7 +550,7 @@ namespace MediaPlanner
         {
             GridBlock from = GetBlock(fromColumn, fromRow);
             GridBlock to = GetBlock(toColumn, toRow);
-            if (readOnly || from == null || to == null || from == to || IsDayClosed(from) || IsDayClosed(to))
+            if (readOnly || from == null || to == null || ReferenceEquals(from, to) || IsDayClosed(from) || IsDayClosed(to))
                 return false;
             List<ReferenceSet<Phonogram>.ReferenceItem> move = new List<ReferenceSet<Phonogram>.ReferenceItem>();
             foreach (ReferenceSet<Phonogram>.ReferenceItem item in from.Phonograms)

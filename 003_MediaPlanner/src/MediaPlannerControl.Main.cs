@@ -1,11 +1,13 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using MediaPlanner.Controls;
 using MediaPlanner.Forms;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Properties;
+using MediaPlanner.Reports;
 using MediaPlanner.Utilities;
 
 namespace MediaPlanner
@@ -32,12 +34,28 @@ namespace MediaPlanner
 
         private ContentChecker CChecker;
 
+        /// <summary>
+        /// The parameter form of each report type that the reports menu offers.
+        /// </summary>
+        private Dictionary<ReportTypes, IReportParams> reports;
+
         public MediaPlannerControl()
         {
             InitializeComponent();
             DataAccessorChanged += component_DataAccessorChanged;
             UserChanged += component_UserChanged;
             CChecker = new ContentChecker(trailersGrid);
+        }
+
+        private void CreateReportForms()
+        {
+            reports = new Dictionary<ReportTypes, IReportParams>();
+            reports[ReportTypes.CovenanteeBalance] = new CovenanteeBalanceReportForm(component);
+            reports[ReportTypes.Technical] = new TechnicalReportForm(component);
+            reports[ReportTypes.Schedule] = new ScheduleReportForm(component);
+            reports[ReportTypes.OrdersForPeriod] = new ExtendedReport(component, ReportTypes.OrdersForPeriod);
+            reports[ReportTypes.PlaylistForPeriod] = new ExtendedReport(component, ReportTypes.PlaylistForPeriod);
+            reports[ReportTypes.PlaceForPeriod] = new ExtendedReport(component, ReportTypes.PlaceForPeriod);
         }
 
         private int? GetSelectedCovenanteeId()

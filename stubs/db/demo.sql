@@ -13,9 +13,10 @@ INSERT INTO mp_base_costs (tariff_scales_id, day, hour, date, cost, show_type)
 	FROM generate_series(1, 2) s, generate_series(0, 23) h
 	ORDER BY s, h;
 
+-- A step holds its minimum and not its maximum (StepTariffingItem.IsBorder), in whole seconds.
 INSERT INTO mp_step_tariffing_values (tariff_scales_id, min_spot_duration, max_spot_duration, ratio) VALUES
-	(1, 0, 15, 1.2), (1, 16, 30, 1.0), (1, 31, 60, 0.9),
-	(2, 0, 30, 1.0), (2, 31, 60, 0.9);
+	(1, 0, 16, 1.2), (1, 16, 31, 1.0), (1, 31, 61, 0.9),
+	(2, 0, 31, 1.0), (2, 31, 61, 0.9);
 
 INSERT INTO mp_discount_types (id, name, apply_method) VALUES
 	(1, 'Agency commission', 0);

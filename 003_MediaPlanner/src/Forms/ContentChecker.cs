@@ -5,7 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using MediaPlanner.ObjectModel;
 
-namespace MediaPlanner.Forms
+namespace MediaPlanner.Controls
 {
 	/// <summary>
 	/// Checks in the background that the host phonograms of the spots are usable (not marked

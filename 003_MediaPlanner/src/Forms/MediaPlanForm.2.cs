@@ -8,7 +8,6 @@ using MediaPlanner.ObjectModel;
 using storm.controls.planningGrid;
 using MediaPlanner.Properties;
 using MediaPlanner.Utilities;
-using MediaPlanner.Tariff;
 using MediaPlanner.Reports;
 
 namespace MediaPlanner.Forms
@@ -382,7 +381,7 @@ namespace MediaPlanner.Forms
 			// Read-only when version 0 is shown in the version panel, when version 1 is shown
 			// without the version-1 permission, when the panel is hidden and the user lacks the
 			// own or any plan permission, or when the plan was opened closed or blocked.
-			mediaGridView.ReadOnly = (versionSelectionPanel.Visible && showVersions.SelectedIndex == 0 || versionSelectionPanel.Visible && showVersions.SelectedIndex == 1 && !component.CheckPermission(Permissions.ModifyVersion1MediaPlan, true) || !versionSelectionPanel.Visible && !component.CheckPermission((mediaPlan.User == component.GetCurrentUser())? Permissions.ModifyOwnMediaPlan : Permissions.ModifyAnyMediaPlan, true)
+			mediaGridView.ReadOnly = (versionSelectionPanel.Visible && showVersions.SelectedIndex == 0 || versionSelectionPanel.Visible && showVersions.SelectedIndex == 1 && !component.CheckPermission(Permissions.ModifyVersion1MediaPlan, true) || !versionSelectionPanel.Visible && !component.CheckPermission((mediaPlan.User == component.GetCurrentUser())? Permissions.ModifyVersion0OwnMediaPlan : Permissions.ModifyVersion0OthersMediaPlan, true)
 				|| initialStatus == MediaPlanStatus.Closed || initialStatus == MediaPlanStatus.Blocked);
 
 		}

@@ -1,44 +1,9 @@
 #define USETIMER4PROPOSALDISPLAYNAME
 
-
 using System.Windows.Forms;
 
-using Objects;
-using Objects.Interfaces; 
-using BusinessObjectLayer;
-using storm.DataObjects;
-using storm.forms;
 using storm.controls.planningGrid;
-using storm.util;
-using storm.app;
-using Utils.controls;
-using ObjectListView;
 using Utils;
-
-using Storm.App.Forms;
-using Storm.Managers;
-using Storm.Controls;
-using Storm.Objects;
-
-using BookingManager;
-using Storm.BusinessLogicLayer;
-using Storm.Framework.Concrete;
-
-using VideoLogger.Controls;
-using VideoLogger.Objects;
-
-using MediaPlanner.Modules;
-using MediaPlanner.Objects;
-using MediaPlanner.Modules.Forms;
-using MediaPlanner.Modules.Reports;
-using MediaPlanner.Managers;
-
-using HistoryModule;
-using PricingModule;
-using VideoLoggerModule;
-
-using Plan = MediaPlanner.Objects.Plan;
-
 
 namespace MediaPlanner.Forms {
 	/// <summary>

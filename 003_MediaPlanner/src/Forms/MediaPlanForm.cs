@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using MediaPlanner.Collections;
 using MediaPlanner.Controls;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.ObjectModel.Hibernate;
 using MediaPlanner.Properties;
 using MediaPlanner.Utilities;
 using Wintellect.PowerCollections;
@@ -583,7 +582,7 @@ namespace MediaPlanner.Forms {
 					foreach (var pair in list.InvalidPhonograms) {
 						if ((int)pair.Second["version"] != version) continue;
 						if (pair.Second.Value.MediaPlan != mediaPlan) continue;
-						component.CallbackTable.SendMessage(MediaPlannerMessageType.MpError, string.Format("Cannot find grid block for phonogram \"{2}\" beginning at {0} on schedule {1} mediaplan {3}",
+						component.CallbackTable.SendMessage(Dspot_Plugin.PluginMessageType.Error, string.Format("Cannot find grid block for phonogram \"{2}\" beginning at {0} on schedule {1} mediaplan {3}",
 							pair.First, pair.Second.Value.MediaPlan.Schedule.Name, pair.Second.Value.Text, pair.Second.Value.MediaPlanName));
 					}
 				}

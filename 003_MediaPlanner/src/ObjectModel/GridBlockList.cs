@@ -40,9 +40,13 @@ namespace MediaPlanner.ObjectModel
             get { return blocks[index]; }
         }
 
+        /// <summary>
+        /// Index of the block itself: blocks of one clock share their grid block id over the hours
+        /// of a day, and entities of one id are equal.
+        /// </summary>
         public int IndexOf(GridBlock block)
         {
-            return blocks.IndexOf(block);
+            return blocks.FindIndex(item => ReferenceEquals(item, block));
         }
 
         /// <summary>
