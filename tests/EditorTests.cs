@@ -202,6 +202,25 @@ namespace MediaPlanner.Tests
         }
 
         [Fact]
+        public void ANewPlanIsStoredOnTheFirstScheduleWithItsLatestTariffScale()
+        {
+            var plan = new MediaPlan(db) { Covenantee = db.GetCovenantee(1) };
+            MediaPlanForm form = Open(control, plan);
+            Click(form, "okButton_Click");
+            Assert.True(form.Visible, "a plan without a name is refused");
+
+            string name = "New " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Field<TextBox>(form, "mediaplanNameTextBox").Text = name;
+            Click(form, "okButton_Click");
+
+            MediaPlan stored = TestEnvironment.CreateControl().DataAccessor.GetMediaPlan(plan.Id);
+            Assert.Equal(name, stored.Name);
+            Assert.Equal(1, stored.Schedule.Id);
+            Assert.Equal(1, stored.TariffScale.Id);
+            Assert.Equal(TestEnvironment.ChiefUserId, stored.User.Id);
+        }
+
+        [Fact]
         public void CostComesFromTheTariffScaleAndDiscountsWithBonusSpotsApart()
         {
             MediaPlan plan = NewPlan();
@@ -390,6 +409,9 @@ namespace MediaPlanner.Tests
             Assert.Equal("0", Text(viewOnly, "totalPhonogramsTextBox"));
             Assert.False(Field<Button>(viewOnly, "okButton").Enabled);
             Assert.True(Grid(viewOnly).ReadOnly);
+            Field<TextBox>(viewOnly, "mediaplanNameTextBox").Text = "Renamed";
+            Click(viewOnly, "applyButton_Click");
+            Assert.Equal(plan.Name, TestEnvironment.CreateControl().DataAccessor.GetMediaPlan(plan.Id).Name);
             viewOnly.Close();
 
             MediaPlanForm holder = Open(control, plan);
@@ -400,6 +422,25 @@ namespace MediaPlanner.Tests
             Assert.True(Field<bool>(locked, "viewonlyFlag"));
             locked.Close();
             holder.Close();
+        }
+
+        [Fact]
+        public void ThePlanOnAirIsEditableOnlyInItsFormalVersionByARightHolder()
+        {
+            MediaPlan plan = NewPlan();
+            plan.Status = MediaPlanStatus.ToAir;
+            db.UpdateMediaPlan(plan);
+
+            MediaPlannerControl traffic = TestEnvironment.CreateControl(TestEnvironment.TrafficUserId);
+            MediaPlanForm form = Open(traffic, traffic.DataAccessor.GetMediaPlan(plan.Id));
+            Assert.Equal(1, View(form).FromVersion);
+            Assert.False(View(form).ReadOnly);
+            form.Close();
+
+            MediaPlannerControl sales = TestEnvironment.CreateControl(TestEnvironment.SalesUserId);
+            form = Open(sales, sales.DataAccessor.GetMediaPlan(plan.Id));
+            Assert.True(View(form).ReadOnly);
+            form.Close();
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MediaPlanner.Forms;
 using MediaPlanner.ObjectModel;
 
 namespace MediaPlanner
@@ -28,12 +27,11 @@ namespace MediaPlanner
         }
 
         /// <summary>
-        /// Opens a plan chosen in the editor (a spot of another plan in a cell) for viewing.
+        /// Opens a plan chosen in the editor (a spot of another plan in a cell) as the main window does.
         /// </summary>
         public void OpenMediaPlan(MediaPlan mediaPlan)
         {
-            MediaPlanForm form = new MediaPlanForm(this, mediaPlan, true);
-            form.Show();
+            ShowMediaPlanForm(mediaPlan);
         }
     }
 }

@@ -90,6 +90,9 @@ namespace MediaPlanner
             settings = MediaPlannerComponentSettings.Load(dataAccessor, settingsNode);
             UserId = userId;
             currentUser = dataAccessor.GetUser(userId);
+            CreateReportsIfNotExists();
+            UpdateAttributes();
+            CreateReportForms();
             Control parent = Control.FromHandle(parentWindow);
             if (parent != null)
                 parent.Controls.Add(this);

@@ -394,7 +394,8 @@ namespace MediaPlanner.Forms
 			}
 			else if ((e.Control && e.KeyCode == Keys.V) || (e.Shift && e.KeyCode == Keys.Insert))
 			{
-				SpotsPaste(GridBlocksXmlFormat.AppendType.Rewrite);
+				if (mediaGridView != null && !mediaGridView.ReadOnly)
+					SpotsPaste(GridBlocksXmlFormat.AppendType.Rewrite);
 				e.Handled = true;
 			}
 			else if (component.GetShortcutByKeyCode(shortcutObjectId, (int)e.KeyData) != null)
@@ -910,32 +911,12 @@ namespace MediaPlanner.Forms
 		}
 
 		/// <summary>
-		/// Moves the plan to another covenantee, user or schedule; a move to another schedule saves
-		/// the plan first and shows it on the new schedule's grid.
+		/// Moves the plan to another covenantee, user or schedule through the main window, which
+		/// saves this form first when the schedule changes.
 		/// </summary>
 		private void moveMediaPlanMenuItem_Click(object sender, EventArgs e)
 		{
-			if (mediaPlan.IsNew())
-			{
-				MessageBox.Show(Resources.Str_InFirstRequestMustSaved, Resources.Str_Warning);
-				return;
-			}
-			MoveMediaPlanForm dialog = new MoveMediaPlanForm(component, mediaPlan);
-			if (dialog.ShowDialog(this) != DialogResult.OK)
-				return;
-			bool newSchedule = dialog.Schedule.Id != mediaPlan.Schedule.Id;
-			if (newSchedule)
-			{
-				if (MessageBox.Show(this, Resources.Str_MoveMediaPlanWarning, Resources.Str_Warning,
-					MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
-					return;
-				if (!TrySaveData())
-					return;
-			}
-			component.DataAccessor.MoveMediaPlan(mediaPlan, dialog.Covenantee, dialog.User, dialog.Schedule);
-			if (newSchedule)
-				SetSchedule(dialog.Schedule);
-			RefreshCovenantee();
+			component.MoveMediaPlanDialog(mediaPlan);
 		}
 
 		private void arrangePhonogramsMenuItem_Click(object sender, EventArgs e)
@@ -1013,6 +994,9 @@ namespace MediaPlanner.Forms
 
 		private void applyButton_Click(object sender, EventArgs e)
 		{
+			// A read-only form saves nothing, as its disabled OK button does not.
+			if (viewonlyFlag)
+				return;
 			if (TrySaveData())
 			{
 				mediaGridView.MediaGrid.ResetCache();

@@ -373,6 +373,17 @@ namespace storm.controls.planningGrid
         }
 
         /// <summary>
+        /// The cell under a point in client coordinates, in grid coordinates; <see cref="CellLocation.Empty"/>
+        /// outside the cells. A drop target finds the cell that dragged spots are dropped on with it.
+        /// </summary>
+        /// <param name="point">Point in client coordinates.</param>
+        /// <returns>Cell in grid coordinates.</returns>
+        public CellLocation GetCellAt(Point point)
+        {
+            return HitTest(point);
+        }
+
+        /// <summary>
         /// Maps a cell in grid coordinates to its real row and column.
         /// </summary>
         /// <param name="location">Cell in grid coordinates.</param>
