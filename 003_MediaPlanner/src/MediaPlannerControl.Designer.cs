@@ -494,6 +494,7 @@ namespace MediaPlanner
             this.covenanteesGrid.MultiSelect = false;
             this.covenanteesGrid.Name = "covenanteesGrid";
             this.covenanteesGrid.ReadOnly = true;
+            this.covenanteesGrid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.covenanteesGrid.RowHeadersVisible = false;
             this.covenanteesGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.covenanteesGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.covenanteesGrid_KeyDown);
@@ -510,6 +511,7 @@ namespace MediaPlanner
             this.mediaplansGrid.MultiSelect = false;
             this.mediaplansGrid.Name = "mediaplansGrid";
             this.mediaplansGrid.ReadOnly = true;
+            this.mediaplansGrid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.mediaplansGrid.RowHeadersVisible = false;
             this.mediaplansGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.mediaplansGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.mediaplansGrid_KeyDown);
@@ -530,6 +532,7 @@ namespace MediaPlanner
             this.trailersGrid.MultiSelect = false;
             this.trailersGrid.Name = "trailersGrid";
             this.trailersGrid.ReadOnly = true;
+            this.trailersGrid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.trailersGrid.RowHeadersVisible = false;
             this.trailersGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.trailersGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.trailersGrid_KeyDown);
@@ -548,6 +551,7 @@ namespace MediaPlanner
             this.accountsGrid.MultiSelect = false;
             this.accountsGrid.Name = "accountsGrid";
             this.accountsGrid.ReadOnly = true;
+            this.accountsGrid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.accountsGrid.RowHeadersVisible = false;
             this.accountsGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.accountsGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.accountsGrid_KeyDown);
@@ -566,6 +570,7 @@ namespace MediaPlanner
             this.paymentGrid.MultiSelect = false;
             this.paymentGrid.Name = "paymentGrid";
             this.paymentGrid.ReadOnly = true;
+            this.paymentGrid.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.paymentGrid.RowHeadersVisible = false;
             this.paymentGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.paymentGrid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.paymentGrid_KeyDown);
@@ -578,7 +583,9 @@ namespace MediaPlanner
             this.mainSplitContainer.Panel1.Controls.Add(this.covenanteesGrid);
             this.mainSplitContainer.Panel1.Controls.Add(this.covenanteesToolStrip);
             this.mainSplitContainer.Panel2.Controls.Add(this.rightSplitContainer);
-            this.mainSplitContainer.SplitterDistance = 260;
+            this.mainSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.mainSplitContainer.Size = new System.Drawing.Size(1000, 676);
+            this.mainSplitContainer.SplitterDistance = 300;
             // rightSplitContainer
             this.rightSplitContainer.Dock = System.Windows.Forms.DockStyle.Fill;
             this.rightSplitContainer.Name = "rightSplitContainer";
@@ -586,6 +593,8 @@ namespace MediaPlanner
             this.rightSplitContainer.Panel1.Controls.Add(this.mediaplansGrid);
             this.rightSplitContainer.Panel1.Controls.Add(this.mediaPlansToolStrip);
             this.rightSplitContainer.Panel2.Controls.Add(this.detailsTabControl);
+            this.rightSplitContainer.Size = new System.Drawing.Size(696, 676);
+            this.rightSplitContainer.SplitterDistance = 330;
             // detailsTabControl
             this.detailsTabControl.Controls.AddRange(new System.Windows.Forms.Control[] { this.trailersTabPage, this.accountsTabPage, this.paymentsTabPage });
             this.detailsTabControl.Dock = System.Windows.Forms.DockStyle.Fill;

@@ -1,5 +1,6 @@
 namespace storm.controls
 {
+    using System;
     using System.Windows.Forms;
 
     /// <summary>
@@ -7,6 +8,30 @@ namespace storm.controls
     /// </summary>
     public class DataGridViewEx : DataGridView
     {
+        private BindingSource boundSource;
+
+        /// <summary>
+        /// When the grid is bound to a BindingSource, a new list given to that source binds the
+        /// grid again, so that bound columns read the new list's properties (Mono does not bind
+        /// the columns again when the source's list changes).
+        /// </summary>
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            if (boundSource != null)
+                boundSource.DataSourceChanged -= BoundSource_DataSourceChanged;
+            boundSource = DataSource as BindingSource;
+            if (boundSource != null)
+                boundSource.DataSourceChanged += BoundSource_DataSourceChanged;
+            base.OnDataSourceChanged(e);
+        }
+
+        private void BoundSource_DataSourceChanged(object sender, EventArgs e)
+        {
+            object source = DataSource;
+            DataSource = null;
+            DataSource = source;
+        }
+
         /// <summary>
         /// Returns the lowest index of the selected rows.
         /// </summary>
