@@ -25,10 +25,7 @@ namespace MediaPlanner.Utilities
             { ShortCutType.SpotToSecondPosition, Keys.Control | Keys.D2 },
             { ShortCutType.SpotToThirdPosition, Keys.Control | Keys.D3 },
             { ShortCutType.SpotToLastPosition, Keys.Control | Keys.D0 },
-            { ShortCutType.SpotToAllPositionInHour, Keys.Control | Keys.H },
-            { ShortCutType.SpotToAllPositionInDay, Keys.Control | Keys.D },
             { ShortCutType.MarkAsExportedAd, Keys.Control | Keys.E },
-            { ShortCutType.SelectAllHorizontalSpots, Keys.Control | Keys.A },
             { ShortCutType.HelpMenuItem, Keys.F1 },
         };
 
@@ -62,16 +59,8 @@ namespace MediaPlanner.Utilities
                 case ShortCutType.SpotToSecondPosition: return Properties.Resource.Str_SCSpotToSecondPosition;
                 case ShortCutType.SpotToThirdPosition: return Properties.Resource.Str_SCSpotToThirdPosition;
                 case ShortCutType.SpotToLastPosition: return Properties.Resource.Str_SCSpotToLastPosition;
-                case ShortCutType.SpotToAllPositionInHour: return Properties.Resource.Str_SCSpotToAllPositionInHour;
-                case ShortCutType.SpotToAllPositionInDay: return Properties.Resource.Str_SCSpotToAllPositionInDay;
                 case ShortCutType.MarkAsExportedAd: return Properties.Resource.Str_SCSpotAsExitState;
-                case ShortCutType.SelectAllHorizontalSpots: return Properties.Resource.Str_SelectAllHorizontalSpots;
                 case ShortCutType.ShowGridEmptyRows: return Properties.Resource.Str_ShowGridEmptyRows;
-                case ShortCutType.ShowGridConflictRows: return Properties.Resource.Str_ShowGridConflictRows;
-                case ShortCutType.HorizontalViewType1: return Properties.Resource.Str_HorizontalViewType1;
-                case ShortCutType.HorizontalViewType2: return Properties.Resource.Str_HorizontalViewType2;
-                case ShortCutType.HorizontalViewType3: return Properties.Resource.Str_HorizontalViewType3;
-                case ShortCutType.HorizontalViewType4: return Properties.Resource.Str_HorizontalViewType4;
                 default: return type.ToString();
             }
         }

@@ -20,16 +20,8 @@ namespace MediaPlanner.Utilities
         SpotToSecondPosition,
         SpotToThirdPosition,
         SpotToLastPosition,
-        SpotToAllPositionInHour,
-        SpotToAllPositionInDay,
         MarkAsExportedAd,
-        SelectAllHorizontalSpots,
         ShowGridEmptyRows,
-        ShowGridConflictRows,
-        HorizontalViewType1,
-        HorizontalViewType2,
-        HorizontalViewType3,
-        HorizontalViewType4,
         HelpMenuItem
     }
 }
