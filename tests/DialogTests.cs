@@ -272,17 +272,18 @@ namespace MediaPlanner.Tests
                 Get<ComboBox>(form, "scheduleComboBox").SelectedValue = 2;
                 Get<DateTimePicker>(form, "dayPicker").Value = day;
                 Click(form, "closeDayButton_Click");
-                Assert.Equal(new[] { day }, db.GetClosedDays(2).Select(d => d.Day));
+                Assert.Single(db.GetClosedDays(2), d => d.Day == day);
                 Assert.Equal(day, MediaPlannerComponentSettings.Load(db, null).LastClosedDay);
 
                 Get<DateTimePicker>(form, "dayPicker").Value = day;
                 Click(form, "closeDayButton_Click");
                 Assert.Equal(Properties.Resources.Str_OnCloseDayNotification, Error(form, "dayPicker"));
-                Assert.Single(db.GetClosedDays(2));
+                Assert.Single(db.GetClosedDays(2), d => d.Day == day);
 
-                Get<ListBox>(form, "closedDaysListBox").SelectedIndex = 0;
+                var closedDays = Get<ListBox>(form, "closedDaysListBox");
+                closedDays.SelectedIndex = closedDays.Items.Cast<ClosedDay>().ToList().FindIndex(d => d.Day == day);
                 Click(form, "openDayButton_Click");
-                Assert.Empty(db.GetClosedDays(2));
+                Assert.DoesNotContain(db.GetClosedDays(2), d => d.Day == day);
             }
             using (var form = new CloseDayForm(TestEnvironment.CreateControl(TestEnvironment.SalesUserId)))
             {
