@@ -231,9 +231,7 @@ namespace MediaPlanner.Tests
         }
 
         /// <summary>
-        /// The control's MoveMediaPlan (MediaPlannerControl.Events.cs) applies the form's choice
-        /// through the accessor; until that file joins the build, the test hands the choice to the
-        /// accessor as MoveMediaPlan does for a plan that is not open.
+        /// The control's MoveMediaPlan applies the form's choice, as MoveMediaPlanDialog does.
         /// </summary>
         [Fact]
         public void MoveMediaPlanFormMovesPlanToAnotherCovenantee()
@@ -246,7 +244,7 @@ namespace MediaPlanner.Tests
                 Get<ComboBox>(form, "scheduleComboBox").SelectedValue = 2;
                 Click(form, "okButton_Click");
                 Assert.Equal(DialogResult.OK, form.DialogResult);
-                db.MoveMediaPlan(plan, form.Covenantee, form.User, form.Schedule);
+                control.MoveMediaPlan(plan, form.Covenantee, form.User, form.Schedule);
             }
             db.ClearMediaPlanCache();
             MediaPlan moved = db.GetMediaPlan(plan.Id);
