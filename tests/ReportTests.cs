@@ -209,6 +209,50 @@ namespace MediaPlanner.Tests
             Assert.Contains("Night news", html);
         }
 
+        [Fact]
+        public void PeriodReportsListThePlansPlacedInThePeriodWithTheirSpotsByDateAndPlace()
+        {
+            var control = TestEnvironment.CreateControl();
+            var db = control.DataAccessor;
+            var day = UniqueDay();
+            day = day.AddDays((8 - (int)day.DayOfWeek) % 7);
+            var plan = CreatePlan(control, 1, 0m, day);
+            plan.ReleasedCost = 700m;
+            db.UpdateMediaPlan(plan);
+            CreateAccount(control, plan.Covenantee, plan, 700m, 1, 250m);
+            foreach (short n in new short[] { 1, 2 })
+                db.ExecuteInsertQuery("mp_phonograms", new Dictionary<string, object> {
+                    { "mediaplan_id", plan.Id }, { "covenantee_id", 1 }, { "type", (short)0 },
+                    { "plan_number", n }, { "plan_number_pos", (short)1 }, { "ph_id", (int)n }, { "duration", 0 } });
+            // The formal version from a Monday: ph 1 (15 s, released) and ph 2 (20 s) back to back
+            // in the 9:15 block, ph 1 on Tuesday, ph 2 on Friday after the period.
+            Place(control, plan, 1, day.AddHours(9), 1, true);
+            db.ExecuteUpdateQuery("mp_positions", "mediaplans_id = " + plan.Id + " AND released", new Dictionary<string, object> { { "release_date", day.AddHours(9) } });
+            Place(control, plan, 2, day.AddHours(9), 1);
+            Place(control, plan, 1, day.AddDays(1).AddHours(9), 1);
+            Place(control, plan, 2, day.AddDays(4).AddHours(9), 1);
+
+            var html = new Dictionary<ReportTypes, string>();
+            foreach (var type in new[] { ReportTypes.OrdersForPeriod, ReportTypes.PlaylistForPeriod, ReportTypes.PlaceForPeriod })
+                html[type] = System.Text.RegularExpressions.Regex.Replace(Run(control, type, new ExtendedReport(control, type), "acceptButton", f =>
+                {
+                    Find<ComboBox>(f, "SchedulesList").SelectedValue = 1;
+                    Find<DateTimePicker>(f, "beginDatePicker").Value = day;
+                    Find<DateTimePicker>(f, "endDatePicker").Value = day.AddDays(1);
+                }), @">\s+<", "><");
+
+            // The plan on each of the two days, its cost over the formal version (70 s at 2.50),
+            // what was paid and the debt left of the released cost.
+            Assert.Contains("<td>" + plan.Name + "</td><td>Demo Motors</td><td>Boris Sales</td>", html[ReportTypes.OrdersForPeriod]);
+            Assert.Contains("<td>175.00</td><td>250.00</td><td>450.00</td></tr></table><h2>" + day.AddDays(1).ToShortDateString(), html[ReportTypes.OrdersForPeriod]);
+            Assert.Contains("<tr><td>09:15:00</td><td>09:15:15</td><td>Car dealer summer sale</td><td>15</td>", html[ReportTypes.PlaylistForPeriod]);
+            Assert.Contains("<tr><td>09:15:15</td><td>09:15:35</td><td>Bank deposit</td><td>20</td>", html[ReportTypes.PlaylistForPeriod]);
+            Assert.Equal(3, html[ReportTypes.PlaylistForPeriod].Split(new[] { "<tr><td>09:15" }, StringSplitOptions.None).Length - 1);
+            // Airings in all, in the period, their seconds and the released ones in the period.
+            Assert.Contains("<td>Car dealer summer sale</td><td>Clock bound</td><td>1</td><td>2</td><td>2</td><td>30</td><td>1</td>", html[ReportTypes.PlaceForPeriod]);
+            Assert.Contains("<td>Bank deposit</td><td>Clock bound</td><td>2</td><td>2</td><td>1</td><td>20</td><td>0</td>", html[ReportTypes.PlaceForPeriod]);
+        }
+
         class Params : IReportParams
         {
             public Dictionary<string, string> Values = new Dictionary<string, string>();

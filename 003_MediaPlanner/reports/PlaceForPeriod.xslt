@@ -10,7 +10,7 @@
         <xsl:for-each select="report/schedule/date">
           <h2><xsl:value-of select="value"/>, <xsl:value-of select="day"/></h2>
           <table border="1" cellspacing="0" cellpadding="3">
-            <tr><th>Order</th><th>Spot</th><th>Position</th><th>Block position</th><th>Airings</th><th>Airings in period</th><th>Seconds in period</th><th>In play list</th></tr>
+            <tr><th>Order</th><th>Spot</th><th>Position</th><th>Plan number</th><th>Airings</th><th>Airings in period</th><th>Seconds in period</th><th>In play list</th></tr>
             <xsl:for-each select="mediaplan/spot">
               <tr>
                 <td><xsl:value-of select="../name"/></td>

@@ -314,8 +314,8 @@ namespace MediaPlanner.Reports
 
         /// <summary>
         /// Counts airings of curSpot in version 1 of its own plan over the plan's whole period. The
-        /// by_period counts are limited to the dialog's inclusive date range, and a non-null
-        /// ReleaseDate counts as being in the play list. Each time value is the duration times a
+        /// by_period counts are limited to the dialog's inclusive date range, and a placement with a
+        /// release date counts as being in the play list. Each time value is the duration times a
         /// count: a 30 s spot aired 4 times gives time_study 120.
         /// </summary>
         Dictionary<string, int> GetSpotInfo(MediaGrid grid, MediaPlan plan, Phonogram curSpot)
@@ -364,12 +364,12 @@ namespace MediaPlanner.Reports
                         if (spot.DDB_ID == curSpot.DDB_ID)
                         {
                             res["exit_count"]++;
-                            if (spot.ReleaseDate != null)
+                            if (refItem["release_date"] != null)
                                 res["exit_in_play_list"]++;
                             if (BeginDate <= gridBlock.Date && EndDate >= gridBlock.Date)
                             {
                                 res["exit_count_by_period"]++;
-                                if (spot.ReleaseDate != null)
+                                if (refItem["release_date"] != null)
                                     res["exit_in_play_list_by_period"]++;
                             }
                         }
