@@ -180,16 +180,26 @@ namespace MediaPlanner
             UpdateCovenanteeGrid();
         }
 
+        /// <summary>
+        /// Drops the form from a table of open forms. A new entity's hash code changes once it is
+        /// saved, so the table is built again rather than searched by key.
+        /// </summary>
+        private static void RemoveForm(Hashtable forms, object form)
+        {
+            ArrayList others = new ArrayList();
+            foreach (DictionaryEntry entry in forms)
+            {
+                if (entry.Value != form)
+                    others.Add(entry);
+            }
+            forms.Clear();
+            foreach (DictionaryEntry entry in others)
+                forms.Add(entry.Key, entry.Value);
+        }
+
         private void covenanteeForm_Closed(object sender, EventArgs e)
         {
-            foreach (DictionaryEntry entry in covenanteeFormsDictionary)
-            {
-                if (entry.Value == sender)
-                {
-                    covenanteeFormsDictionary.Remove(entry.Key);
-                    break;
-                }
-            }
+            RemoveForm(covenanteeFormsDictionary, sender);
             UpdateCovenanteeGrid();
         }
 
@@ -239,14 +249,7 @@ namespace MediaPlanner
 
         private void mediaPlanForm_Closed(object sender, EventArgs e)
         {
-            foreach (DictionaryEntry entry in openedMediaPlanForms)
-            {
-                if (entry.Value == sender)
-                {
-                    openedMediaPlanForms.Remove(entry.Key);
-                    break;
-                }
-            }
+            RemoveForm(openedMediaPlanForms, sender);
             component.DataAccessor.ClearMediaPlanCache();
             UpdateMediaPlanGrid();
             UpdateTrailersGrid();

@@ -55,6 +55,8 @@ namespace MediaPlanner
             if (mediaPlansBindingSource.Count > 0)
             {
                 mediaPlansBindingSource.Position = newInd;
+                // Mono raises no CurrentChanged when binding resumes, so the current id is read here.
+                mediaPlansBindingSource_CurrentChanged(null, EventArgs.Empty);
 
                 mediaplansGrid.SelectRow(newInd);
             }
@@ -132,9 +134,10 @@ namespace MediaPlanner
             List<ReportTemplate> templates = component.DataAccessor.GetReportTemplates();
             foreach (ReportTemplate template in templates)
             {
-                // Request-on-account (invoice) and media plan templates are left out of this menu.
+                // Request-on-account (invoice), air certificate and media plan templates are left
+                // out of this menu: their own buttons call them for the selected account or plan.
                 if (template.ReportType != ReportTypes.RequestOnAccount
-                    && template.ReportType != ReportTypes.RequestOnAccount
+                    && template.ReportType != ReportTypes.AirCertificate
                     && template.ReportType != ReportTypes.MediaPlan)
                 {
                     ToolStripItem reportMenuItem = new ToolStripMenuItem();

@@ -40,3 +40,35 @@ SELECT setval('mp_tariff_scales_id_seq', (SELECT max(id) FROM mp_tariff_scales))
 SELECT setval('mp_discount_types_id_seq', (SELECT max(id) FROM mp_discount_types));
 SELECT setval('mp_covenantees_id_seq', (SELECT max(id) FROM mp_covenantees));
 SELECT setval('mp_organizations_id_seq', (SELECT max(id) FROM mp_organizations));
+
+-- A media plan of Demo Motors on City FM over the two weeks after 2026-12-13: two spots of the
+-- host's ph table (plan numbers 1, 2) and a direct inclusion (3, text, duration in seconds), placed
+-- on weekday mornings and evenings of the first week (type 1 advertisement blocks; position =
+-- the ad block's index within its hour, block_number = the order within the block), with a bill
+-- and a part payment.
+INSERT INTO mp_mediaplans (id, name, begin_date, end_date, modify_date, status, covenantees_id,
+		schedules_id, tariff_scales_id, users_id, cost, releasedcost, payment_way) VALUES
+	(1, 'Winter sale', '2026-12-14', '2026-12-27', '2026-12-13 10:00', 2, 1, 1, 1, 2, 371.88, NULL, 2);
+
+INSERT INTO mp_phonograms (mediaplan_id, covenantee_id, type, plan_number, plan_number_pos, ph_id, text, duration) VALUES
+	(1, 1, 0, 1, 1, 1, NULL, 0),
+	(1, 1, 0, 2, 1, 2, NULL, 0),
+	(1, 1, 1, 3, 1, NULL, 'Demo Motors: winter tyres at half price', 20);
+
+INSERT INTO mp_positions (mediaplans_id, users_id, grid_blocks_id, grid_clock_pos_id, date,
+		block_number, plan_number, type, position, version)
+	SELECT 1, 2, CASE WHEN p.h = 8 THEN 2 ELSE 3 END, c.id, d + make_interval(hours => p.h),
+		1, p.n, 1, CASE WHEN p.h = 8 THEN 0 ELSE 1 END, 0
+	FROM generate_series('2026-12-14'::timestamp, '2026-12-18', '1 day') d,
+		(VALUES (8, 1), (18, 2)) p(h, n),
+		grid_clock_pos c
+	WHERE c.day_id = 10 + extract(isodow FROM d)::int AND c.hour_num = p.h;
+
+INSERT INTO mp_accounts (id, covenantee_id, organization_id, mediaplan_id, number, date, price, amount) VALUES
+	(1, 1, 1, 1, 'A-0001', '2026-12-13', 371.88, 10);
+
+INSERT INTO mp_payments (account_id, payment_date, price, order_number) VALUES
+	(1, '2026-12-13', 200, 'PO-17');
+
+SELECT setval('mp_mediaplans_id_seq', (SELECT max(id) FROM mp_mediaplans));
+SELECT setval('mp_accounts_id_seq', (SELECT max(id) FROM mp_accounts));
