@@ -119,7 +119,9 @@ namespace MediaPlanner.Forms
                 return;
             int index = versionsComboBox.SelectedIndex;
             mediaGridView.SetVersionRange(index == 1 ? 1 : 0, index == 0 ? 0 : 1);
-            mediaGridView.CurrentVersion = index == 0 ? MediaPlanBlockVersion.VERSION_MANAGER : MediaPlanBlockVersion.VERSION_FORMAL;
+            // Both versions count the occupation of the manager version, which every plan has; the
+            // formal version is made from it.
+            mediaGridView.CurrentVersion = index == 1 ? MediaPlanBlockVersion.VERSION_FORMAL : MediaPlanBlockVersion.VERSION_MANAGER;
             ShowDetails();
         }
 
