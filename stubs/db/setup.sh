@@ -55,4 +55,7 @@ if [ -z "$(su_psql -c "SELECT 1 FROM pg_database WHERE datname = '$DB'")" ]; the
 	PGPASSWORD="$PASS" psql -qAtX -v ON_ERROR_STOP=1 -h localhost -p "$PORT" -U "$ROLE" -d "$DB" \
 		-1 -f "$ROOT/003_MediaPlanner/sql/schema.sql" -f "$ROOT/003_MediaPlanner/reports/reports.sql" -f "$HERE/host.sql" -f "$HERE/demo.sql" >/dev/null \
 		|| { su_psql -c "DROP DATABASE \"$DB\" WITH (FORCE)"; exit 1; }
+	# The demo phonograms' files: one silent sound shipped here, at this checkout's path.
+	PGPASSWORD="$PASS" psql -qAtX -v ON_ERROR_STOP=1 -h localhost -p "$PORT" -U "$ROLE" -d "$DB" \
+		-v file="$HERE/audio/silence.wav" >/dev/null <<<"UPDATE ph SET filename = :'file';"
 fi
