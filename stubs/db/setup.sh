@@ -52,10 +52,13 @@ if [ "$FRESH" = 1 ]; then
 fi
 if [ -z "$(su_psql -c "SELECT 1 FROM pg_database WHERE datname = '$DB'")" ]; then
 	su_psql -c "CREATE DATABASE \"$DB\" OWNER $ROLE"
+	REPORTS="$(mktemp)"
+	bash "$ROOT/003_MediaPlanner/reports/make-sql.sh" >"$REPORTS"
 	PGPASSWORD="$PASS" psql -qAtX -v ON_ERROR_STOP=1 -h localhost -p "$PORT" -U "$ROLE" -d "$DB" \
-		-1 -f "$ROOT/003_MediaPlanner/sql/schema.sql" -f "$ROOT/003_MediaPlanner/reports/reports.sql" -f "$HERE/host.sql" -f "$HERE/demo.sql" >/dev/null \
+		-1 -f "$ROOT/003_MediaPlanner/sql/schema.sql" -f "$REPORTS" -f "$HERE/host.sql" -f "$HERE/demo.sql" >/dev/null \
 		|| { su_psql -c "DROP DATABASE \"$DB\" WITH (FORCE)"; exit 1; }
 	# The demo phonograms' files: one silent sound shipped here, at this checkout's path.
 	PGPASSWORD="$PASS" psql -qAtX -v ON_ERROR_STOP=1 -h localhost -p "$PORT" -U "$ROLE" -d "$DB" \
 		-v file="$HERE/audio/silence.wav" >/dev/null <<<"UPDATE ph SET filename = :'file';"
+	rm -f "$REPORTS"
 fi
