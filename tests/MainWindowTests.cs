@@ -391,12 +391,12 @@ namespace MediaPlanner.Tests
             Account account = db.GetAccounts(plan).Single();
             Assert.Equal(number + "b", account.Number);
 
-            string log = Path.Combine(Path.GetTempPath(), "mediaplanner-reports.log");
-            int reports = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
+            string log = Path.Combine(Path.GetTempPath(), "report-test-" + Guid.NewGuid() + ".log");
+            Environment.SetEnvironmentVariable("MEDIAPLANNER_REPORT_LOG", log);
             SelectRow(grid, r => (int)r.Cells["accountIdColumn"].Value == account.Id);
             WithDialogs(() => F<ToolStripButton>(control, "ReporttoolStripButton").PerformClick(),
                 On<Reports.RequestOnAccountReportForm>(f => Get<Button>(f, "okButton").PerformClick()));
-            for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length == reports); i++)
+            for (int i = 0; i < 100 && !File.Exists(log); i++)
                 System.Threading.Thread.Sleep(50);
             Assert.Contains("RequestOnAccount", File.ReadAllLines(log).Last());
 
