@@ -84,11 +84,14 @@ namespace MediaPlanner.Tests
 
         /// <summary>
         /// Runs body while a timer answers the modal forms it opens, in turn: each step waits until
-        /// a form of its type name (MessageBoxForm for a message box) is the last one shown.
+        /// a form of its type name (MessageBoxForm for a message box) is the last one shown. A
+        /// message box that comes after the steps are done is closed and fails the test.
         /// </summary>
         static void WithDialogs(Action body, params KeyValuePair<string, Action<Form>>[] steps)
         {
             var queue = new Queue<KeyValuePair<string, Action<Form>>>(steps);
+            int unexpected = 0;
+            Form answered = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
@@ -96,13 +99,20 @@ namespace MediaPlanner.Tests
                 if (queue.Count > 0 && top != null && top.GetType().Name == queue.Peek().Key)
                 {
                     Action<Form> step = queue.Dequeue().Value;
+                    answered = top;
                     top.BeginInvoke((MethodInvoker)delegate { step(top); });
+                }
+                else if (queue.Count == 0 && top != null && top != answered && top.GetType().Name == "MessageBoxForm")
+                {
+                    unexpected++;
+                    top.DialogResult = DialogResult.OK;
                 }
             };
             timer.Start();
             try { body(); }
             finally { timer.Stop(); timer.Dispose(); }
             Assert.Empty(queue);
+            Assert.Equal(0, unexpected);
         }
 
         static KeyValuePair<string, Action<Form>> On<T>(Action<Form> action)
@@ -210,15 +220,16 @@ namespace MediaPlanner.Tests
                 return readOnly;
             };
             Assert.False(show(control, sales));
+            // A warning comes only where nothing opens.
             bool? own = null;
-            WithDialogs(() => own = show(Open(TestEnvironment.SalesUserId), sales), Answer(DialogResult.OK));
+            WithDialogs(() => own = show(Open(TestEnvironment.SalesUserId), sales));
             Assert.False(own);
             bool? traffic = null;
-            WithDialogs(() => traffic = show(Open(TestEnvironment.TrafficUserId), sales), Answer(DialogResult.OK));
+            WithDialogs(() => traffic = show(Open(TestEnvironment.TrafficUserId), sales));
             Assert.True(traffic);
             bool? others = false;
             WithDialogs(() => others = show(Open(TestEnvironment.SalesUserId), NewCovenantee(TestEnvironment.ChiefUserId)),
-                Answer(DialogResult.OK), Answer(DialogResult.OK));
+                Answer(DialogResult.OK));
             Assert.Null(others);
         }
 
@@ -231,17 +242,20 @@ namespace MediaPlanner.Tests
                 var form = (MediaPlanForm)Call(c, "MakeMediaPlanForm", c.DataAccessor.GetMediaPlan(plan.Id));
                 bool? readOnly = form == null ? (bool?)null : F<bool>(form, "viewonlyFlag");
                 if (form != null)
+                {
+                    Assert.Equal(readOnly.Value, form.Text.EndsWith(Properties.Resources.Str_ReadOnlyMark));
                     form.Dispose();
+                }
                 return readOnly;
             };
             MediaPlannerControl sales = Open(TestEnvironment.SalesUserId), traffic = Open(TestEnvironment.TrafficUserId);
             Assert.False(make(control, NewPlan(covenantee)));
             Assert.False(make(sales, NewPlan(covenantee)));
             bool? result = null;
-            WithDialogs(() => result = make(traffic, NewPlan(covenantee)), Answer(DialogResult.OK));
+            WithDialogs(() => result = make(traffic, NewPlan(covenantee)));
             Assert.True(result);
             result = false;
-            WithDialogs(() => result = make(sales, NewPlan(covenantee, TestEnvironment.ChiefUserId)), Answer(DialogResult.OK), Answer(DialogResult.OK));
+            WithDialogs(() => result = make(sales, NewPlan(covenantee, TestEnvironment.ChiefUserId)), Answer(DialogResult.OK));
             Assert.Null(result);
             var fresh = new MediaPlan(sales.DataAccessor) { Covenantee = NewCovenantee(TestEnvironment.ChiefUserId) };
             object made = false;
@@ -281,8 +295,16 @@ namespace MediaPlanner.Tests
         {
             Covenantee covenantee = NewCovenantee(), other = NewCovenantee();
             MediaPlan plan = NewPlan(covenantee);
+            var ph = new Phonogram(control) { MediaPlan = plan, PlanNumber = 1, Type = TrailerShowType.DirectInclusion, CovenanteeID = covenantee.Id };
+            ph.InnerPhonograms.Insert(0, new TextPhonogram { Text = "Buy now", Duration = 10 });
+            db.UpdatePhonogram(ph);
+            var block = new MediaPlanBlock { GridBlock = new GridBlock(2), MediaPlan = plan, User = plan.User, Date = new DateTime(2026, 3, 3, 9, 15, 0), PositionId = 1 };
+            block.Phonograms.Add(new ReferenceSet<Phonogram>.ReferenceItem(ph, 0));
+            db.UpdateMediaPlanBlock(block);
             Select(covenantee);
             var source = F<BindingSource>(control, "mediaPlansBindingSource");
+            WithDialogs(() => F<ToolStripButton>(control, "copyMediaplanButton").PerformClick(), Answer(DialogResult.Cancel));
+            Assert.Single(PlanIds());
             WithDialogs(() => F<ToolStripButton>(control, "copyMediaplanButton").PerformClick(), Answer(DialogResult.Yes));
             Assert.Equal(2, PlanIds().Count);
             Key("mediaplansGrid", Keys.Home);
@@ -310,9 +332,13 @@ namespace MediaPlanner.Tests
             Assert.Equal(other.Id, db.ReloadMediaPlan(plan.Id).Covenantee.Id);
             Assert.Single(PlanIds());
 
-            SelectPlan(db.GetMediaPlan(PlanIds()[0]));
+            MediaPlan copy = db.GetMediaPlan(PlanIds()[0]);
+            Assert.Single(db.GetPositions(copy));
+            SelectPlan(copy);
             WithDialogs(() => Key("mediaplansGrid", Keys.Delete), Answer(DialogResult.Yes));
             Assert.Empty(PlanIds());
+            Assert.Empty(db.GetPositions(copy));
+            Assert.DoesNotContain(db.GetPhonograms(covenantee.Id), p => p.MediaPlan.Id == copy.Id);
         }
 
         [Fact]
@@ -369,6 +395,11 @@ namespace MediaPlanner.Tests
             WithDialogs(() => Key("trailersGrid", Keys.Delete), Answer(DialogResult.Yes));
             Assert.Equal(new[] { "T1 " + first, "T2 " + (first + 1) },
                 db.GetPhonograms(covenantee.Id).OrderBy(p => p.PlanNumber).Select(p => p.Text + " " + p.PlanNumber));
+            // The last row deleted: the shorter list is bound and a row of it is selected.
+            grid.SelectRow(1);
+            WithDialogs(() => Key("trailersGrid", Keys.Delete), Answer(DialogResult.Yes));
+            Assert.Equal(1, grid.Rows.Count);
+            Assert.Single(grid.SelectedRows);
         }
 
         [Fact]

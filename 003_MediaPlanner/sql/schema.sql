@@ -103,9 +103,10 @@ CREATE TABLE mp_mediaplans (
 	prev_status smallint
 );
 
+-- A plan's used discounts, phonograms and positions go with it (DeleteMediaPlan removes the plan's row only).
 CREATE TABLE mp_used_discounts (
 	id serial PRIMARY KEY,
-	mediaplans_id integer NOT NULL,
+	mediaplans_id integer NOT NULL REFERENCES mp_mediaplans ON DELETE CASCADE,
 	discount_values_id integer NOT NULL,
 	manager_value smallint NOT NULL
 );
@@ -114,7 +115,7 @@ CREATE TABLE mp_used_discounts (
 -- phonogram. ph_id links a host phonogram (table ph), else text and duration describe it.
 CREATE TABLE mp_phonograms (
 	id serial PRIMARY KEY,
-	mediaplan_id integer,
+	mediaplan_id integer REFERENCES mp_mediaplans ON DELETE CASCADE,
 	covenantee_id integer,
 	type smallint NOT NULL,
 	plan_number smallint NOT NULL,
@@ -127,7 +128,7 @@ CREATE TABLE mp_phonograms (
 -- One row per placement of a phonogram in a grid block on a date.
 CREATE TABLE mp_positions (
 	id serial PRIMARY KEY,
-	mediaplans_id integer NOT NULL,
+	mediaplans_id integer NOT NULL REFERENCES mp_mediaplans ON DELETE CASCADE,
 	users_id integer NOT NULL,
 	grid_blocks_id integer,
 	grid_clock_pos_id integer,

@@ -412,7 +412,7 @@ namespace MediaPlanner
             MediaPlan mediaPlan = GetSelectedMediaPlan();
             if (mediaPlan == null) return;
 
-            if (MessageBox.Show(this, Resources.Str_ConfirmCopyMediaPlan, Resources.Str_Confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.No)
+            if (MessageBox.Show(this, Resources.Str_ConfirmCopyMediaPlan, Resources.Str_Confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Information) != DialogResult.Yes)
             {
                 return;
             }

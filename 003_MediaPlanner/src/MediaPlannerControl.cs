@@ -91,6 +91,7 @@ namespace MediaPlanner
             // Selection is kept by row index, so after a reload the same position stays selected
             // even if a different phonogram is now there.
             int firstSelectedIndex = trailersGrid.GetFirstSelectedRowIndex();
+            trailersBindingSource.Position = 0;
             trailersBindingSource.DataSource = new ObjectListView(trailers);
             trailersGrid.SelectRow(firstSelectedIndex);
             UpdateTrailersGridSelection();
@@ -456,7 +457,7 @@ namespace MediaPlanner
             {
                 // Browsing others' plans gives read-only access only when modification is not
                 // permitted.
-                if (component.CheckPermission(Permissions.ModifyVersion0OthersMediaPlan))
+                if (component.CheckPermission(Permissions.ModifyVersion0OthersMediaPlan, true))
                 {
                     readOnly = false;
                 }
@@ -515,8 +516,8 @@ namespace MediaPlanner
                 // A covenantee without a responsible manager is treated as belonging to someone
                 // else.
                 bool isManager = covenantee.ResponsibleManager != null && covenantee.ResponsibleManager.Id == component.GetCurrentUser().Id;
-                bool browseOthers = component.CheckPermission(Permissions.BrowseOthersCovenantees);
-                bool modify = component.CheckPermission(isManager ? Permissions.EditOwnCovenantees : Permissions.EditOthersCovenantees);
+                bool browseOthers = component.CheckPermission(Permissions.BrowseOthersCovenantees, isManager);
+                bool modify = component.CheckPermission(isManager ? Permissions.EditOwnCovenantees : Permissions.EditOthersCovenantees, !isManager);
                 //new covenantee
                 if (covenantee.IsNew())
                 {

@@ -192,7 +192,6 @@ namespace MediaPlanner.Forms {
 			this.component = component;
 			this.component.Settings.Changed += Settings_Changed;
 			RefreshGridColors();
-			RefreshCovenantee();
 
 			beginPeriodPicker.Value = this.mediaPlan.BeginDate;
 			endPeriodPicker. Value = this.mediaPlan.EndDate;
@@ -308,6 +307,7 @@ namespace MediaPlanner.Forms {
 				viewonly = true;
 			}
 			viewonlyFlag = viewonly;
+			RefreshCovenantee();
 			if (viewonly) {
 				SetReadOnlyState();
 			}
