@@ -235,7 +235,7 @@ namespace MediaPlanner.Tests
 
             var discounts = (Tariffication.UsedDiscountsList)Field<DataGridView>(form, "discountsGrid").DataSource;
             discounts.First(d => d.Name == "Volume discount").Enabled = false;
-            Call(form, "discountsGrid_CellValueChanged", null, null);
+            Call(form, "discountsGrid_CellValueChanged", null, new DataGridViewCellEventArgs(0, 0));
             Click(form, "costTimer_Tick");
             Assert.Equal(33.75m.ToString("N2"), Text(form, "costTextBox"));
 
@@ -315,6 +315,74 @@ namespace MediaPlanner.Tests
             Assert.Equal(Monday.AddDays(2).AddHours(10), stored.Date);
             Assert.Equal(true, stored.Released);
             Assert.NotNull(stored.ReleaseDate);
+        }
+
+        [Fact]
+        public void SpotsStoredByApplyAreRemovedAndMovedInTheSameRun()
+        {
+            MediaPlan plan = NewPlan();
+            MediaPlanForm form = Open(control, plan);
+            MediaGridView view = View(form);
+            PlanningGrid grid = Grid(form);
+            int row = Row(view, "10:15");
+            Choose(form, 1);
+            PlaceAt(form, row, 0);
+            PlaceAt(form, row, 1);
+            Click(form, "applyButton_Click");
+
+            grid.ActiveCell = new CellLocation(row, 0);
+            grid.TrailerIndex = 0;
+            Call(form, "planningGrid_KeyDown", grid, new KeyEventArgs(Keys.Delete));
+            grid.ActiveCell = new CellLocation(row, 1);
+            Call(form, "MoveSpots", 0, 2);
+            Click(form, "okButton_Click");
+            Assert.Equal(new[] { Monday.AddDays(3).AddHours(10) }, Stored(plan).Select(p => p.Date));
+        }
+
+        [Fact]
+        public void ApplyKeepsTheChosenVersionAndTheStatusThatCancelReturnsTo()
+        {
+            MediaPlan plan = NewPlan();
+            MediaPlanForm form = Open(control, plan);
+            int row = Row(View(form), "10:15");
+            Choose(form, 1);
+            PlaceAt(form, row, 0);
+            var buttons = Field<Dictionary<MediaPlanStatus, IProgressButton>>(form, "statusButtons");
+            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
+            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.ToAir], EventArgs.Empty), "Yes");
+            Click(form, "applyButton_Click");
+
+            // The traffic manager's version stays shown, and a spot placed next is counted.
+            Assert.Equal(1, Field<ComboBox>(form, "showVersions").SelectedIndex);
+            Assert.Equal(1, View(form).FromVersion);
+            PlaceAt(form, row, 0);
+            Click(form, "costTimer_Tick");
+            Assert.Equal("2", Text(form, "totalPhonogramsTextBox"));
+            Click(form, "cancelButton_Click");
+            Assert.Equal(MediaPlanStatus.ToAir, plan.Status);
+
+            // Back to Agreed in this run drops the stored formal version.
+            form = Open(control, plan);
+            buttons = Field<Dictionary<MediaPlanStatus, IProgressButton>>(form, "statusButtons");
+            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes", "OK");
+            Click(form, "okButton_Click");
+            Assert.Equal(new[] { 0 }, Stored(plan).Select(p => p.Version));
+        }
+
+        [Fact]
+        public void ADiscountPastItsRangeIsRefused()
+        {
+            MediaPlanForm form = Open(control, NewPlan());
+            var grid = Field<DataGridView>(form, "discountsGrid");
+            int column = Field<DataGridViewColumn>(form, "discountValueColumn").Index;
+            int row = grid.Rows.Cast<DataGridViewRow>().First(r => ((UsedDiscount)r.DataBoundItem).Name == "Agency commission").Index;
+            grid.Focus();
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = "40";
+            Answering(() => grid.CurrentCell = grid.Rows[1 - row].Cells[column], "OK");
+            Assert.Equal(15, ((UsedDiscount)grid.Rows[row].DataBoundItem).Value);
+            form.Close();
         }
 
         [Fact]

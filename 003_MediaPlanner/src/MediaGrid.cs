@@ -680,6 +680,7 @@ namespace MediaPlanner
 				}
 			}
 
+			block.Phonograms.ReindexIds();
 			block.AcceptChanges();
 		}
 

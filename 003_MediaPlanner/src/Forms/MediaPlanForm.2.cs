@@ -354,6 +354,8 @@ namespace MediaPlanner.Forms
 
 		private void discountsGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
+			// Mono stores a typed value after CellValidated, so its range is checked here too.
+			discountsGrid_CellValidated(sender, e);
 			if (tariffication != null)
 			{
 				tariffication.DiscardGrid();

@@ -999,6 +999,11 @@ namespace MediaPlanner.Forms
 				return;
 			if (TrySaveData())
 			{
+				// The saved status is the one Cancel returns to, and the view and count are again
+				// those the version selector stands for.
+				initialStatus = mediaPlan.Status;
+				tariffication.CountReleasedOnly = pureTariffication.CountReleasedOnly = false;
+				ApplyVersion();
 				mediaGridView.MediaGrid.ResetCache();
 				RefreshCovenantee();
 				UpdateCost();

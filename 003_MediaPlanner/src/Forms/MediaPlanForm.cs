@@ -30,7 +30,7 @@ namespace MediaPlanner.Forms {
 		private BindingSet<Phonogram> phonograms;
 		private MediaPlannerControl component;
 		private MediaPlan mediaPlan;
-		private readonly MediaPlanStatus initialStatus;
+		private MediaPlanStatus initialStatus;
 		private MediaPlanStatus currentStatus;
 		private readonly Tariffication tariffication;
 		private readonly Tariffication pureTariffication;

@@ -291,6 +291,14 @@ namespace MediaPlanner.ObjectModel
             // refreshed.
             ReindexFrom(index);
         }
+        /// <summary>
+        /// Rebuilds the id index after entries were given new ids (a saved spot gets its database id).
+        /// </summary>
+        public void ReindexIds()
+        {
+            idMapping.Clear();
+            ReindexFrom(0);
+        }
         void ReindexFrom(int index)
         {
             for (int i = index; i < items.Count; ++i)

@@ -61,6 +61,7 @@ namespace MediaPlanner.Utilities
                 case ShortCutType.SpotToLastPosition: return Properties.Resource.Str_SCSpotToLastPosition;
                 case ShortCutType.MarkAsExportedAd: return Properties.Resource.Str_SCSpotAsExitState;
                 case ShortCutType.ShowGridEmptyRows: return Properties.Resource.Str_ShowGridEmptyRows;
+                case ShortCutType.HelpMenuItem: return "Help";
                 default: return type.ToString();
             }
         }
