@@ -479,9 +479,23 @@ namespace MediaPlanner.Tests
             var menu = F<ToolStripMenuItem>(control, "reportsToolStripMenuItem");
             Assert.DoesNotContain(menu.DropDownItems.Cast<ToolStripItem>(),
                 i => ((ReportTemplate)i.Tag).ReportType == ReportTypes.AirCertificate || ((ReportTemplate)i.Tag).ReportType == ReportTypes.MediaPlan);
+            // The balance lists a covenantee added after start-up; a click in the schedule grid viewer selects a cell.
+            Covenantee added = NewCovenantee();
+            bool listed = false, selected = false;
             WithDialogs(() => menu.DropDownItems.Cast<ToolStripItem>().First(i => ((ReportTemplate)i.Tag).ReportType == ReportTypes.CovenanteeBalance).PerformClick(),
-                On<Reports.CovenanteeBalanceReportForm>(f => f.DialogResult = DialogResult.Cancel));
-            WithDialogs(() => Handler("viewingGridsToolStripMenuItem_Click"), On<ScheduleMediaPlanForm>(f => f.Close()));
+                On<Reports.CovenanteeBalanceReportForm>(f => {
+                    listed = Get<ComboBox>(f, "covenanteesComboBox").Items.Cast<Covenantee>().Any(c => c.Id == added.Id);
+                    f.DialogResult = DialogResult.Cancel;
+                }));
+            Assert.True(listed);
+            WithDialogs(() => Handler("viewingGridsToolStripMenuItem_Click"), On<ScheduleMediaPlanForm>(f => {
+                var grid = F<storm.controls.planningGrid.PlanningGrid>(f, "planningGrid");
+                var middle = new System.Drawing.Point(grid.Width / 2, grid.Height / 2);
+                Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, middle.X, middle.Y, 0));
+                selected = grid.ActiveCell == grid.GetCellAt(middle) && grid.ActiveCell != storm.controls.planningGrid.CellLocation.Empty;
+                f.Close();
+            }));
+            Assert.True(selected);
             WithDialogs(() => Handler("releaseControlMenuItem_Click"), On<ReleasedForm>(f => f.Close()));
             WithDialogs(() => Handler("closeDayToolStripMenuItem_Click"), On<CloseDayForm>(f => f.Close()));
 

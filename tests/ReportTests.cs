@@ -197,6 +197,10 @@ namespace MediaPlanner.Tests
             Place(control, plan, 1, day.AddHours(9), 1, false);
             Place(control, plan, 1, day.AddHours(10), 1, null);
             Place(control, plan, 1, day.AddDays(1).AddHours(7), 1, true);
+            // Another schedule's spot on the day is not listed.
+            var retro = CreatePlan(control, 2, 100m, day);
+            AddSpot(control, retro, 1, "Retro jingle", 10);
+            Place(control, retro, 1, day.AddHours(7), 1, true);
 
             string html = Run(control, ReportTypes.Technical, new TechnicalReportForm(control), "acceptButton", f =>
             {
@@ -207,6 +211,9 @@ namespace MediaPlanner.Tests
             Assert.Contains("<td>2</td>", html);
             Assert.Contains("<td>1</td>", html);
             Assert.Contains("Night news", html);
+            Assert.DoesNotContain("Retro jingle", html);
+            // The date column is the spot's own time, also for a spot not released.
+            Assert.Contains(day.AddHours(10).ToShortDateString() + " " + day.AddHours(10).ToShortTimeString(), html);
         }
 
         [Fact]

@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Properties;
+using storm.controls;
 using storm.controls.planningGrid;
 
 namespace MediaPlanner.Forms
@@ -58,6 +60,9 @@ namespace MediaPlanner.Forms
             planningGrid.TrailerIndex = -1;
             planningGrid.ActiveCellChanged += delegate { ShowDetails(); };
             MediaPlannerComponentSettings settings = component.Settings;
+            // A click selects cells as in the editor's grid.
+            planningGrid.SetMouseActionBindings(settings.NewSelectionButtons.Select(b => new MouseActionBinding(BaseGridMouseActions.NewSelection, b))
+                .Concat(settings.AddSelectionButtons.Select(b => new MouseActionBinding(BaseGridMouseActions.AddSelection, b))).ToArray());
             planningGrid.FullCellColor = settings.FullCellColor;
             planningGrid.FullCellOutlineColor = settings.FullCellOutlineColor;
             planningGrid.EmptyCellColor = settings.EmptyCellColor;

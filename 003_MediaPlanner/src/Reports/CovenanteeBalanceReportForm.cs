@@ -20,7 +20,6 @@ namespace MediaPlanner.Reports
             this.component = component;
             covenanteesComboBox.ValueMember = "Id";
             covenanteesComboBox.DisplayMember = "Name";
-            covenanteesComboBox.DataSource = component.DataAccessor.GetCovenantees();
         }
 
         public Covenantee SelectedCovenantee
@@ -32,6 +31,8 @@ namespace MediaPlanner.Reports
 
         DialogResult IReportParams.ShowDialog()
         {
+            // The form is made once and shown again, so the list is read when it is shown.
+            covenanteesComboBox.DataSource = component.DataAccessor.GetCovenantees();
             return this.ShowDialog();
         }
 

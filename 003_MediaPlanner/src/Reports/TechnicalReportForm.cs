@@ -114,7 +114,7 @@ namespace MediaPlanner.Reports
 
     /// <summary>
     /// Reads the dialog afresh on each call and returns null when no schedule is selected. Rows are
-    /// filtered by calendar day only.
+    /// the selected schedule's positions on the calendar day, as the totals count them.
     /// </summary>
     public XmlDocument GetTable()
     {
@@ -137,13 +137,14 @@ namespace MediaPlanner.Reports
         {
           if (p.Date.Day == nowDate.Day &&
                p.Date.Month == nowDate.Month &&
-                 p.Date.Year == nowDate.Year
+                 p.Date.Year == nowDate.Year &&
+                 selectedSchedule == p.MediaPlan.Schedule
                  )
           {
             XmlNode item = result.CreateNode(XmlNodeType.Element, "item", "urn:www.vendor.example:digispot2:report-template");
-            // The "date" and "releasedDate" columns both hold ReleaseDate as a short date plus a
-            // short time, and are empty when it is unset.
-            item.AppendChild(ReportHelper.CreateColumn(result, "date", !p.ReleaseDate.HasValue ? string.Empty : p.ReleaseDate.Value.ToShortDateString() + " " + p.ReleaseDate.Value.ToShortTimeString()));
+            // "date" holds the spot's own date and time, "releasedDate" its ReleaseDate (empty when
+            // unset), each as a short date plus a short time.
+            item.AppendChild(ReportHelper.CreateColumn(result, "date", p.Date.ToShortDateString() + " " + p.Date.ToShortTimeString()));
 
             // Takes the text of the first phonogram in the plan with the same plan number; stays
             // empty if none matches.
