@@ -61,7 +61,7 @@ namespace MediaPlanner.Forms
 			planningGrid.TrailerStyles[PlanningGridStyleSettings.Bonus] = component.Settings.BonusReleaseStyle;
 		}
 
-		private IEnumerable<MouseActionBinding> GetBindings(storm.controls.MouseAction action, IEnumerable<MouseButtonInfo> buttons)
+		internal static IEnumerable<MouseActionBinding> GetBindings(storm.controls.MouseAction action, IEnumerable<MouseButtonInfo> buttons)
 		{
 			foreach (MouseButtonInfo button in buttons)
 			{

@@ -61,8 +61,8 @@ namespace MediaPlanner.Forms
             planningGrid.ActiveCellChanged += delegate { ShowDetails(); };
             MediaPlannerComponentSettings settings = component.Settings;
             // A click selects cells as in the editor's grid.
-            planningGrid.SetMouseActionBindings(settings.NewSelectionButtons.Select(b => new MouseActionBinding(BaseGridMouseActions.NewSelection, b))
-                .Concat(settings.AddSelectionButtons.Select(b => new MouseActionBinding(BaseGridMouseActions.AddSelection, b))).ToArray());
+            planningGrid.SetMouseActionBindings(MediaPlanForm.GetBindings(BaseGridMouseActions.NewSelection, settings.NewSelectionButtons)
+                .Concat(MediaPlanForm.GetBindings(BaseGridMouseActions.AddSelection, settings.AddSelectionButtons)).ToArray());
             planningGrid.FullCellColor = settings.FullCellColor;
             planningGrid.FullCellOutlineColor = settings.FullCellOutlineColor;
             planningGrid.EmptyCellColor = settings.EmptyCellColor;
