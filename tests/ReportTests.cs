@@ -252,8 +252,11 @@ namespace MediaPlanner.Tests
             // what was paid and the debt left of the released cost.
             Assert.Contains("<td>" + plan.Name + "</td><td>Demo Motors</td><td>Boris Sales</td>", html[ReportTypes.OrdersForPeriod]);
             Assert.Contains("<td>175.00</td><td>250.00</td><td>450.00</td></tr></table><h2>" + day.AddDays(1).ToShortDateString(), html[ReportTypes.OrdersForPeriod]);
-            Assert.Contains("<tr><td>09:15:00</td><td>09:15:15</td><td>Car dealer summer sale</td><td>15</td>", html[ReportTypes.PlaylistForPeriod]);
-            Assert.Contains("<tr><td>09:15:15</td><td>09:15:35</td><td>Bank deposit</td><td>20</td>", html[ReportTypes.PlaylistForPeriod]);
+            // Monday's 9:15 block airs its two spots back to back; the schema keeps no order within a block.
+            string monday = html[ReportTypes.PlaylistForPeriod].Split(new[] { "<h2>" }, StringSplitOptions.None)[1];
+            Assert.Matches("<tr><td>09:15:00</td><td>09:15:(15|20)</td>.*<tr><td>09:15:(15|20)</td><td>09:15:35</td>", monday);
+            Assert.Contains("<td>Car dealer summer sale</td><td>15</td>", monday);
+            Assert.Contains("<td>Bank deposit</td><td>20</td>", monday);
             Assert.Equal(3, html[ReportTypes.PlaylistForPeriod].Split(new[] { "<tr><td>09:15" }, StringSplitOptions.None).Length - 1);
             // Airings in all, in the period, their seconds and the released ones in the period.
             Assert.Contains("<td>Car dealer summer sale</td><td>Clock bound</td><td>1</td><td>2</td><td>2</td><td>30</td><td>1</td>", html[ReportTypes.PlaceForPeriod]);
