@@ -254,7 +254,7 @@ namespace MediaPlanner.Tests
             Assert.Contains("<td>175.00</td><td>250.00</td><td>450.00</td></tr></table><h2>" + day.AddDays(1).ToShortDateString(), html[ReportTypes.OrdersForPeriod]);
             // Monday's 9:15 block airs its two spots back to back; the schema keeps no order within a block.
             string monday = html[ReportTypes.PlaylistForPeriod].Split(new[] { "<h2>" }, StringSplitOptions.None)[1];
-            Assert.Matches("<tr><td>09:15:00</td><td>09:15:(15|20)</td>.*<tr><td>09:15:(15|20)</td><td>09:15:35</td>", monday);
+            Assert.Matches("<tr><td>09:15:00</td><td>09:15:(15|20)</td>.*<tr><td>09:15:\\1</td><td>09:15:35</td>", monday);
             Assert.Contains("<td>Car dealer summer sale</td><td>15</td>", monday);
             Assert.Contains("<td>Bank deposit</td><td>20</td>", monday);
             Assert.Equal(3, html[ReportTypes.PlaylistForPeriod].Split(new[] { "<tr><td>09:15" }, StringSplitOptions.None).Length - 1);
