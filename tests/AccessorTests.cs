@@ -2,9 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using MediaPlanner.DataAccess;
 using MediaPlanner.ObjectModel;
+using MediaPlanner.Utilities;
 using Xunit;
 
 namespace MediaPlanner.Tests
@@ -129,6 +133,13 @@ namespace MediaPlanner.Tests
             Assert.Equal(2, db.GetCountPositions(copy));
             Assert.Equal("Buy now", db.GetPhonograms(copy).Single().Text);
             Assert.Single(db.Select("SELECT * FROM mp_positions WHERE is_bonus AND mediaplans_id = " + copy.Id).Rows);
+            // A plan whose row is refused is not copied, and nothing is written for it.
+            decimal? cost = read.Cost;
+            read.Cost = 1e16m;
+            Assert.Null(db.CopyMediaPlan(read));
+            read.Cost = cost;
+            Assert.Single(callback.Messages);
+            callback.Messages.Clear();
 
             Covenantee other = NewCovenantee();
             db.MoveMediaPlan(copy, other, db.GetUser(TestEnvironment.ChiefUserId), db.GetSchedule(2));
@@ -414,6 +425,23 @@ namespace MediaPlanner.Tests
                 Assert.False(loaded.MediaPlanStatuses[MediaPlanStatus.Closed]);
                 Assert.Equal("EUR", db.GetSetting<string>("currencyName").Value);
                 Assert.Single(db.Select("SELECT * FROM mp_settings WHERE name = 'currencyName'").Rows);
+
+                // A node value of another type leaves the default; a stored blob of a type that no
+                // setting is made of is not read back, so none is made.
+                using (var stream = new MemoryStream())
+                {
+                    new BinaryFormatter().Serialize(stream, "of another version");
+                    node.Values[@"MediaPlanLocalSettings\fullCellColor"] = Convert.ToBase64String(stream.ToArray());
+                    node.Values[@"MediaPlanLocalSettings\ShortCuts"] = Convert.ToBase64String(stream.ToArray());
+                }
+                loaded = MediaPlannerComponentSettings.Load(db, node);
+                Assert.Equal(loaded.DefaultFullCellColor.ToArgb(), loaded.FullCellColor.ToArgb());
+                Assert.Equal(Enum.GetValues(typeof(ShortCutType)).Length, loaded.ShortCuts.ToArray().Length);
+                string name = Unique("probe");
+                db.UpdateSetting(new Setting<Probe>(-1, name) { Value = new Probe() });
+                Probe.Made = false;
+                Assert.Null(db.GetSetting<Probe>(name).Value);
+                Assert.False(Probe.Made);
             }
             finally
             {
@@ -422,6 +450,55 @@ namespace MediaPlanner.Tests
                 db.UpdateSetting(settings.MinNonRepeatableInterval);
                 settings.Save(db, null);
             }
+        }
+
+        [Serializable]
+        public class Probe
+        {
+            public static bool Made;
+
+            [OnDeserialized]
+            void Deserialized(StreamingContext context)
+            {
+                Made = true;
+            }
+        }
+
+        [Fact]
+        public void AttributesAreEqualByIdNameAndValuesAndHashAlike()
+        {
+            Func<PhonogramAttribute> make = () =>
+            {
+                var attribute = new PhonogramAttribute(4) { Name = "Voice" };
+                attribute.Values.Add(new PhonogramAttributeValue(9, attribute) { Text = "Male" });
+                return attribute;
+            };
+            PhonogramAttribute a = make(), b = make();
+            Assert.True(a == b);
+            Assert.True(a.Values[0] == b.Values[0]);
+            Assert.True(new Dictionary<PhonogramAttribute, int> { { a, 1 } }.ContainsKey(b));
+            Assert.False(null == a);
+            Assert.True((PhonogramAttribute)null == null);
+            b.Values[0].Text = "Female";
+            Assert.False(a == b);
+        }
+
+        [Fact]
+        public void AChangedReferenceEntryIsFoundByItsIdAndTheOldOneIsRemoved()
+        {
+            var set = new ReferenceSet<string>();
+            set.AddParameter("version", 0);
+            set.Add("first");
+            set.Add("second");
+            ReferenceSet<string>.ReferenceItem old = set[0];
+            set.Change(0, "replaced");
+            ReferenceSet<string>.ReferenceItem changed = set[0];
+            Assert.Same(changed, set.GetById(changed.Id));
+            Assert.Null(set.GetById(old.Id));
+            Assert.True(set.IsRemoved(old));
+            Assert.Equal(0, changed["version"]);
+            Assert.True(set.Remove(changed));
+            Assert.Equal(new[] { "second" }, set.Items);
         }
 
         [Fact]

@@ -281,6 +281,50 @@ namespace MediaPlanner.Tests
                 grid.SelectRow(2);
                 grid.Rows[0].Selected = true;
                 Assert.Equal(0, grid.GetFirstSelectedRowIndex());
+
+                // A cloned column tells of its own header's filter once.
+                var clone = (DataGridViewTextBoxColumnEx)column.Clone();
+                int cloneUsed = 0;
+                clone.FilterUsed += delegate { cloneUsed++; };
+                typeof(DataGridViewHeaderCellEx).GetMethod("SetFilter", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(clone.HeaderCell, new object[] { "Beta" });
+                Assert.Equal(1, cloneUsed);
+            }
+        }
+
+        [Fact]
+        public void DataGridViewFilterAddsTypedCriteriaToTheFilterTheSourceHad()
+        {
+            using (var form = new Form())
+            {
+                var table = new DataTable();
+                table.Columns.Add("Air date", typeof(DateTime));
+                table.Columns.Add("Kind", typeof(string));
+                table.Rows.Add(new DateTime(2027, 3, 1), "Ad");
+                table.Rows.Add(new DateTime(2027, 3, 2), "Ad");
+                table.Rows.Add(new DateTime(2027, 3, 1), "News");
+                table.Rows.Add(new DateTime(2027, 3, 1), "Show");
+                table.DefaultView.RowFilter = "Kind = 'Ad' OR Kind = 'News'";
+                var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AutoGenerateColumns = false };
+                foreach (DataColumn column in table.Columns)
+                    grid.Columns.Add(new DataGridViewTextBoxColumn { Name = column.ColumnName, DataPropertyName = column.ColumnName,
+                        SortMode = DataGridViewColumnSortMode.NotSortable });
+                grid.Columns["Air date"].DefaultCellStyle.Format = "dd.MM.yyyy";
+                form.Controls.Add(grid);
+                grid.DataSource = table;
+                form.Show();
+                var filter = new DataGridViewFilter { Grid = grid };
+
+                // Before any criteria are accepted, a refresh leaves the source's own filter.
+                filter.RefreshFilter();
+                Assert.Equal("Kind = 'Ad' OR Kind = 'News'", table.DefaultView.RowFilter);
+
+                filter.NextMode();
+                var criteria = (DataTable)typeof(DataGridViewFilter).GetField("filterTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(filter);
+                criteria.Rows[0]["Air date"] = "01.03.2027";
+                filter.NextMode();
+                Assert.Equal(DataGridViewFilter.Mode.Filtered, filter.FilterMode);
+                Assert.Equal(new[] { "Ad", "News" }, table.DefaultView.Cast<DataRowView>().Select(r => (string)r["Kind"]));
             }
         }
 

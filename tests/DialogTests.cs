@@ -172,6 +172,27 @@ namespace MediaPlanner.Tests
             Assert.Equal(40, account.Amount);
             Assert.Equal(db.GetOrganizations(covenantee)[0].Id, account.Organization.Id);
             Assert.Null(account.Mediaplan);
+
+            // An opened bill shows its own organization, and a change of it is logged.
+            Organization first = account.Organization;
+            db.AddOrganization(new Organization { Name = "Second payer", Covenantee = covenantee });
+            account.Organization = db.GetOrganizations(covenantee).Single(o => o.Name == "Second payer");
+            db.UpdateAccount(account);
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bill-log-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            control.Settings.LogbookEnableCheck = true;
+            control.Settings.LogbookPath = folder;
+            using (var form = new BillForm(control, account.Id, control))
+            {
+                form.Show();
+                var organizations = Get<ComboBox>(form, "organizationComboBox");
+                Assert.Equal(account.Organization.Id, organizations.SelectedValue);
+                organizations.SelectedValue = first.Id;
+                Click(form, "createButton_Click");
+            }
+            control.Settings.LogbookEnableCheck = false;
+            Assert.Equal(first.Id, db.GetAccounts(covenantee).Single().Organization.Id);
+            Assert.Contains("PrevState: Second payer, AfterState: " + first.Name, System.IO.File.ReadAllText(System.IO.Directory.GetFiles(folder)[0]));
         }
 
         [Fact]

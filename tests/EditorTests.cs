@@ -260,6 +260,13 @@ namespace MediaPlanner.Tests
             PlaceAt(form, Row(View(form), "10:15"), 0);
             var buttons = Field<Dictionary<MediaPlanStatus, IProgressButton>>(form, "statusButtons");
 
+            // The button of the status just set, once confirmed, returns to the status the plan had.
+            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
+            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
+            Assert.Equal(MediaPlanStatus.None, plan.Status);
+            Assert.Equal(ProgressStatus.Current, buttons[MediaPlanStatus.None].Status);
+            Assert.Equal(ProgressStatus.Awaiting, buttons[MediaPlanStatus.Agreed].Status);
+
             Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
             Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.ToAir], EventArgs.Empty), "Yes");
             Assert.Equal(ProgressStatus.Current, buttons[MediaPlanStatus.ToAir].Status);
@@ -309,6 +316,11 @@ namespace MediaPlanner.Tests
 
             Call(form, "planningGrid_PerformingClickAction", grid,
                 new ClickActionEventArgs(SpecialClickActions.SetReleasedPhonograms, new CellLocation(row, 2)));
+            // A change of the settings gives the detail panels their click bindings anew, not twice.
+            var details = Field<MediaPlanCellDetailsControl>(form, "currentCellDetails");
+            int bindings = details.ClickActionBindings.Count;
+            Call(form, "Settings_Changed", null, EventArgs.Empty);
+            Assert.Equal(bindings, details.ClickActionBindings.Count);
             Click(form, "okButton_Click");
 
             Position stored = Stored(plan).Single();
@@ -407,6 +419,20 @@ namespace MediaPlanner.Tests
             PlaceAt(form, row, 2);
             Call(form, "SpotsPaste", GridBlocksXmlFormat.AppendType.Rewrite);
             Assert.Equal(new short[] { 1 }, view.GetTrailerItems(view.GetBlock(2, row)).Select(i => i.Value.PlanNumber));
+
+            // Cells copied apart are pasted as far apart; with no active cell nothing is pasted.
+            Grid(form).Selection.Add(new CellLocation(row, 0), new CellLocation(row, 0));
+            Grid(form).Selection.Add(new CellLocation(row, 2), new CellLocation(row, 2));
+            Call(form, "SpotsCopy");
+            Grid(form).Selection.Clear();
+            Grid(form).ActiveCell = new CellLocation(row, 1);
+            Call(form, "SpotsPaste", GridBlocksXmlFormat.AppendType.Append);
+            Assert.Equal(3, view.GetTrailerItems(view.GetBlock(1, row)).Count);
+            Assert.Single(view.GetTrailerItems(view.GetBlock(2, row)));
+            Assert.Single(view.GetTrailerItems(view.GetBlock(3, row)));
+            Grid(form).ActiveCell = CellLocation.Empty;
+            Call(form, "SpotsPaste", GridBlocksXmlFormat.AppendType.Append);
+            Assert.Single(view.GetTrailerItems(view.GetBlock(3, row)));
             form.Close();
         }
 
@@ -559,6 +585,24 @@ namespace MediaPlanner.Tests
         }
 
         [Fact]
+        public void StoredSpotsLoadedWithThePeriodAreWhatRejectChangesReturnsTo()
+        {
+            MediaPlan plan = NewPlan();
+            using (var view = new MediaGridView(control.GetMediaGrid(plan.Schedule), plan, null, Monday, Monday.AddDays(6)))
+            {
+                view.AddTrailer(Row(view, "10:15"), 0, plan.NumberPhonogramsMap[1], TrailerPlacementMethod.ClockBound, false);
+                view.SaveChanges();
+            }
+            MediaPlannerControl other = TestEnvironment.CreateControl(TestEnvironment.ChiefUserId);
+            MediaPlan read = other.DataAccessor.GetMediaPlan(plan.Id);
+            using (var view = new MediaGridView(other.GetMediaGrid(read.Schedule), read, null, Monday, Monday.AddDays(6)))
+            {
+                view.RejectChanges();
+                Assert.Single(view.GetTrailerItems(view.GetBlock(0, Row(view, "10:15"))));
+            }
+        }
+
+        [Fact]
         public void MakeVersionCopiesTheManagerVersionOverTheFormalOne()
         {
             MediaPlan plan = NewPlan();
@@ -622,6 +666,39 @@ namespace MediaPlanner.Tests
             { Value = 20, Enabled = true };
             Assert.Equal(38.25m, Price(TariffScaleType.PerSecond, TrailerPlacementMethod.FirstInBlock, 30, firstPlace));
             Assert.Equal(31.875m, Price(TariffScaleType.PerSecond, TrailerPlacementMethod.LastInBlock, 30, firstPlace));
+            firstPlace.Enabled = false;
+            Assert.Equal(31.875m, Price(TariffScaleType.PerSecond, TrailerPlacementMethod.FirstInBlock, 30, firstPlace));
+
+            // Steps of one length sort as equal.
+            var step = new StepTariffingItem { MinDuration = 0, MaxDuration = 15 };
+            Assert.Equal(0, new StepTariffingItemComparer(StepTariffingItemComparer.SortType.byMinDuration).Compare(step, step.CreateCopy()));
+        }
+
+        [Fact]
+        public void DiscountsSwitchedOnAfterTheTotalsPriceTheSurchargesAndBonusesCountOnce()
+        {
+            MediaPlan plan = NewPlan();
+            var tariffication = new Tariffication(control);
+            tariffication.SetupTariffScale(plan.TariffScale);
+            plan.TariffScale.Type = TariffScaleType.PerSecond;
+            plan.TariffScale.MaxDiscountPercent = 30;
+            using (var view = new MediaGridView(control.GetMediaGrid(plan.Schedule), plan, null, Monday, Monday.AddDays(6)))
+            {
+                view.AddTrailer(Row(view, "10:15"), 0, plan.NumberPhonogramsMap[1], TrailerPlacementMethod.FirstInBlock, false);
+                view.AddTrailer(Row(view, "10:45"), 0, plan.NumberPhonogramsMap[1], TrailerPlacementMethod.ClockBound, true);
+                tariffication.MediaGridView = view;
+                var discounts = tariffication.GetUsedDiscounts(plan);
+                discounts.Add(new UsedDiscount(new DiscountValue { Name = "First place", Type = new DiscountType((int)SpecialDiscounts.FirstPlace) })
+                    { Value = 20, Enabled = true });
+                tariffication.Discounts = discounts;
+                Assert.Equal(37.50m, tariffication.GetCost(false));
+                tariffication.UseDiscounts = true;
+                Assert.Equal(38.25m, tariffication.GetCost(false));
+                Assert.Equal(2, tariffication.GetCount(true));
+                Assert.Equal(1, tariffication.GetCount(false));
+                Assert.Equal(1, tariffication.GetBonusCount());
+                view.RejectChanges();
+            }
         }
 
         #endregion

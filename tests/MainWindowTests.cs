@@ -261,6 +261,35 @@ namespace MediaPlanner.Tests
             object made = false;
             WithDialogs(() => made = Call(sales, "MakeMediaPlanForm", fresh), Answer(DialogResult.OK));
             Assert.Null(made);
+            // A new plan of a covenantee with no manager is another's plan.
+            var unmanaged = (MediaPlanForm)Call(control, "MakeMediaPlanForm", new MediaPlan(db) { Covenantee = new Covenantee { Name = Unique("Cov") } });
+            Assert.False(F<bool>(unmanaged, "viewonlyFlag"));
+            unmanaged.Dispose();
+        }
+
+        [Fact]
+        public void TheStateTimerReleasesExpiredReservations()
+        {
+            Covenantee covenantee = NewCovenantee();
+            MediaPlan unstarted = NewPlan(covenantee), noPrevious = NewPlan(covenantee), expired = NewPlan(covenantee);
+            unstarted.ReservTerm = 24;
+            noPrevious.ReservTerm = expired.ReservTerm = 1;
+            noPrevious.ReservDateFrom = expired.ReservDateFrom = DateTime.Now.AddDays(-1);
+            expired.PrevStatus = MediaPlanStatus.Agreed;
+            foreach (MediaPlan plan in new[] { unstarted, noPrevious, expired })
+            {
+                plan.Status = MediaPlanStatus.Reserved;
+                db.UpdateMediaPlan(plan);
+            }
+            Handler("UpdateMediaplanStates_TimerTick");
+            db.ClearMediaPlanCache();
+            Assert.Equal(24, db.GetMediaPlan(unstarted.Id).ReservTerm);
+            MediaPlan read = db.GetMediaPlan(noPrevious.Id);
+            Assert.Equal(MediaPlanStatus.Reserved, read.Status);
+            Assert.Null(read.ReservDateFrom);
+            read = db.GetMediaPlan(expired.Id);
+            Assert.Equal(MediaPlanStatus.Agreed, read.Status);
+            Assert.Null(read.PrevStatus);
         }
 
         [Fact]

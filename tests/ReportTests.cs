@@ -261,6 +261,13 @@ namespace MediaPlanner.Tests
             // Airings in all, in the period, their seconds and the released ones in the period.
             Assert.Contains("<td>Car dealer summer sale</td><td>Clock bound</td><td>1</td><td>2</td><td>2</td><td>30</td><td>1</td>", html[ReportTypes.PlaceForPeriod]);
             Assert.Contains("<td>Bank deposit</td><td>Clock bound</td><td>2</td><td>2</td><td>1</td><td>20</td><td>0</td>", html[ReportTypes.PlaceForPeriod]);
+
+            // With no schedule chosen, the error is reported and no report is made.
+            var callback = new RecordingCallback();
+            var reporting = TestEnvironment.CreateControl(TestEnvironment.SalesUserId, callback);
+            Assert.Null(Run(reporting, ReportTypes.PlaceForPeriod, new ExtendedReport(reporting, ReportTypes.PlaceForPeriod), "acceptButton",
+                f => Find<ComboBox>(f, "SchedulesList").SelectedIndex = -1));
+            Assert.Contains(callback.Messages, m => m.StartsWith("Error: "));
         }
 
         class Params : IReportParams

@@ -37,6 +37,12 @@ namespace MediaPlanner.Tests
             copy.CallEvent();
             Assert.Equal(0, calls);
             Assert.True(copy.ShortcutByCode(shortcut) && copy.ShortcutByType(shortcut));
+
+            // A shortcut made plain calls its handlers once.
+            var plain = new MpShortcut();
+            plain.OnCallEvent += delegate { calls++; };
+            plain.CallEvent();
+            Assert.Equal(1, calls);
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace MediaPlanner
       Filtered = 2
     }
 
-    #region Fields (13)
+    #region Fields (14)
 
     string originalFilter = "";
     DataGridView grid;
@@ -68,6 +68,7 @@ namespace MediaPlanner
     System.Windows.Forms.DataGridViewSelectionMode originalSelectionMode;
     string newFilter;
     bool inProgress;
+    List<SortedDictionary<string, object>> gridValues;
 
     #endregion Fields
 
@@ -168,7 +169,7 @@ namespace MediaPlanner
 
       // Read before the columns are cleared and the grid is rebound, because the drop-down values
       // come from the rows currently shown.
-      List<SortedDictionary<string, bool>> gridValues = FormGridData();
+      gridValues = FormGridData();
 
       ((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
       grid.SuspendLayout();
@@ -236,22 +237,22 @@ namespace MediaPlanner
       filterTable.Rows.Add(row);
     }
 
-    private List<SortedDictionary<string, bool>> FormGridData()
+    private List<SortedDictionary<string, object>> FormGridData()
     {
-      List<SortedDictionary<string, bool>> table = new List<SortedDictionary<string, bool>>();
+      List<SortedDictionary<string, object>> table = new List<SortedDictionary<string, object>>();
       foreach (DataGridViewColumn column in originalColumns)
       {
-        SortedDictionary<string, bool> list = new SortedDictionary<string, bool>();
+        SortedDictionary<string, object> list = new SortedDictionary<string, object>();
         // Hidden columns get an empty list, so their drop-downs offer only the blank item.
         if (column.Visible)
         {
           foreach (DataGridViewRow r in this.grid.Rows)
           {
-            // Keys are formatted values, so the criterion matches the text shown rather than the
-            // raw value; duplicates collapse and the SortedDictionary orders them ordinally by the
-            // current culture comparer.
+            // Keys are the formatted values shown in the drop-down, each with its raw value, which
+            // AcceptFilter compares with the typed column; duplicates collapse and the
+            // SortedDictionary orders them ordinally by the current culture comparer.
             string s = Convert.ToString(r.Cells[column.Name].FormattedValue);
-            list[s] = true;
+            list[s] = r.Cells[column.Name].Value;
           }
         }
         table.Add(list);
@@ -344,21 +345,31 @@ namespace MediaPlanner
       grid.Columns.AddRange(originalColumns);
       grid.SelectionMode = originalSelectionMode;
 
-      // New criteria are ANDed onto whatever filter the source already had.
-      StringBuilder filter = new StringBuilder(this.dataSource.Filter ?? "");
+      // New criteria are ANDed onto whatever filter the source already had, which is put in
+      // parentheses first so that an OR in it does not bind to the new criteria.
+      string sourceFilter = this.dataSource.Filter ?? "";
+      StringBuilder filter = new StringBuilder(sourceFilter);
       DataRow row = temp.Rows[0];
       foreach (DataColumn column in temp.Columns)
       {
         string value = Convert.ToString(row[column]);
         if (!string.IsNullOrEmpty(value))
         {
+          // The text chosen is the formatted one; the column is compared with its raw value.
+          int index = Array.FindIndex(originalColumns, c => c.DataPropertyName == column.ColumnName);
+          object raw;
+          if (index >= 0 && gridValues[index].TryGetValue(value, out raw) && raw != null)
+            value = Convert.ToString(raw);
           if (filter.Length > 0)
           {
+            if (filter.Length == sourceFilter.Length)
+              filter.Insert(0, "(").Append(")");
             filter.Append(" AND ");
           }
-          // The filter uses the property name with the value quoted as a string, e.g. Hour = '12';
-          // single quotes are doubled so a value like O'Neil does not end the literal.
-          filter.Append(column.ColumnName);
+          // The filter uses the property name in brackets with the value quoted as a string, e.g.
+          // [Hour] = '12'; a bracket in the name is escaped, and single quotes are doubled so a
+          // value like O'Neil does not end the literal.
+          filter.Append("[" + column.ColumnName.Replace("\\", "\\\\").Replace("]", "\\]") + "]");
           filter.Append(" = '");
           filter.Append(value.Replace("'", "''"));
           filter.Append("'");
@@ -406,8 +417,11 @@ namespace MediaPlanner
       Initialize();
       // Setting Filter raises ListChanged again; the flag stops that from recursing back into
       // here.
+      // Before any filter was accepted there is none of this component's to apply, and the
+      // source keeps its own.
       inProgress = true;
-      this.dataSource.Filter = newFilter;
+      if (newFilter != null)
+        this.dataSource.Filter = newFilter;
       inProgress = false;
     }
 

@@ -26,7 +26,9 @@ namespace MediaPlanner
 		/// </summary>
 		/// <param name="first">First date to load</param>
 		/// <param name="last">Last date to load</param>
-		private List<GridBlockList> GetAllGridBlockLists(DateTime first, DateTime last)
+		/// <param name="loaded">Receives the lists loaded here, whose blocks accept their changes
+		/// once their phonograms are placed</param>
+		private List<GridBlockList> GetAllGridBlockLists(DateTime first, DateTime last, List<GridBlockList> loaded)
 		{
 			// Each day gets a list. A day already cached is returned with an extra reference, and
 			// a newly loaded day is returned with none added. Callers release lists through their
@@ -41,10 +43,7 @@ namespace MediaPlanner
 					GridBlockList curListNew = new GridBlockList(LoadGridBlocks(curDate), curDate);
 
 					ret.Add(curListNew);
-
-					// Accept all loaded changes, so we can work with this block later.
-					foreach (GridBlock curBlock in curListNew)
-						curBlock.AcceptChanges();
+					loaded.Add(curListNew);
 
 					// The list is cached before any phonograms are placed. Later lookups by date
 					// therefore see this instance, which LoadPhonograms fills next.
@@ -67,7 +66,14 @@ namespace MediaPlanner
 			ClearCache(false);
 
 			// Fill the loaded lists with phonograms
-			LoadPhonograms(first, last, GetAllGridBlockLists(first, last));
+			List<GridBlockList> loaded = new List<GridBlockList>();
+			LoadPhonograms(first, last, GetAllGridBlockLists(first, last, loaded));
+
+			// Accept all loaded changes, so the placements just loaded are what RejectChanges
+			// returns to.
+			foreach (GridBlockList list in loaded)
+				foreach (GridBlock curBlock in list)
+					curBlock.AcceptChanges();
 
 			ClearCache(false);
 			// The grid block tables are cached per grid day only for the span of one load.
@@ -120,7 +126,9 @@ namespace MediaPlanner
 			// TickCount is in milliseconds and caheLife is 10000, so the caches expire after ten
 			// seconds. For example, a cache made at tick 5000 is cleared on the first call after
 			// tick 15000.
-			if (force || time - cacheCreationTime > caheLife)
+			// The tick count wraps after about 25 days; the difference is taken in int, so it stays
+			// the time passed across the wrap.
+			if (force || unchecked((int)(time - cacheCreationTime)) > caheLife)
 			{
 				mediaplansCache.Clear();
 				externalPhonogramsCache.Clear();

@@ -1281,9 +1281,12 @@ namespace MediaPlanner
                     {
                         setting.Value = (T)bf.Deserialize(str);
                     }
-                    catch (SerializationException)
+                    catch (Exception exc) when (exc is SerializationException || exc is InvalidCastException)
                     {
-                        setting.Value = default(T);
+                        // A corrupt value, or one of another type, leaves the default as an empty one does.
+                        object val;
+                        if (MediaPlannerComponentSettings.defaultSettingsValues.TryGetValue(setting.Name, out val))
+                            setting.Value = (T)val;
                     }
 
                 }

@@ -340,10 +340,10 @@ namespace MediaPlanner
 
         public void MoveMediaPlanDialog(MediaPlan mediaPlan)
         {
-            MoveMediaPlanForm dlg = new MoveMediaPlanForm(component, mediaPlan);
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (MoveMediaPlanForm dlg = new MoveMediaPlanForm(component, mediaPlan))
             {
-                MoveMediaPlan(mediaPlan, dlg.Covenantee, dlg.User, dlg.Schedule);
+                if (dlg.ShowDialog() == DialogResult.OK)
+                    MoveMediaPlan(mediaPlan, dlg.Covenantee, dlg.User, dlg.Schedule);
             }
         }
 
@@ -490,8 +490,8 @@ namespace MediaPlanner
 
         private void releaseControlMenuItem_Click(object sender, EventArgs e)
         {
-            ReleasedForm releaseControlForm = new ReleasedForm(component);
-            releaseControlForm.ShowDialog();
+            using (ReleasedForm releaseControlForm = new ReleasedForm(component))
+                releaseControlForm.ShowDialog();
         }
 
         /// <summary>
@@ -575,7 +575,7 @@ namespace MediaPlanner
             foreach (MediaPlan mediaPlan in mediaPlans)
             {
                 if (mediaPlan == null) continue;
-                if (mediaPlan.ReservTerm == null && mediaPlan.ReservDateFrom == null) continue;
+                if (mediaPlan.ReservTerm == null || mediaPlan.ReservDateFrom == null) continue;
 
                 DateTime date = (DateTime)mediaPlan.ReservDateFrom;
                 date = date.AddHours(Convert.ToDouble(mediaPlan.ReservTerm));
@@ -597,14 +597,15 @@ namespace MediaPlanner
                     mediaGridView.SaveChanges();
                 }
 
-                // The log entry is written before the fields are reset, because PrevStatus.Value
-                // is read here. Once PrevStatus is set to null below, it cannot be read again.
-                component.WriteLog(mediaPlan.Id.ToString(), string.Format("№{0}, {1}", mediaPlan.Name, mediaPlan.Status), mediaPlan.PrevStatus.Value.ToString(), Actions.UnReserv);
+                // The log entry is written before the fields are reset, because PrevStatus is read
+                // here (empty when no previous status was kept). Once PrevStatus is set to null
+                // below, it cannot be read again.
+                component.WriteLog(mediaPlan.Id.ToString(), string.Format("№{0}, {1}", mediaPlan.Name, mediaPlan.Status), Convert.ToString(mediaPlan.PrevStatus), Actions.UnReserv);
 
                 // All reservation fields are cleared together so that the next tick passes this
                 // plan by. If they were left set, the same plan would be released and logged on
-                // every tick.
-                mediaPlan.Status = (MediaPlanStatus)mediaPlan.PrevStatus;
+                // every tick. A plan with no previous status keeps its status.
+                mediaPlan.Status = mediaPlan.PrevStatus ?? mediaPlan.Status;
                 mediaPlan.ReservTerm = null;
                 mediaPlan.ReservDateFrom = null;
                 mediaPlan.PrevStatus = null;
@@ -630,17 +631,20 @@ namespace MediaPlanner
             
             if (DialogResult.OK != dlg.ShowDialog())
             {
+                dlg.Dispose();
                 return;
             }
 
             if (dlg.ArrangeType == PhonogramArrangeType.DoNothig)
             {
+                dlg.Dispose();
                 return;
             }
 
             Schedule schedule = dlg.CurrentSchedule;
             if (schedule == null)
             {
+                dlg.Dispose();
                 SendMessage(PluginMessageType.Error, "Schedule is not selected");
                 return;
             }
@@ -662,6 +666,7 @@ namespace MediaPlanner
             // handler replaces UserObject with the list of error strings, which is read after the
             // dialog closes.
             progressDlg.UserObject = new KeyValuePair<PhonogramArrangeType, List<MediaPlan>>(dlg.ArrangeType, mediaPlans);
+            dlg.Dispose();
             progressDlg.OnUpdateStep += new Progress.UpdateStep(progressDlg_OnUpdateStep);
 
             progressDlg.ShowDialog();
@@ -669,6 +674,7 @@ namespace MediaPlanner
             // The cast assumes the step handler has already replaced UserObject with the error
             // list.
             List<string> res = (List<string>)progressDlg.UserObject;
+            progressDlg.Dispose();
 
             foreach (string s in res)
             {

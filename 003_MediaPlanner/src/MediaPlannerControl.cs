@@ -431,7 +431,7 @@ namespace MediaPlanner
             // the plan has no user yet.
             if (mediaPlan.IsNew())
             {
-                if (mediaPlan.Covenantee.ResponsibleManager.Id == component.GetCurrentUser().Id)
+                if (mediaPlan.Covenantee.ResponsibleManager != null && mediaPlan.Covenantee.ResponsibleManager.Id == component.GetCurrentUser().Id)
                 {
                     if (component.CheckPermission(Permissions.ModifyVersion0OwnMediaPlan))
                     {
@@ -557,8 +557,8 @@ namespace MediaPlanner
                     Properties.Resources.Str_Error, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            CloseDayForm form = new CloseDayForm(component);
-            form.ShowDialog();
+            using (CloseDayForm form = new CloseDayForm(component))
+                form.ShowDialog();
         }
 
         #region Trailers

@@ -58,7 +58,9 @@ namespace MediaPlanner
 			{
 				if (useDiscounts == value) return;
 				useDiscounts = value;
-				actual = false;
+				// The cached day totals hold the special placement surcharges or lack them, so
+				// they are computed again.
+				DiscardGrid();
 			}
 		}
 
@@ -328,29 +330,29 @@ namespace MediaPlanner
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.FirstPlace];
 							// Placement values are added as a surcharge, not subtracted: a 20 on a
 							// 1000 placement gives 1200. They apply on top of the tariff before
-							// the plan-wide discount in ApplyDiscounts.
-							decimal discount = phonogramTateCost*sud.Value/100;
+							// the plan-wide discount in ApplyDiscounts; a disabled one adds nothing.
+							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
 							phonogramTateCost += discount;
 						}
 						if (phonogramRelease.PlacementMethod == TrailerPlacementMethod.SecondInBlock &&
 							SpecialUsedDiscounts.ContainsKey(SpecialDiscounts.SecondPlace))
 						{
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.SecondPlace];
-							decimal discount = phonogramTateCost*sud.Value/100;
+							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
 							phonogramTateCost += discount;
 						}
 						if (phonogramRelease.PlacementMethod == TrailerPlacementMethod.ThirdInBlock &&
 							SpecialUsedDiscounts.ContainsKey(SpecialDiscounts.ThirdPlace))
 						{
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.ThirdPlace];
-							decimal discount = phonogramTateCost*sud.Value/100;
+							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
 							phonogramTateCost += discount;
 						}
 						if (phonogramRelease.PlacementMethod == TrailerPlacementMethod.LastInBlock &&
 							SpecialUsedDiscounts.ContainsKey(SpecialDiscounts.LastPlace))
 						{
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.LastPlace];
-							decimal discount = phonogramTateCost*sud.Value/100;
+							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
 							phonogramTateCost += discount;
 						}
 					}
@@ -413,9 +415,9 @@ namespace MediaPlanner
 		public int GetCount(bool includeBonuses)
 		{
 			Ensure();
-			// bonusCount is already included in phonogramsCount, so this adds bonuses twice and
-			// GetBonusCount returns bonusCount.
-			return (includeBonuses)? bonusCount + phonogramsCount: phonogramsCount;
+			// bonusCount is already included in phonogramsCount, so it is taken off without the
+			// bonuses, and GetBonusCount returns bonusCount.
+			return (includeBonuses)? phonogramsCount: phonogramsCount - bonusCount;
 		}
 
 		public int GetBonusCount()

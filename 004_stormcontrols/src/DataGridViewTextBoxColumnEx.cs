@@ -93,6 +93,9 @@ namespace storm.controls
             // to be copied by hand; it is set directly on the field, so FilterChanged is not
             // raised on the clone.
             cloned.filterType = filterType;
+            // The base clone puts in a clone of the header cell, whose FilterUsed the clone hooks
+            // as its constructor does.
+            ((DataGridViewHeaderCellEx)cloned.HeaderCell).FilterUsed += new EventHandler(cloned.DataGridViewTextBoxColumnEx_FilterUsed);
 
             return cloned;
         }

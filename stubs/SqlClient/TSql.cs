@@ -21,6 +21,9 @@ namespace System.Data.SqlClient
 		static readonly Regex UpdateFromJoin = new Regex(
 			@"^\s*update\s+(\w+)\s+set\s+(.*?)\s+from\s+(\w+)\s+(?:as\s+)?\1\s+join\s+(\w+)\s+(?:as\s+)?(\w+)\s+on\s+(.*)$", Options);
 
+		// "@@identity", the last identity of the session -> "lastval()"
+		static readonly Regex Identity = new Regex(@"@@identity\b", RegexOptions.IgnoreCase);
+
 		// a number glued to the next keyword, "= 5and x" -> "= 5 and x"
 		static readonly Regex GluedNumber = new Regex(@"\b(\d+)(and|or)\b", RegexOptions.IgnoreCase);
 
@@ -44,6 +47,7 @@ namespace System.Data.SqlClient
 					" from " + m.Groups[4].Value + " " + m.Groups[5].Value + " where " + m.Groups[6].Value;
 			}
 
+			sql = Identity.Replace(sql, "lastval()");
 			return GluedNumber.Replace(sql, "$1 $2");
 		}
 	}

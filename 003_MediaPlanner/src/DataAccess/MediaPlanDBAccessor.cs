@@ -960,12 +960,15 @@ namespace MediaPlanner.DataAccess
 				{
 					try
 					{
+						// Other users of the database can write these bytes, so only the types that
+						// settings are made of may be read back.
 						BinaryFormatter fmt = new BinaryFormatter();
+						fmt.Binder = new SettingTypesBinder();
 						value.Value = (T)fmt.Deserialize(ms);
 					}
 					catch (SerializationException)
 					{
-						// If unable to deserialize the data
+						// If unable to deserialize the data, or it names another type
 						value.Value = default(T);
 					}
 					catch (Exception exc)
@@ -976,6 +979,33 @@ namespace MediaPlanner.DataAccess
 				}				
 			}
 			return value;
+		}
+
+		/// <summary>
+		/// Binds the types of a stored setting: primitives, strings, dates, enums, arrays and generic
+		/// types of these, and the types of the plug-in's own assemblies. Any other type is refused.
+		/// </summary>
+		sealed class SettingTypesBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName, true);
+				if (!IsSettingType(type))
+					throw new SerializationException("A setting cannot hold the type " + type.FullName);
+				return type;
+			}
+
+			static bool IsSettingType(Type type)
+			{
+				if (type.IsArray)
+					return IsSettingType(type.GetElementType());
+				if (type.IsGenericType && !Array.TrueForAll(type.GetGenericArguments(), IsSettingType))
+					return false;
+				return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime) ||
+					type.Assembly == typeof(MediaPlanDBAccessor).Assembly ||
+					type.Assembly == typeof(MediaPlanner.Utilities.LogbookAction).Assembly ||
+					type.Assembly == typeof(storm.controls.ImmutableList<>).Assembly;
+			}
 		}
 		#region Report templates
 		public int AddReportTemplate(ReportTemplate rt, ReportApplication rapp)
@@ -1781,9 +1811,8 @@ namespace MediaPlanner.DataAccess
 					dbConnection.Open();
 				transaction = dbConnection.BeginTransaction();
 				ExecuteQuery(queryText, transaction, parameters);
-				// The identity is read inside the same transaction as the insert. IDENT_CURRENT is
-				// per table, not per session, so another client inserting into the same table at
-				// the same moment can make this return that client's id.
+				// The identity is read inside the same transaction and session as the insert, so
+				// another client inserting into the same table cannot change it.
 				int result = GetLastIdentity(tableName, transaction);
 				transaction.Commit();
 				return result;
@@ -1801,7 +1830,7 @@ namespace MediaPlanner.DataAccess
 					exc.Message, exc.StackTrace, queryText, sParams);
 				component.CallbackTable.SendMessage(LogErrorMessage, message);
 				// A failed insert returns 0 rather than throwing, so callers must treat 0 as "not
-				// inserted". CopyMediaPlan, for one, goes on using whatever id comes back.
+				// inserted".
 				return 0;
 			}
 			finally
@@ -1933,7 +1962,7 @@ namespace MediaPlanner.DataAccess
 
 		int GetLastIdentity(string tableName, SqlTransaction transaction)
 		{
-			string identQuery = string.Format("select IDENT_CURRENT('{0}')", tableName);
+			string identQuery = "select @@IDENTITY";
 			using (SqlCommand command = new SqlCommand(identQuery, dbConnection))
 			{
 				command.Transaction = transaction;
@@ -2177,7 +2206,8 @@ namespace MediaPlanner.DataAccess
 		/// <summary>
 		/// The new plan starts as "Untitled" with status None. Phonograms are copied with the new
 		/// plan id, and positions only from version 0. Each row is its own transaction, so a
-		/// failure part way leaves a partial copy.
+		/// failure part way leaves a partial copy; when the plan itself is not inserted, nothing is
+		/// copied and null comes back.
 		/// </summary>
 		public MediaPlan CopyMediaPlan(MediaPlan mediaPlan)
 		{
@@ -2197,6 +2227,8 @@ namespace MediaPlanner.DataAccess
 			parameters["reserv_from"] = mediaPlan.ReservDateFrom;
 			parameters["prev_status"] = mediaPlan.PrevStatus;
 			int newId = ExecuteInsertQuery(MediaPlansTable, parameters);
+			if (newId == 0)
+				return null;
 			
 			// Copy trailers
 			DataTable table = Select(string.Format(

@@ -123,7 +123,9 @@ namespace MediaPlanner.Forms
 					covenanteeComboBox.SelectedItem = account.Covenantee;
 					covenanteeComboBox_SelectedIndexChanged(null, null);
 					organizationComboBox.SelectedItem = account.Organization;
-					mediaPlanComboBox.SelectedItem = account.Mediaplan;
+					// An invoice with no plan keeps the placeholder selected.
+					if (account.Mediaplan != null)
+						mediaPlanComboBox.SelectedItem = account.Mediaplan;
 					mediaPlanComboBox_SelectedIndexChanged(null, null);
 				}
 				catch
@@ -195,8 +197,9 @@ namespace MediaPlanner.Forms
 			mediaPlans.Insert(0, nothing);
 			mediaPlanComboBox.DataSource = mediaPlans;
 			// This handler runs when DataSource is assigned in the constructor, while account is
-			// still null. Later selections write the covenantee straight into account.
-			if (account != null)
+			// still null. Later selections write the covenantee straight into a new account; a
+			// stored one keeps its own until it is saved, so the change can be logged.
+			if (account != null && account.Id == -1)
 				account.Covenantee = currentCovenantee;
 		}
 
@@ -329,7 +332,8 @@ namespace MediaPlanner.Forms
 			try
 			{
 				rentAmount = Decimal.Parse(rentAmountTextBox.Text);
-				middleAmount = rentAmount / rentCount;
+				// A count of zero gives an average of 0 instead of dividing.
+				middleAmount = rentCount == 0 ? 0 : rentAmount / rentCount;
 				midlePricetextBox.Text = middleAmount.ToString("N2");
 			}
 			catch
@@ -488,8 +492,9 @@ namespace MediaPlanner.Forms
 		private void organizationComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			Organization currentOrganization = (Organization)organizationComboBox.SelectedItem;
-			// This handler also runs during binding, before account exists.
-			if (account != null)
+			// This handler also runs during binding, before account exists, and when the covenantee
+			// of a stored account is selected; that account keeps its own until it is saved.
+			if (account != null && account.Id == -1)
 				account.Organization = currentOrganization;
 		}
 

@@ -46,13 +46,17 @@ namespace MediaPlanner.Forms
 			clickBindings.AddRange(GetBindings(SpecialClickActions.SetNotReleasedPhonograms, component.Settings.SetPhonogramNotReleasedClick));
 			planningGrid.SetClickActionBindings(clickBindings.ToArray());
 
-			// Detail panels get the same actions as the grid except AddTrailer.
+			// Detail panels get the same actions as the grid except AddTrailer, in place of the ones
+			// they had.
 			clickBindings = new List<ClickActionBinding>();
 			clickBindings.AddRange(GetBindings(BaseGridClickActions.ShowContextMenu, component.Settings.ContextMenuButtons));
 			clickBindings.AddRange(GetBindings(SpecialClickActions.SetReleasedPhonograms, component.Settings.SetPhonogramReleasedClick));
 			clickBindings.AddRange(GetBindings(SpecialClickActions.SetNotReleasedPhonograms, component.Settings.SetPhonogramNotReleasedClick));
+			previousCellDetails.ClickActionBindings.Clear();
 			previousCellDetails.ClickActionBindings.AddRange(clickBindings);
+			currentCellDetails.ClickActionBindings.Clear();
 			currentCellDetails.ClickActionBindings.AddRange(clickBindings);
+			nextCellDetails.ClickActionBindings.Clear();
 			nextCellDetails.ClickActionBindings.AddRange(clickBindings);
 
 			planningGrid.TrailerStyles[PlanningGridStyleSettings.Default] = component.Settings.DefaultTrailerStyle;
@@ -229,12 +233,16 @@ namespace MediaPlanner.Forms
 			if (newStatus == initialStatus && currentStatus == newStatus) 
 				return;
 
-            if (!AskStatus(currentStatus, newStatus))
+			// Picking the button of the status already current (reached only when it differs from
+			// initialStatus) reverts the plan to initialStatus; any other button sets that status.
+			MediaPlanStatus targetStatus = newStatus == currentStatus ? initialStatus : newStatus;
+
+            if (!AskStatus(currentStatus, targetStatus))
 				return;
 
-			// Reserved needs a reservation term from the dialog; cancelling the dialog leaves the
-			// status unchanged. The previous status is kept in PrevStatus.
-			if (newStatus == MediaPlanStatus.Reserved)
+			// Reserved, when picked, needs a reservation term from the dialog; cancelling the dialog
+			// leaves the status unchanged. The previous status is kept in PrevStatus.
+			if (newStatus == MediaPlanStatus.Reserved && targetStatus == newStatus)
 			{
 				Reservation reserv = new Reservation(); 
 				if (DialogResult.OK != reserv.ShowDialog())				
@@ -245,9 +253,7 @@ namespace MediaPlanner.Forms
 				mediaPlan.PrevStatus = currentStatus;
 			}
 
-			// Picking the button of the status already current (reached only when it differs from
-			// initialStatus) reverts the plan to initialStatus; any other button sets that status.
-			mediaPlan.Status = newStatus == currentStatus ? initialStatus : newStatus;
+			mediaPlan.Status = targetStatus;
 
 			// Spots are checked only when leaving a status below Reserved; this relies on the
 			// declaration order of MediaPlanStatus.
@@ -263,9 +269,9 @@ namespace MediaPlanner.Forms
 				return;
 			}
 
-			// Buttons are swapped only after the status is applied: the clicked button becomes
-			// Current and the previous one Awaiting.
-			SwitchStatus(newButton);
+			// Buttons are swapped only after the status is applied: the button of the new status
+			// becomes Current and the previous one Awaiting.
+			SwitchStatus(statusButtons[targetStatus]);
 			SwitchStatus(statusButtons[oldStatus]);
 		}
 

@@ -420,10 +420,11 @@ namespace MediaPlanner.Forms {
 		}
 
 		/// <summary>
-		/// View-only mode blocks pasting, but copying is still allowed.
+		/// View-only mode blocks pasting, but copying is still allowed. With no active cell, nothing
+		/// is pasted.
 		/// </summary>
 		private void SpotsPaste(GridBlocksXmlFormat.AppendType appendType) {
-			if (viewonlyFlag) {
+			if (viewonlyFlag || planningGrid.ActiveCell == CellLocation.Empty) {
 				return;
 			}
 			var column = planningGrid.ColumnMapping[planningGrid.ActiveCell.Column];
@@ -547,6 +548,7 @@ namespace MediaPlanner.Forms {
 
 				if (MessageBox.Show(Resources.Str_AreYouSureDoReplacement, Resources.Str_Confirmation, 
 						MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) {
+					replacementForm.Dispose();
 					mediaGridView.EndBatchModifications();
 					return;
 				}
@@ -563,6 +565,7 @@ namespace MediaPlanner.Forms {
 				}
 				Cursor = Cursors.Default;
 			}
+			replacementForm.Dispose();
 			mediaGridView.EndBatchModifications();
 		}
 

@@ -36,9 +36,11 @@ namespace ImagePrinter
 				width = Math.Max(width, sizef.Width);
 				pos++;
 			}
+			g.Dispose();
 			Image result = new Bitmap((int)Math.Ceiling(width) + 10, pos * (int)Math.Ceiling(height) + 10);
 			g = Graphics.FromImage(result);
-			g.FillRectangle(new SolidBrush(System.Drawing.Color.White), new Rectangle(0, 0, result.Width, result.Height));
+			using (Brush background = new SolidBrush(System.Drawing.Color.White))
+				g.FillRectangle(background, new Rectangle(0, 0, result.Width, result.Height));
 
 			float top = 5;
 
@@ -49,6 +51,8 @@ namespace ImagePrinter
 				g.DrawString(line, Font, brush, 5, top);
 				top += height;
 			}
+			brush.Dispose();
+			g.Dispose();
 			return result;
 		}
 

@@ -142,8 +142,8 @@ namespace MediaPlanner.ObjectModel
         }
 
         /// <summary>
-        /// Pastes column by column from the active cell; rows restart at the active row for each
-        /// column, so the copied shape is kept relative to that cell.
+        /// Pastes each copied cell at its stored column and row, shifted so that the first copied
+        /// column and row land on the active cell; the copied shape, gaps included, is kept.
         /// </summary>
         public void XmlToGridBlocks(MediaGridView gridView, CellLocation activeCell, AppendType appendType)
         {
@@ -160,10 +160,20 @@ namespace MediaPlanner.ObjectModel
             int rowIndex = activeCell.Row;
             int columnIndex = activeCell.Column;
 
+            // The first copied column and row, and the copied column span.
+            int firstColumn = int.MaxValue, lastColumn = int.MinValue, firstRow = int.MaxValue;
+            foreach (XmlNode column in MediaPlanNode.ChildNodes)
+            {
+                firstColumn = Math.Min(firstColumn, Convert.ToInt32(GetAttributeValue(column, "index")));
+                lastColumn = Math.Max(lastColumn, Convert.ToInt32(GetAttributeValue(column, "index")));
+                foreach (XmlNode row in column.ChildNodes)
+                    firstRow = Math.Min(firstRow, Convert.ToInt32(GetAttributeValue(row, "index")));
+            }
+
             // если при вставке выйдет за пределы таблицы, то расширим еще
-            int newColumnsCount = columnIndex + MediaPlanNode.ChildNodes.Count;
-            // The count is Column elements, not the copied column span; e.g. active column 5, 3
-            // columns, 6 grid columns gives 8 and extends the period by 2 days.
+            int newColumnsCount = columnIndex + (MediaPlanNode.HasChildNodes ? lastColumn - firstColumn + 1 : 0);
+            // The count is the copied column span; e.g. active column 5, columns 2 to 4 copied and
+            // 6 grid columns give 8 and extend the period by 2 days.
             if (newColumnsCount > gridView.ColumnsCount)
             {
                 DateTime End = gridView.End.AddDays(newColumnsCount - gridView.ColumnsCount);
@@ -175,30 +185,29 @@ namespace MediaPlanner.ObjectModel
             {
                 if (column == null)
                     continue;
+                columnIndex = activeCell.Column + Convert.ToInt32(GetAttributeValue(column, "index")) - firstColumn;
 
                 // Columns still beyond the grid after the extension are dropped.
                 if (columnIndex >= gridView.ColumnsCount)
-                    break;
+                    continue;
 
                 foreach (XmlNode row in column.ChildNodes)
                 {
                     if (row == null)
                         continue;
+                    rowIndex = activeCell.Row + Convert.ToInt32(GetAttributeValue(row, "index")) - firstRow;
 
                     // Rows past the bottom of the grid are dropped for this column only.
                     if (rowIndex >= gridView.RowsCount)
-                        break;
+                        continue;
 
-                    // Rewrite clears the target cell before adding; this happens even when the
-                    // cell turns out to be closed.
+                    // Rewrite clears the target cell before adding; RemoveTrailers leaves a closed
+                    // day's cell as it is.
                     if (appendType == AppendType.Rewrite)
                         gridView.RemoveTrailers(rowIndex, columnIndex);
 
                     AppendSpotsToGrid(gridView, rowIndex, columnIndex, row);
-                    rowIndex++;
                 }
-                columnIndex++;
-                rowIndex = activeCell.Row;              
             }
             gridView.EndBatchModifications();
             gridView.RefreshAll();

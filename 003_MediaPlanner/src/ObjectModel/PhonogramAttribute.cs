@@ -20,6 +20,8 @@ namespace MediaPlanner.ObjectModel
 
     public static bool operator ==(PhonogramAttribute a, PhonogramAttribute b)
     {
+      // A null left side equals only a null right side; otherwise Equals decides.
+      if (ReferenceEquals(a, null)) return ReferenceEquals(b, null);
       return a.Equals(b);
     }
 
@@ -40,10 +42,11 @@ namespace MediaPlanner.ObjectModel
         }
 
         // Values are compared pairwise by position, so the same values in a different order make
-        // the attributes unequal.
+        // the attributes unequal. Their id and text are compared, not their attribute, which is
+        // the one being compared.
         for (int i = 0; i != this.Values.Count; i++)
         {
-          if (this.Values[i] != b.Values[i])
+          if (this.Values[i].Id != b.Values[i].Id || this.Values[i].Text != b.Values[i].Text)
           {
             return false;
           }
@@ -57,7 +60,7 @@ namespace MediaPlanner.ObjectModel
 
     public override int GetHashCode()
     {
-      return this.Name.GetHashCode() ^ this.Id ^ this.Values.GetHashCode();
+      return this.Name.GetHashCode() ^ this.Id ^ this.Values.Count;
     }
 
     public int Id

@@ -246,10 +246,10 @@ namespace MediaPlanner.ObjectModel
         }
         public void Change(int index, T item)
         {
-            // The replaced entry is not moved to the removed list and the id index is left
-            // unchanged, so GetById no longer finds the new entry.
+            // The new entry replaces the old one through the indexer: the old one goes to the
+            // removed list, the new one gets the defaults and the id index follows.
             ReferenceItem nit = new ReferenceItem(item, --newObjID, GetNewNumber());
-            items[index] = nit;
+            this[index] = nit;
         }
         public void Insert(int index, ReferenceItem item)
         {

@@ -28,32 +28,15 @@ namespace MediaPlanner.ObjectModel
 			switch (CurrentSortType)
 			{
 				case SortType.byId:
-					// Equal keys give 1 in both directions, so the order among equal items is not
-					// stable.
-					if (object1.Id >= object2.Id)
-						return 1;
-					else
-						return -1;
+					return object1.Id.CompareTo(object2.Id);
 				case SortType.byScaleId:
-					if (object1.TariffScaleId >= object2.TariffScaleId)
-						return 1;
-					else
-						return -1;
+					return object1.TariffScaleId.CompareTo(object2.TariffScaleId);
 				case SortType.byMinDuration:
-					if (object1.MinDuration >= object2.MinDuration)
-						return 1;
-					else
-						return -1;
+					return object1.MinDuration.CompareTo(object2.MinDuration);
 				case SortType.byMaxDuration:
-					if (object1.MaxDuration >= object2.MaxDuration)
-						return 1;
-					else
-						return -1;
+					return object1.MaxDuration.CompareTo(object2.MaxDuration);
 				case SortType.byRatio:
-					if (object1.Ratio >= object2.Ratio)
-						return 1;
-					else
-						return -1;
+					return object1.Ratio.CompareTo(object2.Ratio);
 				default:
 					return 0;
 			}

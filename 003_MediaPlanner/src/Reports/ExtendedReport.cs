@@ -388,21 +388,27 @@ namespace MediaPlanner.Reports
 
         /// <summary>
         /// Runs on the worker thread. A ThreadAbortException from Abort is raised again at the end
-        /// of the catch, so DialogResult is not set after a cancel. Any other exception leaves
-        /// ReportData unassigned, and GetTable then returns only an empty report root.
+        /// of its catch, so DialogResult is not set after a cancel. Any other exception is reported
+        /// and closes the dialog with Cancel, so no report is made.
         /// </summary>
         void CreateReportThread()
         {
+            DialogResult result = DialogResult.OK;
             // Нужен для прерывания потока при нажатии кнопки "Отмена"
             try
             {
                 ReportData = CreateRecursiveNodeData();
             }
-            catch (Exception)
+            catch (ThreadAbortException)
             {}
-            // Setting DialogResult closes the modal dialog, so ShowDialog returns OK to the
-            // caller, who then reads GetTable.
-            this.DialogResult = DialogResult.OK;
+            catch (Exception exc)
+            {
+                CurrentComponent.SendMessage(Dspot_Plugin.PluginMessageType.Error, Resources.Str_ReportCreateError + " " + exc.Message);
+                result = DialogResult.Cancel;
+            }
+            // Setting DialogResult closes the modal dialog, so ShowDialog returns the result to the
+            // caller, who reads GetTable after OK. It is set on the form's own thread.
+            this.BeginInvoke((MethodInvoker)delegate { this.DialogResult = result; });
         }
 
         /// <summary>

@@ -175,12 +175,11 @@ namespace MediaPlanner.Utilities {
                 // changed to one that yields slashes, which cannot appear in a file name.
                 logFile = logFile.Replace('/', '.');
 
-                //create/open a file
-                swLog = new System.IO.StreamWriter(string.Format("{0}\\{1}", LogPath, logFile), true);
-                //write log
-                swLog.WriteLine("{0}, Action: {1}. UserName: {2} {3}, PrevState: {4}, AfterState: {5};", DateTime.Now.ToLongTimeString(), LogAction.ActionName, user, (string.IsNullOrEmpty(mpId) ? "" : string.Format(", Mp:{0}", mpId)), prev, current);
-                //close file
-                swLog.Close();
+                //create/open a file; it is closed even when writing fails
+                using (swLog = new System.IO.StreamWriter(string.Format("{0}\\{1}", LogPath, logFile), true)) {
+                    //write log
+                    swLog.WriteLine("{0}, Action: {1}. UserName: {2} {3}, PrevState: {4}, AfterState: {5};", DateTime.Now.ToLongTimeString(), LogAction.ActionName, user, (string.IsNullOrEmpty(mpId) ? "" : string.Format(", Mp:{0}", mpId)), prev, current);
+                }
             } catch (Exception) {
 
             }

@@ -27,9 +27,6 @@ namespace MediaPlanner.Utilities {
         /// </summary>
         public MpShortcut() {
             shortCutObjectId = 0;
-            // Only this constructor subscribes a handler. Instances made by the other
-            // constructors, including copies, start with no subscribers.
-            OnCallEvent += CallEvent;
         }
 
         /// <summary>
