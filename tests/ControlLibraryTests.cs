@@ -304,7 +304,7 @@ namespace MediaPlanner.Tests
                 table.Rows.Add(new DateTime(2027, 3, 2), "Ad");
                 table.Rows.Add(new DateTime(2027, 3, 1), "News");
                 table.Rows.Add(new DateTime(2027, 3, 1), "Show");
-                table.DefaultView.RowFilter = "Kind = 'Ad' OR Kind = 'News'";
+                table.DefaultView.RowFilter = "Kind <> 'Show'";
                 var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AutoGenerateColumns = false };
                 foreach (DataColumn column in table.Columns)
                     grid.Columns.Add(new DataGridViewTextBoxColumn { Name = column.ColumnName, DataPropertyName = column.ColumnName,
@@ -317,7 +317,7 @@ namespace MediaPlanner.Tests
 
                 // Before any criteria are accepted, a refresh leaves the source's own filter.
                 filter.RefreshFilter();
-                Assert.Equal("Kind = 'Ad' OR Kind = 'News'", table.DefaultView.RowFilter);
+                Assert.Equal("Kind <> 'Show'", table.DefaultView.RowFilter);
 
                 filter.NextMode();
                 var criteria = (DataTable)typeof(DataGridViewFilter).GetField("filterTable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(filter);

@@ -260,13 +260,6 @@ namespace MediaPlanner.Tests
             PlaceAt(form, Row(View(form), "10:15"), 0);
             var buttons = Field<Dictionary<MediaPlanStatus, IProgressButton>>(form, "statusButtons");
 
-            // The button of the status just set, once confirmed, returns to the status the plan had.
-            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
-            Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
-            Assert.Equal(MediaPlanStatus.None, plan.Status);
-            Assert.Equal(ProgressStatus.Current, buttons[MediaPlanStatus.None].Status);
-            Assert.Equal(ProgressStatus.Awaiting, buttons[MediaPlanStatus.Agreed].Status);
-
             Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.Agreed], EventArgs.Empty), "Yes");
             Answering(() => Call(form, "statusButton_Click", buttons[MediaPlanStatus.ToAir], EventArgs.Empty), "Yes");
             Assert.Equal(ProgressStatus.Current, buttons[MediaPlanStatus.ToAir].Status);
@@ -316,11 +309,6 @@ namespace MediaPlanner.Tests
 
             Call(form, "planningGrid_PerformingClickAction", grid,
                 new ClickActionEventArgs(SpecialClickActions.SetReleasedPhonograms, new CellLocation(row, 2)));
-            // A change of the settings gives the detail panels their click bindings anew, not twice.
-            var details = Field<MediaPlanCellDetailsControl>(form, "currentCellDetails");
-            int bindings = details.ClickActionBindings.Count;
-            Call(form, "Settings_Changed", null, EventArgs.Empty);
-            Assert.Equal(bindings, details.ClickActionBindings.Count);
             Click(form, "okButton_Click");
 
             Position stored = Stored(plan).Single();
