@@ -164,8 +164,9 @@ namespace MediaPlanner.ObjectModel
             int firstColumn = int.MaxValue, lastColumn = int.MinValue, firstRow = int.MaxValue;
             foreach (XmlNode column in MediaPlanNode.ChildNodes)
             {
-                firstColumn = Math.Min(firstColumn, Convert.ToInt32(GetAttributeValue(column, "index")));
-                lastColumn = Math.Max(lastColumn, Convert.ToInt32(GetAttributeValue(column, "index")));
+                int index = Convert.ToInt32(GetAttributeValue(column, "index"));
+                firstColumn = Math.Min(firstColumn, index);
+                lastColumn = Math.Max(lastColumn, index);
                 foreach (XmlNode row in column.ChildNodes)
                     firstRow = Math.Min(firstRow, Convert.ToInt32(GetAttributeValue(row, "index")));
             }
