@@ -165,12 +165,12 @@ namespace MediaPlanner.Utilities {
                 if (!(System.IO.Directory.Exists(LogPath))) {
                     System.IO.Directory.CreateDirectory(LogPath);
                 }
-                string templatteFile = "MediaPlanner_{0}.txt";
+                string templateFile = "MediaPlanner_{0}.txt";
 				string logFile;
                 System.IO.StreamWriter swLog;
 
                 //generate the file name and replace all "/" to "."
-                logFile = string.Format(templatteFile, DateTime.Now.ToString("yyyy.MM.dd"));
+                logFile = string.Format(templateFile, DateTime.Now.ToString("yyyy.MM.dd"));
                 // The date pattern already uses dots. This replace only matters if the pattern is
                 // changed to one that yields slashes, which cannot appear in a file name.
                 logFile = logFile.Replace('/', '.');

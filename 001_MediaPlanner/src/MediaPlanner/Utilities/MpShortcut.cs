@@ -109,22 +109,22 @@ namespace MediaPlanner.Utilities {
         public string ShortCut {
             get {
                 string key = string.Empty;
-                // Layout follows System.Windows.Forms.Keys. The low 16 bits hold the key, and
-                // 0x10000, 0x20000 and 0x40000 are Shift, Ctrl and Alt. For example,
-                // 0x20000|0x10000|0x35 gives "Ctrl + Shift + 5".
-                Keys k = (Keys)(ShortCutCode & 0x0000FFFF);
+                // Layout follows System.Windows.Forms.Keys: the KeyCode bits hold the key, and
+                // Shift, Control and Alt the modifiers. For example, Control | Shift | D5 gives
+                // "Ctrl + Shift + 5".
+                Keys k = (Keys)ShortCutCode & Keys.KeyCode;
                 string sctrl = string.Empty;
-                if ((ShortCutCode & 0x00020000) == 0x00020000)
+                if (((Keys)ShortCutCode & Keys.Control) == Keys.Control)
                 {
                     sctrl = "Ctrl";
                 }
-                if ((ShortCutCode & 0x00040000) == 0x00040000)
+                if (((Keys)ShortCutCode & Keys.Alt) == Keys.Alt)
                 {
                     // Modifiers are always listed in the order Alt, Ctrl, Shift, whatever order
                     // they were pressed in.
                     sctrl = string.IsNullOrEmpty(sctrl) ? "Alt" : "Alt + Ctrl";
                 }
-                if ((ShortCutCode & 0x00010000) == 0x00010000)
+                if (((Keys)ShortCutCode & Keys.Shift) == Keys.Shift)
                 {
                     sctrl = string.IsNullOrEmpty(sctrl) ? "Shift" : string.Format("{0} + Shift", sctrl);
                 }
