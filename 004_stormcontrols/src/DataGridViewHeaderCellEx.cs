@@ -52,7 +52,7 @@ namespace storm.controls
         /// <summary>
         /// Clears the filter and shows the rows it hid.
         /// </summary>
-        public void ClearFilters()
+        public void ClearFilter()
         {
             SetFilter(null);
         }

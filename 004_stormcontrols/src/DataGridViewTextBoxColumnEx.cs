@@ -51,7 +51,7 @@ namespace storm.controls
         /// </summary>
         public void ClearFilter()
         {
-            ((DataGridViewHeaderCellEx)HeaderCell).ClearFilters();
+            ((DataGridViewHeaderCellEx)HeaderCell).ClearFilter();
         }
 
         /// <summary>
