@@ -25,7 +25,7 @@ namespace storm.controls.planningGrid
         /// <summary>
         /// Occupation relatively to parent infomration object.
         /// </summary>
-        public readonly int OccupiedSeconds;
+        public readonly int Occupation;
 
         /// <summary>
         /// Length of unoccupied break in the block.
@@ -70,7 +70,7 @@ namespace storm.controls.planningGrid
         /// <param name="fillType">Fill type.</param>
         /// <param name="conflicted">Indicates if media block has media placements conflicts with other media blocks.</param>
         /// <param name="highLightPosition">Placement highlighting position.</param>
-        /// <param name="occupiedSeconds">Occupied length relatively to the parent.</param>
+        /// <param name="occupation">Occupied length relatively to the parent.</param>
         /// <param name="freeSeconds">Free length relatively to the parent.</param>
         /// <param name="runTime">Media plan flighted duration.</param>
         /// <param name="occupationType">Occupation type.</param>
@@ -82,7 +82,7 @@ namespace storm.controls.planningGrid
             MediaBlockFillType fillType,
             bool conflicted,
             int highLightPosition,
-            int occupiedSeconds,
+            int occupation,
             int freeSeconds,
             int runTime,
             BlockOccupationType occupationType,
@@ -96,7 +96,7 @@ namespace storm.controls.planningGrid
             this.FillType = fillType;
             this.Conflicted = conflicted;
             this.HighLightPlacementPosition = highLightPosition;
-            this.OccupiedSeconds = occupiedSeconds;
+            this.Occupation = occupation;
             this.FreeSeconds = freeSeconds;
             this.RunTime = runTime;
             this.OccupationType = occupationType;

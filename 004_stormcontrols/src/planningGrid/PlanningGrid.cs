@@ -814,7 +814,7 @@ namespace storm.controls.planningGrid
         }
 
         /// <summary>
-        /// Writes the occupation at the right of the cell: <see cref="MediaBlockInfo.OccupiedSeconds"/>
+        /// Writes the occupation at the right of the cell: <see cref="MediaBlockInfo.Occupation"/>
         /// as a number of spots for <see cref="BlockOccupationType.Numbers"/> (nothing when 0), and the
         /// occupied and free seconds as "occupied/free" for <see cref="BlockOccupationType.Seconds"/>.
         /// It is left out when it does not fit beside the trailers.
@@ -823,9 +823,9 @@ namespace storm.controls.planningGrid
         {
             string text;
             if (info.OccupationType == BlockOccupationType.Seconds)
-                text = info.OccupiedSeconds + "/" + info.FreeSeconds;
-            else if (info.OccupiedSeconds != 0)
-                text = info.OccupiedSeconds.ToString();
+                text = info.Occupation + "/" + info.FreeSeconds;
+            else if (info.Occupation != 0)
+                text = info.Occupation.ToString();
             else
                 return;
             const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.SingleLine | TextFormatFlags.Right | TextFormatFlags.VerticalCenter;
