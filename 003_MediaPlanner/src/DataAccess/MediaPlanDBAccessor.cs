@@ -251,7 +251,7 @@ namespace MediaPlanner.DataAccess
 
 			// Attributes are loaded with the same predicate as the rows, then matched by the same
 			// (mediaplan, plan number) key.
-			GetPhonogramsAtrributes(attrPredicate, phDict.Values);
+			GetPhonogramsAttributes(attrPredicate, phDict.Values);
 			covenanteesCache.Clear();
 			return new List<Phonogram>(phDict.Values);
 		}
@@ -274,7 +274,7 @@ namespace MediaPlanner.DataAccess
 		/// number) key. Attribute and value objects are shared across phonograms through the two
 		/// caches. Phonograms with no attributes are left untouched.
 		/// </summary>
-		void GetPhonogramsAtrributes(string predicate, IEnumerable<Phonogram> phonograms)
+		void GetPhonogramsAttributes(string predicate, IEnumerable<Phonogram> phonograms)
 		{
 			Dictionary<int, PhonogramAttribute> attrsCache = new Dictionary<int, PhonogramAttribute>();
 			Dictionary<int, PhonogramAttributeValue> valuesCache = new Dictionary<int, PhonogramAttributeValue>();
