@@ -2303,17 +2303,17 @@ namespace MediaPlanner.DataAccess
 		{
 			System.Data.DataTable dt = Select("SELECT * FROM " + 
 				OrganizationAttributesTable + " WHERE id = " + id);
-			return RowToOrganizationAttrbute(dt.Rows[0]);
+			return RowToOrganizationAttribute(dt.Rows[0]);
 		}
 
 		internal List<OrganizationAttribute> GetOrganizationAttributes(Organization organization)
 		{
 			return GetAllRows<OrganizationAttribute>(OrganizationAttributesTable,
-				RowToOrganizationAttrbute,
+				RowToOrganizationAttribute,
 				"organization_id = " + organization.Id);
 		}
 
-		OrganizationAttribute RowToOrganizationAttrbute(DataRow row)
+		OrganizationAttribute RowToOrganizationAttribute(DataRow row)
 		{
 			int id = (int)row["id"];
 			var result = new OrganizationAttribute(id);
