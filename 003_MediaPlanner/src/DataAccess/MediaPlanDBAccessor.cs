@@ -1514,9 +1514,9 @@ namespace MediaPlanner.DataAccess
 			ExecuteDeleteQuery(ClosedDaysTable, "id = " + closedDay.Id);
 		}
 
-		public List<ClosedDay> GetClosedDays(int sheduleId)
+		public List<ClosedDay> GetClosedDays(int scheduleId)
 		{
-			return GetAllRows<ClosedDay>(ClosedDaysTable, RowToClosedDay, "shedule_id = " + sheduleId);
+			return GetAllRows<ClosedDay>(ClosedDaysTable, RowToClosedDay, "shedule_id = " + scheduleId);
 		}
 
 		static Dictionary<string, object> GetClosedDayParams(ClosedDay closedDay)
@@ -1623,9 +1623,9 @@ namespace MediaPlanner.DataAccess
 		/// A null covenantee becomes -1 and so matches no rows. The extra columns are computed per
 		/// row, with two queries each.
 		/// </summary>
-		public DataTable CreateMediaPlanTableView(int? covenantee_Id, User user)
+		public DataTable CreateMediaPlanTableView(int? covenanteeId, User user)
 		{
-			int id = covenantee_Id ?? -1;
+			int id = covenanteeId ?? -1;
 			string query = @"SELECT " + MediaPlansTable + @".id,
                          " + MediaPlansTable + @".name,
                          " + MediaPlansTable + @".begin_date,
