@@ -198,10 +198,9 @@ namespace MediaPlanner.DataAccess
 					TrailerShowType type = TrailerShowType.FromValue((Int16)row["type"]);
 					if (type != TrailerShowType.Sponsoring)
 					{
-						Phonogram _ph = phDict[key];
 						badIds.Add((int)row["id"]);
 						component.CallbackTable.SendMessage(LogErrorMessage,
-							string.Format("Ошибка в БД: найдены ролики с дублирующимися номерами. Id исходного ролика - {0}", _ph.Id));
+							string.Format("Ошибка в БД: найдены ролики с дублирующимися номерами. Id исходного ролика - {0}", phDict[key].Id));
 					}
 				}
 
@@ -582,9 +581,9 @@ namespace MediaPlanner.DataAccess
 		UsedDiscount RowToUsedDiscount(DataRow row)
 		{
 			int id = (int)row["id"];
-			UsedDiscount value = new UsedDiscount(id); ;
+			UsedDiscount value = new UsedDiscount(id);
 
-			value.Discount = GetDiscountValue((int)row["discount_values_id"]); ;
+			value.Discount = GetDiscountValue((int)row["discount_values_id"]);
 			value.Value = (short)row["manager_value"];
 			return value;
 		}
@@ -891,7 +890,7 @@ namespace MediaPlanner.DataAccess
 			parameters["name"] = name ?? string.Empty;
 			parameters["nick"] = nick ?? string.Empty;
 			parameters["type"] = type;
-			SafeExecuteQuery(query.ToString(), parameters);
+			SafeExecuteQuery(query, parameters);
 		}
 
 		/// <summary>
@@ -1966,8 +1965,7 @@ namespace MediaPlanner.DataAccess
 			using (SqlCommand command = new SqlCommand(identQuery, dbConnection))
 			{
 				command.Transaction = transaction;
-				int result = Int32.Parse(command.ExecuteScalar().ToString());
-				return result;
+				return Int32.Parse(command.ExecuteScalar().ToString());
 			}
 		}
 
