@@ -1765,7 +1765,7 @@ namespace MediaPlanner.DataAccess
 			}
 
 			// A missing payment way is shown as PaymentWay value 3.
-			row["payment_way"] = Utils.PaymentWayToString((PaymentWay)(row.IsNull("paymentWayId") ? 3 : (Int16)row["paymentWayId"]));
+			row["payment_way"] = Utils.PaymentWayToString((PaymentWay)(row.IsNull("paymentWayId") ? (Int16)PaymentWay.DirectSale : (Int16)row["paymentWayId"]));
 		}
 
 		private static string GetTrailersSelectCmd()
