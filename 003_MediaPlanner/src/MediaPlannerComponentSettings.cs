@@ -347,8 +347,7 @@ namespace MediaPlanner
                 if (!isChildFound)
                     throw new Exception(Properties.Resources.Str_ResourceNotFound + nodePath);
             }
-            string resultValue = curNode.Attributes[propertyName].InnerXml;
-            return resultValue;
+            return curNode.Attributes[propertyName].InnerXml;
         }
 
         /// <summary>
@@ -1156,7 +1155,7 @@ namespace MediaPlanner
             if (loadedSetting != null)
                 setting = loadedSetting;
             object defaultValue;
-            if (setting.Id == -1 && defaultSettingsValues.TryGetValue(Convert.ToString(setting.Name), out defaultValue))
+            if (setting.Id == -1 && defaultSettingsValues.TryGetValue(setting.Name, out defaultValue))
                 setting.Value = (T) defaultValue;
             setting.Changed += new EventHandler(delegate { OnChange(EventArgs.Empty); });
         }
@@ -1267,7 +1266,7 @@ namespace MediaPlanner
                 catch
                 { 
                 }
-                if (bytes == null || (bytes !=null &&  bytes.Length == 0))
+                if (bytes == null || bytes.Length == 0)
                 {
                     object val;
                     if (MediaPlannerComponentSettings.defaultSettingsValues.TryGetValue(setting.Name, out val))
