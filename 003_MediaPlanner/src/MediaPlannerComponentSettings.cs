@@ -474,11 +474,11 @@ namespace MediaPlanner
             this.logbookActions = new Setting<ImmutableList<LogbookAction>>(-1, LogbookActionsStr);
             this.logbookActions.Enabled = true;
 
-            List<LogbookAction> list3 = new List<LogbookAction>();
+            List<LogbookAction> listLogbookActions = new List<LogbookAction>();
             foreach (Actions action in Enum.GetValues(typeof(Actions)))
-                list3.Add(new LogbookAction(action, true));
+                listLogbookActions.Add(new LogbookAction(action, true));
 
-            this.logbookActions.Value = new ImmutableList<LogbookAction>(list3);
+            this.logbookActions.Value = new ImmutableList<LogbookAction>(listLogbookActions);
 
             this.shortCuts = new SettingGroup<ImmutableList<MpShortcut>>(this);
             Setting<ImmutableList<MpShortcut>> setting_ShortCuts = new Setting<ImmutableList<MpShortcut>>(-1, ShortCutsStr);
