@@ -56,7 +56,7 @@ namespace MediaPlanner
             }
             if (parentControl is Form)
             {
-                ((Form)parentControl).FormClosing += new FormClosingEventHandler(GridSettings_FormClosed);
+                ((Form)parentControl).FormClosing += new FormClosingEventHandler(GridSettings_FormClosing);
             }
             timer = new Timer();
             // 10000 ms: a save happens only after ten seconds with no further column change.
@@ -76,7 +76,7 @@ namespace MediaPlanner
             }
             SaveSettings();
         }
-        void GridSettings_FormClosed(object sender, FormClosingEventArgs e)
+        void GridSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
             Dispose();
         }
@@ -293,7 +293,7 @@ namespace MediaPlanner
                 }
                 if (parentControl is Form)
                 {
-                    ((Form)parentControl).FormClosing -= new FormClosingEventHandler(GridSettings_FormClosed);
+                    ((Form)parentControl).FormClosing -= new FormClosingEventHandler(GridSettings_FormClosing);
                 }
                 // Timer is nulled so late events and ticks see null and skip it.
                 timer.Dispose();
