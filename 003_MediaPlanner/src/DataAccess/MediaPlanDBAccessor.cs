@@ -1764,8 +1764,8 @@ namespace MediaPlanner.DataAccess
 					row["balance"] = (decimal)cost - (decimal)payments;
 			}
 
-			// A missing payment way is shown as PaymentWay value 3.
-			row["payment_way"] = Utils.PaymentWayToString((PaymentWay)(row.IsNull("paymentWayId") ? (Int16)PaymentWay.DirectSale : (Int16)row["paymentWayId"]));
+			// A missing payment way is shown as a direct sale.
+			row["payment_way"] = Utils.PaymentWayToString(row.IsNull("paymentWayId") ? PaymentWay.DirectSale : (PaymentWay)(Int16)row["paymentWayId"]);
 		}
 
 		private static string GetTrailersSelectCmd()
