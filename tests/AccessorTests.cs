@@ -287,11 +287,11 @@ namespace MediaPlanner.Tests
         [Fact]
         public void TariffScalesWithBaseCostsAndStepTariffingRoundTrip()
         {
-            int count = db.TatiffScaleCount();
+            int count = db.TariffScaleCount();
             var scale = new TariffScale { BeginDate = new DateTime(2026, 6, 1), Type = TariffScaleType.ForStepping,
                 MaxDiscountPercent = 20, ExchangeRate = 1.25m, Schedule = db.GetSchedule(2) };
             scale = db.GetTariffScale(db.AddTariffScale(scale));
-            Assert.Equal(count + 1, db.TatiffScaleCount());
+            Assert.Equal(count + 1, db.TariffScaleCount());
             Assert.Equal(TariffScaleType.ForStepping, scale.Type);
             Assert.Equal(1.25m, scale.ExchangeRate);
             Assert.Equal(20m, scale.MaxDiscountPercent);
@@ -325,7 +325,7 @@ namespace MediaPlanner.Tests
             Assert.Empty(db.GetStepTariffingList(scale.Id));
 
             db.DeleteTariffScale(scale);
-            Assert.Equal(count, db.TatiffScaleCount());
+            Assert.Equal(count, db.TariffScaleCount());
             NoDatabaseErrors();
         }
 

@@ -1394,7 +1394,7 @@ namespace MediaPlanner.DataAccess
 			return value;
 		}
 
-		public int TatiffScaleCount()
+		public int TariffScaleCount()
 		{
 			return Convert.ToInt32(SelectScalar("SELECT COUNT(*) FROM mp_tariff_scales", null));
 		}
