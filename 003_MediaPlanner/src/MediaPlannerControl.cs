@@ -41,8 +41,8 @@ namespace MediaPlanner
             {
                 for (int i = 0; i < mediaPlansBindingSource.Count; ++i)
                 {
-                    int ind = (int)((DataRowView)mediaPlansBindingSource.List[i])["Id"];
-                    if (ind == currentMediaPlanId)
+                    int id = (int)((DataRowView)mediaPlansBindingSource.List[i])["Id"];
+                    if (id == currentMediaPlanId)
                     {
                         newInd = i;
                         break;
@@ -76,13 +76,13 @@ namespace MediaPlanner
         private void UpdateTrailersGrid()
         {
             MediaPlan selectedMediaPlan = GetSelectedMediaPlan();
-            int? coverntId = GetSelectedCovenanteeId();
+            int? covenanteeId = GetSelectedCovenanteeId();
             List<Phonogram> trailers;
 
             // With the filter off all phonograms of the covenantee are shown, or those for Id -1
             // when none is selected; with it on only the selected plan's phonograms, or none.
             if (!phonogramsFilter)
-                trailers = new List<Phonogram>(component.DataAccessor.GetPhonograms(coverntId ?? -1));
+                trailers = new List<Phonogram>(component.DataAccessor.GetPhonograms(covenanteeId ?? -1));
             else
                 trailers = selectedMediaPlan != null ? new List<Phonogram>(selectedMediaPlan.Phonograms) :
                     new List<Phonogram>();
@@ -710,13 +710,13 @@ namespace MediaPlanner
                             Properties.Resources.Str_Alert, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         return false;
                     }
-                    List<ExternalPhonogram> trails = component.DataAccessor.GetExternalPhonograms(this);
+                    List<ExternalPhonogram> externalPhonograms = component.DataAccessor.GetExternalPhonograms(this);
                     // Numbers for the new phonograms continue after the plan's current maximum;
                     // with a maximum of 4 and three files picked they get 5, 6 and 7. The cast to
                     // short truncates if the value exceeds its range.
                     short planNumber = (short)(component.DataAccessor.GetMaxPlanNumber(mediaPlan) + 1);
 
-                    foreach (IPhonogramItem item in trails)
+                    foreach (IPhonogramItem item in externalPhonograms)
                     {
                         Phonogram trailer = new Phonogram(component);
 
