@@ -387,7 +387,7 @@ namespace MediaPlanner
             // accountsFilterStrBtn
             this.accountsFilterStrBtn.Name = "accountsFilterStrBtn";
             this.accountsFilterStrBtn.Text = "Selected plan only";
-            this.accountsFilterStrBtn.Click += new System.EventHandler(this.acountFilterStrBtn_Click);
+            this.accountsFilterStrBtn.Click += new System.EventHandler(this.accountsFilterStrBtn_Click);
             // ReporttoolStripButton
             this.ReporttoolStripButton.Name = "ReporttoolStripButton";
             this.ReporttoolStripButton.Text = "Request on account";

@@ -933,7 +933,7 @@ namespace MediaPlanner
 
         }
 
-        private void acountFilterStrBtn_Click(object sender, EventArgs e)
+        private void accountsFilterStrBtn_Click(object sender, EventArgs e)
         {
             accountsFilter = !accountsFilter;
             accountsFilterStrBtn.Checked = accountsFilter;
