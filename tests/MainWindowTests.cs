@@ -438,7 +438,7 @@ namespace MediaPlanner.Tests
             MediaPlan plan = NewPlan(covenantee);
             Select(covenantee);
             string number = Unique("A");
-            WithDialogs(() => Handler("button1_Click"), On<BillForm>(f => {
+            WithDialogs(() => Handler("addAccountStrBtn_Click"), On<BillForm>(f => {
                 Get<TextBox>(f, "billNumberTextBox").Text = number;
                 Click(f, "createButton_Click");
             }));

@@ -207,7 +207,7 @@ namespace MediaPlanner
             // mediaPlanReportBtn
             this.mediaPlanReportBtn.Name = "mediaPlanReportBtn";
             this.mediaPlanReportBtn.Text = "Media plan report";
-            this.mediaPlanReportBtn.Click += new System.EventHandler(this.mediaPlanReportBtn_Click_1);
+            this.mediaPlanReportBtn.Click += new System.EventHandler(this.mediaPlanReportBtn_Click);
             // mediaPlanAirCertificateReportBtn
             this.mediaPlanAirCertificateReportBtn.Name = "mediaPlanAirCertificateReportBtn";
             this.mediaPlanAirCertificateReportBtn.Text = "Air certificate";
@@ -341,7 +341,7 @@ namespace MediaPlanner
             this.trailersToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.trailersToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.addTrailerBtn, this.editTrailerBtn, this.deleteTrailerBtn, this.playTrailerBtn, this.unselectMediaplanBtn });
             this.trailersToolStrip.Name = "trailersToolStrip";
-            this.trailersToolStrip.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.toolStrip1_ItemClicked);
+            this.trailersToolStrip.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.trailersToolStrip_ItemClicked);
             // trailerNumberColumn
             this.trailerNumberColumn.DataPropertyName = "";
             this.trailerNumberColumn.HeaderText = "No.";
@@ -375,7 +375,7 @@ namespace MediaPlanner
             // addAccountStrBtn
             this.addAccountStrBtn.Name = "addAccountStrBtn";
             this.addAccountStrBtn.Text = "Add";
-            this.addAccountStrBtn.Click += new System.EventHandler(this.button1_Click);
+            this.addAccountStrBtn.Click += new System.EventHandler(this.addAccountStrBtn_Click);
             // changeAccountStrBtn
             this.changeAccountStrBtn.Name = "changeAccountStrBtn";
             this.changeAccountStrBtn.Text = "Open";

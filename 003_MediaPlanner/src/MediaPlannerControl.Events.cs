@@ -43,7 +43,7 @@ namespace MediaPlanner
             ReportHelper.CallReport(component, ReportTypes.AirCertificate, reportForm, true);
         }
 
-        private void mediaPlanReportBtn_Click_1(object sender, EventArgs e)
+        private void mediaPlanReportBtn_Click(object sender, EventArgs e)
         {
             MediaPlan curMediaPlan = GetSelectedMediaPlan();
             if (curMediaPlan == null)
@@ -241,7 +241,7 @@ namespace MediaPlanner
                     break;
 
                 case (int)System.Windows.Forms.Keys.Insert:
-                    button1_Click(null, null);
+                    addAccountStrBtn_Click(null, null);
                     break;
 
                 case (int)System.Windows.Forms.Keys.Delete:

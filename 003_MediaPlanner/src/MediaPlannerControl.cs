@@ -248,7 +248,7 @@ namespace MediaPlanner
         /// Adding an account needs the permission to modify own version-0 media plans and at least
         /// one covenantee.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void addAccountStrBtn_Click(object sender, EventArgs e)
         {
             if (!component.CheckPermission(Permissions.ModifyVersion0OwnMediaPlan))
             {
@@ -843,7 +843,7 @@ namespace MediaPlanner
 
         #region Store/restore settings
         
-        private void toolStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        private void trailersToolStrip_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
         }
 
