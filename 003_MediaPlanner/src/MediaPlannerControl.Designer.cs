@@ -21,8 +21,8 @@ namespace MediaPlanner
             this.covenanteesBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.mediaPlansBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.trailersBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.bindingSource4 = new System.Windows.Forms.BindingSource(this.components);
-            this.bindingSource5 = new System.Windows.Forms.BindingSource(this.components);
+            this.accountsBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.paymentsBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.mpStateTimer = new System.Windows.Forms.Timer(this.components);
             this.mainMenuStrip = new System.Windows.Forms.MenuStrip();
             this.reportsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -117,10 +117,10 @@ namespace MediaPlanner
             this.covenanteesBindingSource.CurrentChanged += new System.EventHandler(this.covenanteesBindingSource_CurrentChanged);
             // trailersBindingSource
             this.trailersBindingSource.CurrentChanged += new System.EventHandler(this.trailersBindingSource_CurrentChanged);
-            // bindingSource4
-            this.bindingSource4.BindingComplete += new System.Windows.Forms.BindingCompleteEventHandler(this.bindingSource4_BindingComplete);
-            this.bindingSource4.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.bindingSource4_ListChanged);
-            this.bindingSource4.PositionChanged += new System.EventHandler(this.bindingSource4_PositionChanged);
+            // accountsBindingSource
+            this.accountsBindingSource.BindingComplete += new System.Windows.Forms.BindingCompleteEventHandler(this.accountsBindingSource_BindingComplete);
+            this.accountsBindingSource.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.accountsBindingSource_ListChanged);
+            this.accountsBindingSource.PositionChanged += new System.EventHandler(this.accountsBindingSource_PositionChanged);
             // reportsToolStripMenuItem
             this.reportsToolStripMenuItem.Name = "reportsToolStripMenuItem";
             this.reportsToolStripMenuItem.Text = "Reports";
@@ -546,7 +546,7 @@ namespace MediaPlanner
             this.accountsGrid.AutoGenerateColumns = false;
             this.accountsGrid.BackgroundColor = System.Drawing.SystemColors.Window;
             this.accountsGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.accountIdColumn, this.accountNumberColumn, this.accountDateColumn, this.accountTotalColumn, this.accountPaymentsColumn, this.accountOrganizationColumn, this.accountMediaPlanColumn });
-            this.accountsGrid.DataSource = this.bindingSource4;
+            this.accountsGrid.DataSource = this.accountsBindingSource;
             this.accountsGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.accountsGrid.MultiSelect = false;
             this.accountsGrid.Name = "accountsGrid";
@@ -565,7 +565,7 @@ namespace MediaPlanner
             this.paymentGrid.AutoGenerateColumns = false;
             this.paymentGrid.BackgroundColor = System.Drawing.SystemColors.Window;
             this.paymentGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.paymentIdColumn, this.paymentDateColumn, this.paymentSumColumn, this.paymentOrderColumn, this.paymentAccountColumn });
-            this.paymentGrid.DataSource = this.bindingSource5;
+            this.paymentGrid.DataSource = this.paymentsBindingSource;
             this.paymentGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.paymentGrid.MultiSelect = false;
             this.paymentGrid.Name = "paymentGrid";
@@ -628,8 +628,8 @@ namespace MediaPlanner
         private System.Windows.Forms.BindingSource covenanteesBindingSource;
         private System.Windows.Forms.BindingSource mediaPlansBindingSource;
         private System.Windows.Forms.BindingSource trailersBindingSource;
-        private System.Windows.Forms.BindingSource bindingSource4;
-        private System.Windows.Forms.BindingSource bindingSource5;
+        private System.Windows.Forms.BindingSource accountsBindingSource;
+        private System.Windows.Forms.BindingSource paymentsBindingSource;
         private System.Windows.Forms.Timer mpStateTimer;
         private System.Windows.Forms.MenuStrip mainMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem reportsToolStripMenuItem;

@@ -87,11 +87,11 @@ namespace MediaPlanner
             int? covenanteeId = GetSelectedCovenanteeId();
             int firstSelectedRowIndex = accountsGrid.GetFirstSelectedRowIndex();
             if (covenanteeId.HasValue)
-                bindingSource4.DataSource = accountsFilter
+                accountsBindingSource.DataSource = accountsFilter
                     ? component.DataAccessor.CreateAccountsTableView(covenanteeId.Value, GetSelectedMediaPlan() ?? new MediaPlan(component.DataAccessor))
                     : component.DataAccessor.CreateAccountsTableView(covenanteeId.Value);
             else
-                bindingSource4.DataSource = component.DataAccessor.CreateAccountsTableView(-1);
+                accountsBindingSource.DataSource = component.DataAccessor.CreateAccountsTableView(-1);
             accountsGrid.SelectRow(firstSelectedRowIndex);
             UpdateAccountsGridSelection();
         }

@@ -306,11 +306,11 @@ namespace MediaPlanner
                         table = component.DataAccessor.CreatePaymentsTableView(-1);
                 }
 
-                bindingSource5.DataSource = table;
+                paymentsBindingSource.DataSource = table;
             }
             else
             {
-                bindingSource5.DataSource = component.DataAccessor.CreatePaymentsTableView(-1);
+                paymentsBindingSource.DataSource = component.DataAccessor.CreatePaymentsTableView(-1);
             }
             paymentGrid.SelectRow(firstSelectedRowIndex);
             UpdatePaymentsGridSelection();
@@ -941,16 +941,16 @@ namespace MediaPlanner
             UpdateAccountsGrid();
         }
 
-        private void bindingSource4_PositionChanged(object sender, EventArgs e)
+        private void accountsBindingSource_PositionChanged(object sender, EventArgs e)
         {
         }
 
-        private void bindingSource4_ListChanged(object sender, ListChangedEventArgs e)
+        private void accountsBindingSource_ListChanged(object sender, ListChangedEventArgs e)
         {
 
         }
 
-        private void bindingSource4_BindingComplete(object sender, BindingCompleteEventArgs e)
+        private void accountsBindingSource_BindingComplete(object sender, BindingCompleteEventArgs e)
         {
         }
 
