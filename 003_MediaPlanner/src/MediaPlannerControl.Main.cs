@@ -149,14 +149,14 @@ namespace MediaPlanner
 
         private void changeCovenanteeToolStripButton_Click(object sender, EventArgs e)
         {
-            Covenantee covenantee = Getcovenantee();
+            Covenantee covenantee = GetSelectedCovenantee();
             if (covenantee != null)
                 ShowCovenanteeForm(covenantee);
         }
 
         private void removeCovenanteeToolStripButton_Click(object sender, EventArgs e)
         {
-            Covenantee covenantee = Getcovenantee();
+            Covenantee covenantee = GetSelectedCovenantee();
             if (covenantee == null)
                 return;
             bool isManager = covenantee.ResponsibleManager != null && covenantee.ResponsibleManager.Id == component.GetCurrentUser().Id;
@@ -205,7 +205,7 @@ namespace MediaPlanner
 
         private void addMediaPlanToolStripButton_Click(object sender, EventArgs e)
         {
-            Covenantee covenantee = Getcovenantee();
+            Covenantee covenantee = GetSelectedCovenantee();
             if (covenantee == null)
             {
                 MessageBox.Show(Resources.Str_SelectCovenantee);

@@ -259,7 +259,7 @@ namespace MediaPlanner
                 MessageBox.Show(Properties.Resources.Str_CovenanteeNotCreated);
                 return;
             }
-            Covenantee covenantee = Getcovenantee();
+            Covenantee covenantee = GetSelectedCovenantee();
             MediaPlan mediaPlan = GetSelectedMediaPlan();
             using (BillForm form = new BillForm(component, covenantee, mediaPlan, -1, this))
             {
@@ -275,7 +275,7 @@ namespace MediaPlanner
 
         private void addPaymentBtn_Click(object sender, EventArgs e)
         {
-            using (PaymentForm form = new PaymentForm(component, Getcovenantee()))
+            using (PaymentForm form = new PaymentForm(component, GetSelectedCovenantee()))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -328,7 +328,7 @@ namespace MediaPlanner
             {
                 return;
             }
-            using (PaymentForm form = new PaymentForm(component, Getcovenantee(), id))
+            using (PaymentForm form = new PaymentForm(component, GetSelectedCovenantee(), id))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -682,7 +682,7 @@ namespace MediaPlanner
 
         internal Boolean addTrailer(TrailerShowType type)
         {
-            Covenantee covenantee = Getcovenantee();
+            Covenantee covenantee = GetSelectedCovenantee();
 
             if (covenantee == null)
             {
@@ -764,7 +764,7 @@ namespace MediaPlanner
             }
         }
 
-        private Covenantee Getcovenantee()
+        private Covenantee GetSelectedCovenantee()
         {
             if (covenanteesGrid.SelectedRows.Count < 1)
             {
