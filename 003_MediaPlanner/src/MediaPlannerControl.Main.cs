@@ -32,7 +32,7 @@ namespace MediaPlanner
         private bool paymentsFilter;
         private bool accountsFilter;
 
-        private ContentChecker CChecker;
+        private ContentChecker contentChecker;
 
         /// <summary>
         /// The parameter form of each report type that the reports menu offers.
@@ -44,7 +44,7 @@ namespace MediaPlanner
             InitializeComponent();
             DataAccessorChanged += component_DataAccessorChanged;
             UserChanged += component_UserChanged;
-            CChecker = new ContentChecker(trailersGrid);
+            contentChecker = new ContentChecker(trailersGrid);
         }
 
         private void CreateReportForms()

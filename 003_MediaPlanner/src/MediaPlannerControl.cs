@@ -96,7 +96,7 @@ namespace MediaPlanner
             trailersGrid.SelectRow(firstSelectedIndex);
             UpdateTrailersGridSelection();
             
-            CChecker.StartCheck(trailers);
+            contentChecker.StartCheck(trailers);
         }
  
         private void UpdatePaymentsGridSelection()
