@@ -225,9 +225,7 @@ namespace MediaPlanner
             else
             {
                 int id = (int)accountsGrid.SelectedRows[0].Cells[accountIdColumn.Name].Value;
-                Account account = component.DataAccessor.GetAccount(id);
-
-                return account;
+                return component.DataAccessor.GetAccount(id);
             }
         }
 
@@ -348,9 +346,7 @@ namespace MediaPlanner
             else
             {
                 int id = (int)paymentGrid.SelectedRows[0].Cells[paymentIdColumn.Name].Value;
-                Payment payment = component.DataAccessor.GetPayment(id);
-
-                return payment;
+                return component.DataAccessor.GetPayment(id);
             }
         }
 
@@ -468,8 +464,7 @@ namespace MediaPlanner
             }
             if (readOnly != null)
             {
-                MediaPlanForm form = new MediaPlanForm(component, mediaPlan, readOnly.Value);
-                return form;
+                return new MediaPlanForm(component, mediaPlan, readOnly.Value);
             }
             return null;
         }
@@ -630,9 +625,7 @@ namespace MediaPlanner
                     }
                     else if (trailer.Covenantee != null)
                     {
-                        var tmp = component.DataAccessor.GetPhonograms(trailer.Covenantee.Id);
-
-                        foreach (var p in tmp)
+                        foreach (var p in component.DataAccessor.GetPhonograms(trailer.Covenantee.Id))
                         {
                             if (p.MediaPlan == null)
                                 phonograms.Add(p);
@@ -720,9 +713,7 @@ namespace MediaPlanner
                     {
                         Phonogram trailer = new Phonogram(component);
 
-                        var tmp = new ReferenceSet<IPhonogramItem>.ReferenceItem(item, trailer.InnerPhonograms.GetNewNumber());
-
-                        trailer.InnerPhonograms.Add(tmp);
+                        trailer.InnerPhonograms.Add(new ReferenceSet<IPhonogramItem>.ReferenceItem(item, trailer.InnerPhonograms.GetNewNumber()));
 
                         trailer.PlanNumber = planNumber++;
                         trailer.MediaPlan = mediaPlan;
@@ -773,9 +764,7 @@ namespace MediaPlanner
             else
             {
                 int id = (int)covenanteesGrid.SelectedRows[0].Cells[covenanteeIdColumn.Name].Value;
-                Covenantee covenantee = component.DataAccessor.GetCovenantee(id);
-
-                return covenantee;
+                return component.DataAccessor.GetCovenantee(id);
             }
         }
 
