@@ -294,7 +294,7 @@ namespace MediaPlanner
                 // With the filter on and no account selected, the Id -1 is used to show an empty
                 // payment list.
                 if (!paymentsFilter)
-                    table = component.DataAccessor.CreatePaymentsTableView((long)covenanteeId.Value);
+                    table = component.DataAccessor.CreatePaymentsTableView(covenanteeId.Value);
                 else
                 {
                     var currentAccount = GetSelectedAccount();
