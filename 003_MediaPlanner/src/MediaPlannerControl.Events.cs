@@ -504,9 +504,9 @@ namespace MediaPlanner
         {
             List<ReportTemplate> reports = AvailableReports.GetReports();
             List<ReportApplication> applications = Applications.GetApplications();
-            List<ReportTemplate> createedTemplates = DataAccessor.GetReportTemplates();
+            List<ReportTemplate> createdTemplates = DataAccessor.GetReportTemplates();
 
-            if (createedTemplates.Count == 0)
+            if (createdTemplates.Count == 0)
             {
                 foreach (ReportTemplate template in reports)
                 {
@@ -520,7 +520,7 @@ namespace MediaPlanner
 
             foreach (ReportTemplate template in reports)
             {
-                ReportTemplate curTempl = createedTemplates.Find(
+                ReportTemplate curTempl = createdTemplates.Find(
                     delegate(ReportTemplate curTemplate)
                     {
                         return curTemplate.ReportType == template.ReportType;

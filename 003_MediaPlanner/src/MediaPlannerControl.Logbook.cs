@@ -29,16 +29,16 @@ namespace MediaPlanner
 
             List<LogbookAction> preferences = new List<LogbookAction>(settings.LogbookActions.ToArray());
 
-            LogbookAction lBookAction = preferences.Find(new LogbookAction(action, true).ActionPredicate);
+            LogbookAction logbookAction = preferences.Find(new LogbookAction(action, true).ActionPredicate);
 
             // Only actions listed in the logbook settings are logged. Any other action is silently
             // skipped.
-            if (lBookAction == null) { return;  }
+            if (logbookAction == null) { return;  }
 
             
             User curUser = GetCurrentUser();
 
-            LogWriter log = new LogWriter(lBookAction, settings.LogbookPath);
+            LogWriter log = new LogWriter(logbookAction, settings.LogbookPath);
             // When no current user is found, the numeric UserId is logged in place of a login.
             log.WriteLog(curUser != null ? curUser.Login :UserId.ToString(), mpId, prevState, currentState);
         }
