@@ -39,7 +39,7 @@ namespace MediaPlanner
             // air certificate covers that version.
             MediaPlanReportForm reportForm = new MediaPlanReportForm(component, curMediaPlan, true);
             reportForm.SetTitle(AvailableReports.GetReportByType(ReportTypes.AirCertificate).Name);
-            reportForm.SetVersion(1);
+            reportForm.SetVersion(MediaPlanBlockVersion.VERSION_FORMAL);
             ReportHelper.CallReport(component, ReportTypes.AirCertificate, reportForm, true);
         }
 
@@ -593,7 +593,7 @@ namespace MediaPlanner
                     MediaGrid grid = component.GetMediaGrid(mediaPlan.Schedule);
                     grid.ClearBlocks();
                     MediaGridView mediaGridView = new MediaGridView(grid, mediaPlan, null, mediaPlan.BeginDate, mediaPlan.EndDate);
-                    mediaGridView.DeleteVersion(1);
+                    mediaGridView.DeleteVersion(MediaPlanBlockVersion.VERSION_FORMAL);
                     mediaGridView.SaveChanges();
                 }
 

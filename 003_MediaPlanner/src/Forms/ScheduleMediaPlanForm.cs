@@ -123,7 +123,8 @@ namespace MediaPlanner.Forms
             if (mediaGridView == null)
                 return;
             int index = versionsComboBox.SelectedIndex;
-            mediaGridView.SetVersionRange(index == 1 ? 1 : 0, index == 0 ? 0 : 1);
+            mediaGridView.SetVersionRange(index == 1 ? MediaPlanBlockVersion.VERSION_FORMAL : MediaPlanBlockVersion.VERSION_MANAGER,
+                index == 0 ? MediaPlanBlockVersion.VERSION_MANAGER : MediaPlanBlockVersion.VERSION_FORMAL);
             // Both versions count the occupation of the manager version, which every plan has; the
             // formal version is made from it.
             mediaGridView.CurrentVersion = index == 1 ? MediaPlanBlockVersion.VERSION_FORMAL : MediaPlanBlockVersion.VERSION_MANAGER;
