@@ -731,7 +731,7 @@ namespace MediaPlanner
                 progressDlg.ProgressText = string.Format(Resources.Str_ProgressDone, curStep.ToString(), mediaPlans.Count.ToString());
                 
                 if (progressDlg.InvokeRequired) {
-                    OnUpdateStateCallback d = new OnUpdateStateCallback(UpdateStep);
+                    UpdateStepCallback d = new UpdateStepCallback(UpdateStep);
                     progressDlg.Invoke(d, new object[] { line, curStep});
                 }
                 else {
@@ -746,7 +746,7 @@ namespace MediaPlanner
             progressDlg.UserObject = retList;
         }
 
-        private delegate void OnUpdateStateCallback(ProgressBar progress, int step);
+        private delegate void UpdateStepCallback(ProgressBar progress, int step);
 
         private void UpdateStep(ProgressBar progress, int step)
         {
