@@ -141,7 +141,7 @@ namespace MediaPlanner.Forms
 			}
 			// When the unit resource is empty, only the currency name is shown. Otherwise the
 			// label reads as currency/unit.
-			currencyLabel.Text = currencyLabel.Text = String.IsNullOrEmpty(Properties.Resources.Str_ConditionsUnit) ? component.Settings.CurrencyName : String.Format("{0}/{1}", component.Settings.CurrencyName, Properties.Resources.Str_ConditionsUnit);
+			currencyLabel.Text = String.IsNullOrEmpty(Properties.Resources.Str_ConditionsUnit) ? component.Settings.CurrencyName : String.Format("{0}/{1}", component.Settings.CurrencyName, Properties.Resources.Str_ConditionsUnit);
 		}
 
 		private void BillForm_Load(object sender, EventArgs e)
