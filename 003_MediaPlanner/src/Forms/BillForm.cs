@@ -177,8 +177,7 @@ namespace MediaPlanner.Forms
 				}
 				catch
 				{}
-				DataTable paymentsTable = component.DataAccessor.CreatePaymentsTableView(account.Covenantee.Id, account.Id);
-				paymentGrid.DataSource = paymentsTable;
+				paymentGrid.DataSource = component.DataAccessor.CreatePaymentsTableView(account.Covenantee.Id, account.Id);
 				createButton.Text = Properties.Resources.Str_AcceptChanges;
 			}
 			BtnsChangeStatus();
@@ -364,8 +363,7 @@ namespace MediaPlanner.Forms
 			Covenantee covenantee = account.Covenantee;
 			if (covenantee != null)
 			{
-				DataTable paymentsTable = component.DataAccessor.CreatePaymentsTableView(covenantee.Id, account.Id);
-				paymentGrid.DataSource = paymentsTable;
+				paymentGrid.DataSource = component.DataAccessor.CreatePaymentsTableView(covenantee.Id, account.Id);
 			}
 			else
 				paymentGrid.DataSource = component.DataAccessor.CreatePaymentsTableView(-1);
