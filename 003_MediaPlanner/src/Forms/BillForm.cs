@@ -15,7 +15,7 @@ namespace MediaPlanner.Forms
 		private Account account;
 		private MediaPlannerControl component;
 		private decimal rentCount;
-		private decimal middleAmount;
+		private decimal averagePrice;
 		private decimal rentAmount;
 		private bool editing;
 		private MediaPlannerControl parentControl;
@@ -332,8 +332,8 @@ namespace MediaPlanner.Forms
 			{
 				rentAmount = Decimal.Parse(rentAmountTextBox.Text);
 				// A count of zero gives an average of 0 instead of dividing.
-				middleAmount = rentCount == 0 ? 0 : rentAmount / rentCount;
-				midlePricetextBox.Text = middleAmount.ToString("N2");
+				averagePrice = rentCount == 0 ? 0 : rentAmount / rentCount;
+				midlePricetextBox.Text = averagePrice.ToString("N2");
 			}
 			catch
 			{ }
@@ -350,8 +350,8 @@ namespace MediaPlanner.Forms
 			{
 				rentCount = Decimal.Parse(rentCountTextBox.Text);
 				// A count of zero gives an average of 0 instead of dividing.
-				middleAmount = rentCount == 0 ? 0 : rentAmount / rentCount;
-				midlePricetextBox.Text = middleAmount.ToString("N2");
+				averagePrice = rentCount == 0 ? 0 : rentAmount / rentCount;
+				midlePricetextBox.Text = averagePrice.ToString("N2");
 			}
 			catch
 			{ }
@@ -469,11 +469,11 @@ namespace MediaPlanner.Forms
 			editing = true;
 			try
 			{
-				middleAmount = Decimal.Parse(midlePricetextBox.Text);
+				averagePrice = Decimal.Parse(midlePricetextBox.Text);
 				// The sum is derived from count times average. For example, 40 spots at 300 give a
 				// sum of 12000, shown as 12,000.00. Decimal.Parse reads the "N2" group separators
 				// back in the current culture.
-				rentAmount = rentCount * middleAmount;
+				rentAmount = rentCount * averagePrice;
 				rentAmountTextBox.Text = rentAmount.ToString("N2");
 			}
 			catch
