@@ -123,12 +123,12 @@ namespace MediaPlanner
 		{
 			long time = Environment.TickCount;
 
-			// TickCount is in milliseconds and caheLife is 10000, so the caches expire after ten
+			// TickCount is in milliseconds and cacheLife is 10000, so the caches expire after ten
 			// seconds. For example, a cache made at tick 5000 is cleared on the first call after
 			// tick 15000.
 			// The tick count wraps after about 25 days; the difference is taken in int, so it stays
 			// the time passed across the wrap.
-			if (force || unchecked((int)(time - cacheCreationTime)) > caheLife)
+			if (force || unchecked((int)(time - cacheCreationTime)) > cacheLife)
 			{
 				mediaplansCache.Clear();
 				externalPhonogramsCache.Clear();
@@ -805,7 +805,7 @@ namespace MediaPlanner
 		private Dictionary<int, ExternalPhonogram> externalPhonogramsCache = new Dictionary<int, ExternalPhonogram>();
 		private Dictionary<Pair<int, short>, Phonogram> phonogramsCache = new Dictionary<Pair<int, short>, Phonogram>();
 		private long cacheCreationTime;
-		private const int caheLife = 10000;
+		private const int cacheLife = 10000;
 		private Dictionary<int, DataTable> gridBlocksCache = new Dictionary<int, DataTable>();
 
 		#endregion 
