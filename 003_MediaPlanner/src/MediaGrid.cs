@@ -627,9 +627,9 @@ namespace MediaPlanner
 			}
 
 			// Second, search for specific day of week.
-			int[] curos = {DayNumber(date.DayOfWeek), isWeekday ? 8 : 9, 0};
+			int[] weekDays = {DayNumber(date.DayOfWeek), isWeekday ? 8 : 9, 0};
 
-			foreach (int cur in curos)
+			foreach (int cur in weekDays)
 			{
 				foreach (DataRow row in tableResult.Rows)
 				{
