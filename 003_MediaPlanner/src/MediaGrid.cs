@@ -241,23 +241,23 @@ namespace MediaPlanner
 				// block in that hour.
 				while (curHour[idx] < list.Count)
 				{					
-					GridBlock curList = list[curHour[idx]];
+					GridBlock candidate = list[curHour[idx]];
 
-					if (curPos[idx] != curList.DayOffset.Hours)
+					if (curPos[idx] != candidate.DayOffset.Hours)
 					{
 						curBlock[idx] = 0;
-						curPos[idx] = curList.DayOffset.Hours;
+						curPos[idx] = candidate.DayOffset.Hours;
 					}
 
-					if (curList.Type == type)
+					if (candidate.Type == type)
 					{
-						if (curList.DayOffset.Hours > date.TimeOfDay.Hours)
+						if (candidate.DayOffset.Hours > date.TimeOfDay.Hours)
 							break;
-						else if (curList.DayOffset.Hours == date.TimeOfDay.Hours)
+						else if (candidate.DayOffset.Hours == date.TimeOfDay.Hours)
 						{
 							if (curBlock[idx] == pos)
 							{
-								block = curList;
+								block = candidate;
 								break;
 							}
 							curBlock[idx]++;
@@ -372,23 +372,23 @@ namespace MediaPlanner
 				// block at or after the one where the previous same-type row was placed.
 				for (; curHour < list.Count; curHour++)
 				{
-					GridBlock curList = list[curHour];
+					GridBlock candidate = list[curHour];
 
-					if (curPos != curList.DayOffset.Hours)
+					if (curPos != candidate.DayOffset.Hours)
 					{
 						curBlock = 0;
-						curPos = curList.DayOffset.Hours;
+						curPos = candidate.DayOffset.Hours;
 					}
 
-					if (curList.Type == type)
+					if (candidate.Type == type)
 					{
-						if (curList.DayOffset.Hours > parsedDate.TimeOfDay.Hours)
+						if (candidate.DayOffset.Hours > parsedDate.TimeOfDay.Hours)
 							break;
-						else if (curList.DayOffset.Hours == parsedDate.TimeOfDay.Hours)
+						else if (candidate.DayOffset.Hours == parsedDate.TimeOfDay.Hours)
 						{
 							if (curBlock == pos)
 							{
-								block = curList;
+								block = candidate;
 								break;
 							}
 							curBlock++;
