@@ -171,8 +171,8 @@ namespace MediaPlanner
 				curType[i] = GridBlockType.Undefined;
 			}
 			int[] curBlock = new int[nLists];
-			int[] curPos = new int[nLists];
 			int[] curHour = new int[nLists];
+			int[] curIndex = new int[nLists];
 
 			Dictionary<DateTime, int> dateList = new Dictionary<DateTime, int>();
 
@@ -196,8 +196,8 @@ namespace MediaPlanner
 				if (type != curType[idx])
 				{
 					curBlock[idx] = 0;
-					curPos[idx] = 0;
 					curHour[idx] = 0;
+					curIndex[idx] = 0;
 					curType[idx] = type;
 				}
 
@@ -239,14 +239,14 @@ namespace MediaPlanner
 				// on the ORDER BY: within a type, rows come by date, then position. curBlock
 				// counts same-type blocks in the current hour, so position 2 means the third such
 				// block in that hour.
-				while (curHour[idx] < list.Count)
+				while (curIndex[idx] < list.Count)
 				{					
-					GridBlock candidate = list[curHour[idx]];
+					GridBlock candidate = list[curIndex[idx]];
 
-					if (curPos[idx] != candidate.DayOffset.Hours)
+					if (curHour[idx] != candidate.DayOffset.Hours)
 					{
 						curBlock[idx] = 0;
-						curPos[idx] = candidate.DayOffset.Hours;
+						curHour[idx] = candidate.DayOffset.Hours;
 					}
 
 					if (candidate.Type == type)
@@ -263,7 +263,7 @@ namespace MediaPlanner
 							curBlock[idx]++;
 						}
 					}
-					curHour[idx]++;
+					curIndex[idx]++;
 				}
 				// A reference the block already marks as removed is not added back. It goes to the
 				// invalid list instead.
@@ -326,8 +326,8 @@ namespace MediaPlanner
 
 			GridBlockType curType = GridBlockType.Undefined;
 			int curBlock = 0;
-			int curPos = 0;
 			int curHour = 0;
+			int curIndex = 0;
 
 			foreach (DataRow row in table.Rows)
 			{
@@ -338,8 +338,8 @@ namespace MediaPlanner
 				if (type != curType)
 				{
 					curBlock = 0;
-					curPos = 0;
 					curHour = 0;
+					curIndex = 0;
 					curType = type;
 				}
 
@@ -368,16 +368,16 @@ namespace MediaPlanner
 				newItem["is_bonus"] = (bool)row["is_bonus"];
 
 				GridBlock block = null;
-				// Here curHour only moves forward, even across rows. A row can only land in a
+				// Here curIndex only moves forward, even across rows. A row can only land in a
 				// block at or after the one where the previous same-type row was placed.
-				for (; curHour < list.Count; curHour++)
+				for (; curIndex < list.Count; curIndex++)
 				{
-					GridBlock candidate = list[curHour];
+					GridBlock candidate = list[curIndex];
 
-					if (curPos != candidate.DayOffset.Hours)
+					if (curHour != candidate.DayOffset.Hours)
 					{
 						curBlock = 0;
-						curPos = candidate.DayOffset.Hours;
+						curHour = candidate.DayOffset.Hours;
 					}
 
 					if (candidate.Type == type)
