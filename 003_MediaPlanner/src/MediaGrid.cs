@@ -357,7 +357,6 @@ namespace MediaPlanner
 					continue;
 
 				newItem["version"] = (int)row["version"];
-				newItem["version"] = (int)row["version"];
 				newItem["placementMethod"] = (int)row["placementMethod"];
 				object val = row["released"];
 				newItem["released"] = (val == DBNull.Value) ? null : (bool?)val;
