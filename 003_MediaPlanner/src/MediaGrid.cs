@@ -756,7 +756,7 @@ namespace MediaPlanner
 			finally
 			{
 				if (list != null)
-					((IDisposable)list).Dispose();
+					list.Dispose();
 			}
 
 			return parameters;
