@@ -304,19 +304,19 @@ namespace MediaPlanner
 				// either cost.
 				if (phonogramCost != null)
 				{
-					decimal phonogramTateCost = 0;
+					decimal phonogramRateCost = 0;
 					
 					if (mediaGridView.MediaPlan.TariffScale.Type == TariffScaleType.ForPlacement)
 					{
-						phonogramTateCost = phonogramCost.Cost;
+						phonogramRateCost = phonogramCost.Cost;
 					}
 					else if (mediaGridView.MediaPlan.TariffScale.Type == TariffScaleType.PerSecond)
 					{
-						phonogramTateCost = mediaGridView.GetPhonogramsDuration(phonogram) * phonogramCost.Cost;
+						phonogramRateCost = mediaGridView.GetPhonogramsDuration(phonogram) * phonogramCost.Cost;
 					}
 					else if (mediaGridView.MediaPlan.TariffScale.Type == TariffScaleType.ForStepping)
 					{
-						phonogramTateCost = phonogramCost.Cost * 
+						phonogramRateCost = phonogramCost.Cost * 
 							GetStepTariffingRatio(mediaGridView.MediaPlan.TariffScale.Id,
 								mediaGridView.GetPhonogramsDuration(phonogram));
 					}
@@ -331,35 +331,35 @@ namespace MediaPlanner
 							// Placement values are added as a surcharge, not subtracted: a 20 on a
 							// 1000 placement gives 1200. They apply on top of the tariff before
 							// the plan-wide discount in ApplyDiscounts; a disabled one adds nothing.
-							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
-							phonogramTateCost += discount;
+							decimal discount = sud.Enabled ? phonogramRateCost*sud.Value/100 : 0;
+							phonogramRateCost += discount;
 						}
 						if (phonogramRelease.PlacementMethod == TrailerPlacementMethod.SecondInBlock &&
 							SpecialUsedDiscounts.ContainsKey(SpecialDiscounts.SecondPlace))
 						{
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.SecondPlace];
-							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
-							phonogramTateCost += discount;
+							decimal discount = sud.Enabled ? phonogramRateCost*sud.Value/100 : 0;
+							phonogramRateCost += discount;
 						}
 						if (phonogramRelease.PlacementMethod == TrailerPlacementMethod.ThirdInBlock &&
 							SpecialUsedDiscounts.ContainsKey(SpecialDiscounts.ThirdPlace))
 						{
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.ThirdPlace];
-							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
-							phonogramTateCost += discount;
+							decimal discount = sud.Enabled ? phonogramRateCost*sud.Value/100 : 0;
+							phonogramRateCost += discount;
 						}
 						if (phonogramRelease.PlacementMethod == TrailerPlacementMethod.LastInBlock &&
 							SpecialUsedDiscounts.ContainsKey(SpecialDiscounts.LastPlace))
 						{
 							UsedDiscount sud = SpecialUsedDiscounts[SpecialDiscounts.LastPlace];
-							decimal discount = sud.Enabled ? phonogramTateCost*sud.Value/100 : 0;
-							phonogramTateCost += discount;
+							decimal discount = sud.Enabled ? phonogramRateCost*sud.Value/100 : 0;
+							phonogramRateCost += discount;
 						}
 					}
 
-					fullCost += phonogramTateCost;
+					fullCost += phonogramRateCost;
 					if (!phonogramRelease.Bonus)
-						cost += phonogramTateCost;
+						cost += phonogramRateCost;
 				}
 				
 				phonogramsCount++;
