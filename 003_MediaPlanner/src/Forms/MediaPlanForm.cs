@@ -46,7 +46,6 @@ namespace MediaPlanner.Forms {
 		private readonly Timer costTimer = new Timer();
 		private bool viewonlyFlag;
 
-		private string SettingsPath = "MediaPlanMainForm";
 		private IContainer components;
 		private TextBox mediaplanNameTextBox;
 		private Label mediaplanNameLabel;
