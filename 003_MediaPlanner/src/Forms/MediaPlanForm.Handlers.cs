@@ -699,9 +699,9 @@ namespace MediaPlanner.Forms
 			{
 				mediaGridView.Dispose();
 			}
-			if (decrementTrailes != null)
+			if (decrementTrailers != null)
 			{
-				decrementTrailes.Dispose();
+				decrementTrailers.Dispose();
 			}
 			if (lockEditor != null)
 			{

@@ -26,7 +26,7 @@ namespace MediaPlanner.Forms {
 			new Dictionary<MediaPlanStatus, storm.controls.IProgressButton>();
 
 		private MediaGridView mediaGridView;
-		private DecrementTrailers decrementTrailes;
+		private DecrementTrailers decrementTrailers;
 		private BindingSet<Phonogram> phonograms;
 		private MediaPlannerControl component;
 		private MediaPlan mediaPlan;
