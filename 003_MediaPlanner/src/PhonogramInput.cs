@@ -78,14 +78,14 @@ namespace MediaPlanner
             if (item is TextPhonogram)
             {
                 TextPhonogram tp = (TextPhonogram)item;
-                string log = string.Format("text:{0} duration:{1}", new object[] { tp.Text, tp.Duration.ToString() });
+                string log = string.Format("text:{0} duration:{1}", tp.Text, tp.Duration.ToString());
 
                 component.WriteLog(string.Empty, "{TextPhonogram}", log, action);
             }
             else if (item is ExternalPhonogram)
             {
                 ExternalPhonogram ep = (ExternalPhonogram)item;
-                string log = string.Format("text:{0} duration:{1}", new object[] { ep.Name, ep.Duration.ToString() });
+                string log = string.Format("text:{0} duration:{1}", ep.Name, ep.Duration.ToString());
 
                 component.WriteLog(string.Empty, "{ExternalPhonogram}", log, action);
             }
@@ -175,8 +175,8 @@ namespace MediaPlanner
                     {
                         // The log records the old and new spot id and duration only when the
                         // duration actually changed.
-                        component.WriteLog(string.Empty, string.Format("spot:{0} duration:{1}", new object[] { phonogram.DDB_ID, phonogram.Duration.ToString() })
-                            , string.Format("spot:{0} duration:{1}", new object[] { ep.DDB_ID, ep.Duration.ToString() }), Actions.PhonogramDurationChanged);
+                        component.WriteLog(string.Empty, string.Format("spot:{0} duration:{1}", phonogram.DDB_ID, phonogram.Duration.ToString())
+                            , string.Format("spot:{0} duration:{1}", ep.DDB_ID, ep.Duration.ToString()), Actions.PhonogramDurationChanged);
                     }
 
                     phonogram.InnerPhonograms[pos].Value = ep;
