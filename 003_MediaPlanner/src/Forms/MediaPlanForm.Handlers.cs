@@ -30,8 +30,8 @@ namespace MediaPlanner.Forms
 
 			// Version 0 is coloured as the manager version and version 1 as the traffic manager
 			// version.
-			planningGrid.SetVersionColor(0, component.Settings.ManagerVersionColor);
-			planningGrid.SetVersionColor(1, component.Settings.TrafficManagerVersionColor);
+			planningGrid.SetVersionColor(MediaPlanBlockVersion.VERSION_MANAGER, component.Settings.ManagerVersionColor);
+			planningGrid.SetVersionColor(MediaPlanBlockVersion.VERSION_FORMAL, component.Settings.TrafficManagerVersionColor);
 
 			List<MouseActionBinding> bindings = new List<MouseActionBinding>();			
 			bindings.AddRange(GetBindings(BaseGridMouseActions.NewSelection, component.Settings.NewSelectionButtons));
@@ -385,7 +385,7 @@ namespace MediaPlanner.Forms
 
 			// Index 0 shows version 0 only, index 1 shows version 1 only, any other index shows
 			// the range 0 to 1.
-			mediaGridView.SetVersionRange(showVersions.SelectedIndex == 1?1:0, showVersions.SelectedIndex == 0?0:1);
+			mediaGridView.SetVersionRange(showVersions.SelectedIndex == 1 ? MediaPlanBlockVersion.VERSION_FORMAL : MediaPlanBlockVersion.VERSION_MANAGER, showVersions.SelectedIndex == 0 ? MediaPlanBlockVersion.VERSION_MANAGER : MediaPlanBlockVersion.VERSION_FORMAL);
 			// Read-only when version 0 is shown in the version panel, when version 1 is shown
 			// without the version-1 permission, when the panel is hidden and the user lacks the
 			// own or any plan permission, or when the plan was opened closed or blocked.
@@ -611,7 +611,7 @@ namespace MediaPlanner.Forms
 				pureTariffication.DiscardGrid();				
 				tariffication.Discounts = (Tariffication.UsedDiscountsList) discountsGrid.DataSource;
 				pureTariffication.Discounts = tariffication.Discounts;
-				mediaGridView.SetVersionRange(1, 1);
+				mediaGridView.SetVersionRange(MediaPlanBlockVersion.VERSION_FORMAL, MediaPlanBlockVersion.VERSION_FORMAL);
 				UpdateCost();
 				mediaPlan.ReleasedCost = tariffication.GetCost(false);
 			}
@@ -619,7 +619,7 @@ namespace MediaPlanner.Forms
 			// Cost is recounted over version 0, released spots only, whenever the view shows
 			// something other than version 0. This overwrites tariffication settings the form may
 			// still use afterwards.
-			if (mediaGridView.FromVersion != 0 || mediaGridView.ToVersion != 0)
+			if (mediaGridView.FromVersion != MediaPlanBlockVersion.VERSION_MANAGER || mediaGridView.ToVersion != MediaPlanBlockVersion.VERSION_MANAGER)
 			{
 				tariffication.DiscardGrid();
 				pureTariffication.DiscardGrid();
@@ -627,7 +627,7 @@ namespace MediaPlanner.Forms
 				pureTariffication.MediaGridView = mediaGridView;
 				tariffication.CountReleasedOnly = true;
 				pureTariffication.CountReleasedOnly = true;
-				mediaGridView.SetVersionRange(0, 0);
+				mediaGridView.SetVersionRange(MediaPlanBlockVersion.VERSION_MANAGER, MediaPlanBlockVersion.VERSION_MANAGER);
 				UpdateCost();
 			}
 			// cost is the field filled by the last UpdateCost call.
