@@ -285,7 +285,7 @@ namespace MediaPlanner
         private static int GetVersion(ReferenceSet<Phonogram>.ReferenceItem item)
         {
             object version = item["version"];
-            return version == null ? 0 : Convert.ToInt32(version);
+            return version == null ? MediaPlanBlockVersion.VERSION_MANAGER : Convert.ToInt32(version);
         }
 
         private bool IsOwn(ReferenceSet<Phonogram>.ReferenceItem item)

@@ -214,7 +214,7 @@ namespace MediaPlanner.Forms
                 {
                     if (item.Value == null)
                         continue;
-                    int version = item["version"] == null ? 0 : Convert.ToInt32(item["version"]);
+                    int version = item["version"] == null ? MediaPlanBlockVersion.VERSION_MANAGER : Convert.ToInt32(item["version"]);
                     if (version < mediaGridView.FromVersion || version > mediaGridView.ToVersion)
                         continue;
                     occupied += item.Value.Duration;
