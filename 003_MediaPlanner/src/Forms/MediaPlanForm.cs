@@ -41,7 +41,7 @@ namespace MediaPlanner.Forms {
 		private ToolStripMenuItem PasteWithAppend;
 		private ToolStripMenuItem PasteWithRewrite;
 		private LockEditor lockEditor;
-		private ContentChecker CChecker;
+		private ContentChecker contentChecker;
 
 		private readonly Timer costTimer = new Timer();
 		private bool viewonlyFlag;
@@ -334,8 +334,8 @@ namespace MediaPlanner.Forms {
 		/// before checking.
 		/// </summary>
 		private void CheckSpots() {
-			if (CChecker == null) {
-				CChecker = new ContentChecker(trailersGrid);
+			if (contentChecker == null) {
+				contentChecker = new ContentChecker(trailersGrid);
 			}
 			List<Phonogram> spots = new List<Phonogram>();
 			foreach (var phonogram in phonograms) {
@@ -343,7 +343,7 @@ namespace MediaPlanner.Forms {
 					spots.Add(phonogram);
 				}
 			}
-			CChecker.StartCheck(spots);
+			contentChecker.StartCheck(spots);
 		}
 
 		private void FillLocalizeVersionTypes() {
