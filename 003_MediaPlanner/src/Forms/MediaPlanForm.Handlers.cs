@@ -329,9 +329,9 @@ namespace MediaPlanner.Forms
 			// its external phonograms carries the removed flag.
 			if (ph != null && ph.InnerPhonograms.Count > 0)
 			{
-				foreach (ExternalPhonogram exPhone in ph.GetExternalPhomograms())
+				foreach (ExternalPhonogram external in ph.GetExternalPhomograms())
 				{
-					if (exPhone.RemovedFlag)
+					if (external.RemovedFlag)
 					{
 						e.CellStyle.BackColor = component.Settings.ConflictColor;
 						break;
