@@ -213,7 +213,7 @@ namespace MediaPlanner.Forms {
 			FillLocalizePaymentWay();
 			// The payment combo maps the Payment value directly to an item index, so the order in
 			// FillLocalizePaymentWay must match that enum's numbering; a null payment selects
-			// index 3, the fourth item added.
+			// DirectSale, the fourth item added.
 			paymentWay.SelectedIndex = mediaPlan.Payment == null ? (short)PaymentWay.DirectSale : (short)mediaPlan.Payment;
 
 			// currentStatus holds the status last applied to the grid, and ApplyNewStatus compares
