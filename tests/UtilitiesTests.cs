@@ -50,7 +50,6 @@ namespace MediaPlanner.Tests
         {
             var action = new LogbookAction(Actions.ChangeBillNumber, true);
             Assert.Equal("Change bill number", action.ActionName);
-            Assert.Equal(action.ActionName, new LogbookAction(Actions.BillNumberChanged, true).ActionName);
             Assert.Equal("UnReserv", new LogbookAction(Actions.UnReserv, true).ActionName);
             Assert.True(action.ActionPredicate(new LogbookAction(Actions.ChangeBillNumber, true)));
             Assert.False(action.ActionPredicate(new LogbookAction(Actions.ChangeBillNumber, false)));

@@ -66,7 +66,7 @@ namespace MediaPlanner
                     // already there before the edit.
                     foreach (ExternalPhonogram external in phonogram.GetExternalPhomograms())
                     {
-                        WriteLog(component, external, Actions.SetSponsored);
+                        WriteLog(component, external, Actions.ChangeSponsoringProps);
                     }
                     return phonogram;
                 }
@@ -113,7 +113,7 @@ namespace MediaPlanner
                     phonogram.InnerPhonograms.Clear();
                     IPhonogramItem item = form.Item;
 
-                    WriteLog(component, item, Actions.TextDirectInclusion);
+                    WriteLog(component, item, Actions.ChangeDirectInclusionProps);
                     phonogram.InnerPhonograms.Add(item);
                     phonogram.Type = TrailerShowType.DirectInclusion;
                     return phonogram;
@@ -176,7 +176,7 @@ namespace MediaPlanner
                         // The log records the old and new spot id and duration only when the
                         // duration actually changed.
                         component.WriteLog(string.Empty, string.Format("spot:{0} duration:{1}", phonogram.DDB_ID, phonogram.Duration.ToString())
-                            , string.Format("spot:{0} duration:{1}", ep.DDB_ID, ep.Duration.ToString()), Actions.PhonogramDurationChanged);
+                            , string.Format("spot:{0} duration:{1}", ep.DDB_ID, ep.Duration.ToString()), Actions.ChangeSpotDuration);
                     }
 
                     phonogram.InnerPhonograms[pos].Value = ep;

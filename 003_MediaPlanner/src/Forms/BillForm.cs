@@ -224,22 +224,22 @@ namespace MediaPlanner.Forms
 			else
 			{
 				if (account.Number != billNumberTextBox.Text.Trim())
-					component.WriteLog(currentMediaplan.Id.ToString(), account.Number, billNumberTextBox.Text.Trim(), Actions.BillNumberChanged);
+					component.WriteLog(currentMediaplan.Id.ToString(), account.Number, billNumberTextBox.Text.Trim(), Actions.ChangeBillNumber);
 				if (account.Date != billDatePicker.Value)
-					component.WriteLog(currentMediaplan.Id.ToString(), account.Date.ToString(), billDatePicker.Value.ToString(), Actions.BillDateChanged);
+					component.WriteLog(currentMediaplan.Id.ToString(), account.Date.ToString(), billDatePicker.Value.ToString(), Actions.ChangeBillDate);
 				if (account.Covenantee != null && account.Covenantee.Name != currentCovenantee.Name)
-					component.WriteLog(currentMediaplan.Id.ToString(), account.Covenantee.Name, currentCovenantee.Name, Actions.BillCovenantChanged);
+					component.WriteLog(currentMediaplan.Id.ToString(), account.Covenantee.Name, currentCovenantee.Name, Actions.ChangeBillContractor);
 				if (account.Organization != null && account.Organization.Name != currentOrganization.Name)
-					component.WriteLog(currentMediaplan.Id.ToString(), account.Organization.Name, currentOrganization.Name, Actions.BillOrganizationChanged);
+					component.WriteLog(currentMediaplan.Id.ToString(), account.Organization.Name, currentOrganization.Name, Actions.ChangeBillPayer);
 				if (account.Mediaplan != null && account.Mediaplan.Id != currentMediaplan.Id)
-					component.WriteLog(currentMediaplan.Id.ToString(), account.Mediaplan.Id.ToString(), currentMediaplan.Id.ToString(), Actions.BillMediaplanChanged);
+					component.WriteLog(currentMediaplan.Id.ToString(), account.Mediaplan.Id.ToString(), currentMediaplan.Id.ToString(), Actions.ChangeMediaPlanBill);
 
 				try
 				{
 					// An empty or unreadable sum throws in Parse, so no sum change is logged for
 					// it.
 					if (account.Price != Decimal.Parse(rentAmountTextBox.Text) || account.Price == null)
-						component.WriteLog(currentMediaplan.Id.ToString(), account.Price.ToString(), rentAmountTextBox.Text, Actions.BillSummChanged);
+						component.WriteLog(currentMediaplan.Id.ToString(), account.Price.ToString(), rentAmountTextBox.Text, Actions.ChangeBillCost);
 				}
 				catch
 				{
@@ -426,7 +426,7 @@ namespace MediaPlanner.Forms
 			{
 				// The log entry and the delete both read the selected row, so they come before the
 				// row is removed. The grid is then reloaded from the data.
-				component.WriteLog(mediaPlanComboBox.SelectedValue.ToString(), GetSelectedPayment().Id.ToString(), "{DeletePayment}", Actions.PaymentDeleted);
+				component.WriteLog(mediaPlanComboBox.SelectedValue.ToString(), GetSelectedPayment().Id.ToString(), "{DeletePayment}", Actions.DeletePayment);
 
 				component.DataAccessor.DeletePayment(GetSelectedPayment());
 				paymentGrid.Rows.Remove(paymentGrid.SelectedRows[0]);

@@ -571,18 +571,18 @@ namespace MediaPlanner.Forms
 				if (mediaPlan.Status != initialStatus)
 				{
 					if (mediaPlan.Status == MediaPlanStatus.Reserved)
-						component.WriteLog(MediaPlan.Id.ToString(), initialStatus.ToString(), string.Format("{0}. Время бронирования:{1}час(а)", mediaPlan.Status.ToString(), mediaPlan.ReservTerm ?? 0), Actions.UpdateMediaPlanStatus);
+						component.WriteLog(MediaPlan.Id.ToString(), initialStatus.ToString(), string.Format("{0}. Время бронирования:{1}час(а)", mediaPlan.Status.ToString(), mediaPlan.ReservTerm ?? 0), Actions.ChangeStatus);
 					else
-						component.WriteLog(MediaPlan.Id.ToString(), initialStatus.ToString(), mediaPlan.Status.ToString(), Actions.UpdateMediaPlanStatus);
+						component.WriteLog(MediaPlan.Id.ToString(), initialStatus.ToString(), mediaPlan.Status.ToString(), Actions.ChangeStatus);
 				}
 				Schedule selectedSchedule = (Schedule)schedulesComboBox.SelectedItem;
 				if (selectedSchedule.Id != mediaPlan.Schedule.Id)
 				{
-					component.WriteLog(MediaPlan.Id.ToString(), mediaPlan.Schedule.Name, selectedSchedule.Name, Actions.ScheduleMediaPlan);
+					component.WriteLog(MediaPlan.Id.ToString(), mediaPlan.Schedule.Name, selectedSchedule.Name, Actions.ChangeSchedule);
 				}
 				if (MediaPlan.Name != this.mediaplanNameTextBox.Text)
 				{
-					component.WriteLog(MediaPlan.Id.ToString(), MediaPlan.Name, mediaplanNameTextBox.Text, Actions.MediaPlanRename);
+					component.WriteLog(MediaPlan.Id.ToString(), MediaPlan.Name, mediaplanNameTextBox.Text, Actions.ChangeMediaPlanName);
 				}
 			}
 
@@ -662,7 +662,7 @@ namespace MediaPlanner.Forms
                 Tariffication.UsedDiscountsList discounts = (Tariffication.UsedDiscountsList)discountsGrid.DataSource;
                 foreach (UsedDiscount discountRow in discounts)
                 {
-                    component.WriteLog(mediaPlan.Id.ToString(), "{Discount}", string.Format("id:{0}; name:{1}; value:{2}; enable:{3}", discountRow.Id, discountRow.Name, discountRow.Value, discountRow.Enabled), Actions.Tariffication);
+                    component.WriteLog(mediaPlan.Id.ToString(), "{Discount}", string.Format("id:{0}; name:{1}; value:{2}; enable:{3}", discountRow.Id, discountRow.Name, discountRow.Value, discountRow.Enabled), Actions.ChangeDiscount);
                 }
                 discounts.Update(component);
 				foreach (Phonogram ph in phonograms.ReferenceSet.Items)

@@ -54,22 +54,6 @@ namespace MediaPlanner.Utilities
         ExtractScheduleFromMediaPlan,
         ChangeNetwork,
         EditSchedulesInMediaplan,
-        UnReserv,
-
-        // The names that some forms use for the actions above.
-        BillCovenantChanged = ChangeBillContractor,
-        BillDateChanged = ChangeBillDate,
-        BillMediaplanChanged = ChangeMediaPlanBill,
-        BillNumberChanged = ChangeBillNumber,
-        BillOrganizationChanged = ChangeBillPayer,
-        BillSummChanged = ChangeBillCost,
-        MediaPlanRename = ChangeMediaPlanName,
-        PaymentDeleted = DeletePayment,
-        PhonogramDurationChanged = ChangeSpotDuration,
-        ScheduleMediaPlan = ChangeSchedule,
-        SetSponsored = ChangeSponsoringProps,
-        Tariffication = ChangeDiscount,
-        TextDirectInclusion = ChangeDirectInclusionProps,
-        UpdateMediaPlanStatus = ChangeStatus,
+        UnReserv
     }
 }
