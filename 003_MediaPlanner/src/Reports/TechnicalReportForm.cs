@@ -127,7 +127,7 @@ namespace MediaPlanner.Reports
       if (null != selectedSchedule)
       {       
         result = new XmlDocument();
-        XmlNode root = result.CreateNode(XmlNodeType.Element, "vendort:vendor-data", "urn:www.vendor.example:digispot2:report-template");
+        XmlNode root = result.CreateNode(XmlNodeType.Element, "vendort:vendor-data", ReportHelper.TemplateNamespace);
         result.AppendChild(root);
 
         XmlNode tpl = result.CreateNode(XmlNodeType.Element, "vendort:report-data", string.Empty);
@@ -141,7 +141,7 @@ namespace MediaPlanner.Reports
                  selectedSchedule == p.MediaPlan.Schedule
                  )
           {
-            XmlNode item = result.CreateNode(XmlNodeType.Element, "item", "urn:www.vendor.example:digispot2:report-template");
+            XmlNode item = result.CreateNode(XmlNodeType.Element, "item", ReportHelper.TemplateNamespace);
             // "date" holds the spot's own date and time, "releasedDate" its ReleaseDate (empty when
             // unset), each as a short date plus a short time.
             item.AppendChild(ReportHelper.CreateColumn(result, "date", p.Date.ToShortDateString() + " " + p.Date.ToShortTimeString()));
