@@ -14,7 +14,7 @@ namespace MediaPlanner.Reports
     /// When set, GetValue reuses the totals from its earlier call instead of reading the positions
     /// again.
     /// </summary>
-    private bool chashed;
+    private bool cached;
 
     private List<Position> positions;
     int total_released;
@@ -42,7 +42,7 @@ namespace MediaPlanner.Reports
     private void acceptButton_Click(object sender, EventArgs e)
     {
       // Clearing the flag makes the next GetValue recompute with the schedule and date chosen now.
-      this.chashed = false;
+      this.cached = false;
       this.DialogResult = DialogResult.OK;
     }
 
@@ -54,7 +54,7 @@ namespace MediaPlanner.Reports
     /// </summary>
     public string GetValue(string key)
     {
-     if (!this.chashed)
+     if (!this.cached)
       {
         selectedSchedule = (Schedule)schedulesComboBox.SelectedItem;
         nowDate = datePicker.Value;    
@@ -87,7 +87,7 @@ namespace MediaPlanner.Reports
             }
           }        
         }
-        this.chashed = true;
+        this.cached = true;
       }
 
       switch (key)
