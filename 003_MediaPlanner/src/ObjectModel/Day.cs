@@ -16,7 +16,7 @@ namespace MediaPlanner.ObjectModel
         public static readonly Day Workday;
         public static readonly Day Weekend;
         public static readonly Day Monday;
-        public static readonly Day Thuesday;
+        public static readonly Day Tuesday;
         public static readonly Day Wednesday;
         public static readonly Day Thursday;
         public static readonly Day Friday;
@@ -41,7 +41,7 @@ namespace MediaPlanner.ObjectModel
             Workday = new Day(0, Resources.Str_WorkDay, 50);
             Weekend = new Day(1, Resources.Str_Weekend, 50);
             Monday = new Day(2, GetDayName(DayOfWeek.Monday), 10);
-            Thuesday = new Day(3, GetDayName(DayOfWeek.Tuesday), 10);
+            Tuesday = new Day(3, GetDayName(DayOfWeek.Tuesday), 10);
             Wednesday = new Day(4, GetDayName(DayOfWeek.Wednesday), 10);
             Thursday = new Day(5, GetDayName(DayOfWeek.Thursday), 10);
             Friday = new Day(6, GetDayName(DayOfWeek.Friday), 10);
@@ -54,7 +54,7 @@ namespace MediaPlanner.ObjectModel
             days.Add(Workday.Value, Workday);
             days.Add(Weekend.Value, Weekend);
             days.Add(Monday.Value, Monday);
-            days.Add(Thuesday.Value, Thuesday);
+            days.Add(Tuesday.Value, Tuesday);
             days.Add(Wednesday.Value, Wednesday);
             days.Add(Thursday.Value, Thursday);
             days.Add(Friday.Value, Friday);
