@@ -126,8 +126,7 @@ namespace MediaPlanner.ObjectModel
             if (this == AnyDay) return true;
             if (dateTime != null && value == SpecificDayValue)
             {
-                DateTime d = dateTime.Value;
-                return d.Day == date.Day && dateTime.Value.Month == date.Month;
+                return dateTime.Value.Day == date.Day && dateTime.Value.Month == date.Month;
             }
             DayOfWeek dayOfWeek = date.DayOfWeek;
             bool workDay = dayOfWeek >= DayOfWeek.Monday && dayOfWeek <= DayOfWeek.Friday;
