@@ -100,16 +100,16 @@ namespace MediaPlanner.ObjectModel
     /// </summary>
     public decimal PaymentsSum(MediaPlanDBAccessor db)
     {
-      decimal Sum = 0;
+      decimal sum = 0;
 
 
 
       foreach (Payment payment in db.GetPayments(this))
       {
-        Sum += payment.Price;
+        sum += payment.Price;
       }
 
-      return Sum;
+      return sum;
     }
   }
 }
