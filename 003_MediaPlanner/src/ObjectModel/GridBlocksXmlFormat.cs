@@ -23,7 +23,7 @@ namespace MediaPlanner.ObjectModel
             // Clearing first keeps any earlier clipboard formats from surviving next to the new
             // text.
             Clipboard.Clear();
-            Clipboard.SetText(gridBlocksFormat.GetFormatResult().InnerXml.ToString());
+            Clipboard.SetText(gridBlocksFormat.GetFormatResult().InnerXml);
         }
 
         public static void PasteCells(MediaGridView gridView, CellLocation activeCell, GridBlocksXmlFormat.AppendType appendType)
