@@ -244,7 +244,7 @@ namespace MediaPlanner.ObjectModel
                     continue;
 
                 // Once a plan is Approved or later, spots with version 0 are not pasted.
-                if ((short)gridView.MediaPlan.Status >= (short)MediaPlanStatus.Approved && version == 0)
+                if (gridView.MediaPlan.Status >= MediaPlanStatus.Approved && version == 0)
                     continue;
 
                 // Spots are resolved by plan number in the target plan; numbers with no phonogram
