@@ -238,9 +238,8 @@ namespace MediaPlanner.ObjectModel
         {
             // Re-inserting a value that was removed brings back its old entry, with its id and
             // number, instead of creating a new one.
-            ReferenceItem it = Find(removedItems, item);
-            ReferenceItem nit = it;
-            if (it == null)
+            ReferenceItem nit = Find(removedItems, item);
+            if (nit == null)
                 nit = new ReferenceItem(item, --newObjID, GetNewNumber());
             Insert(index, nit);
         }
@@ -248,8 +247,7 @@ namespace MediaPlanner.ObjectModel
         {
             // The new entry replaces the old one through the indexer: the old one goes to the
             // removed list, the new one gets the defaults and the id index follows.
-            ReferenceItem nit = new ReferenceItem(item, --newObjID, GetNewNumber());
-            this[index] = nit;
+            this[index] = new ReferenceItem(item, --newObjID, GetNewNumber());
         }
         public void Insert(int index, ReferenceItem item)
         {
