@@ -231,8 +231,7 @@ namespace MediaPlanner.ObjectModel
 		public ExternalPhonogram GetExternalPhonogram()
 		{
 			IPhonogramItem[] phItems = Wintellect.PowerCollections.Algorithms.ToArray<IPhonogramItem>(innerPhonograms.Items);
-			ExternalPhonogram phonogram = (ExternalPhonogram)phItems[0];
-			return phonogram;
+			return (ExternalPhonogram)phItems[0];
 		}
 		public IEnumerable GetExternalPhomograms()
 		{
@@ -269,8 +268,7 @@ namespace MediaPlanner.ObjectModel
 		{
 			// Shallow copy: the clone shares the inner phonogram set, the attribute dictionaries
 			// and the AttributeMap, which still points at the source phonogram.
-			Phonogram clone = (Phonogram)MemberwiseClone(); 
-			return clone;
+			return (Phonogram)MemberwiseClone();
 		}
 		#endregion
 
