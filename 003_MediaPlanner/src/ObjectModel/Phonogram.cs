@@ -168,7 +168,7 @@ namespace MediaPlanner.ObjectModel
 				return 0;
 			}
 		}
-		public int? OBRAREL_ID
+		public int? ExternalPhonogramId
 		{
 			get
 			{
