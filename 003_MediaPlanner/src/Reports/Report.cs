@@ -86,9 +86,9 @@ namespace MediaPlanner.Reports
             {
                 // A null result means the parameter source has no value for this field. An empty
                 // string counts as a value and is used as it is.
-                string valFromSql = paramDataSource.GetValue(k.Key);
+                string paramValue = paramDataSource.GetValue(k.Key);
 
-                if (valFromSql == null)
+                if (paramValue == null)
                 {
                     // The prompt shows the key followed by the text collected with it, so the user
                     // can tell which field is being asked for.
@@ -96,7 +96,7 @@ namespace MediaPlanner.Reports
                 }
                 else
                 {
-                    paramVars[k.Key] = valFromSql;
+                    paramVars[k.Key] = paramValue;
                 }
             }
 
