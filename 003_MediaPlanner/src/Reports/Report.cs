@@ -75,12 +75,10 @@ namespace MediaPlanner.Reports
         {
             // Works on the stored XSLT template itself, so the template and parameter source must
             // be set before this is called.
-            XmlDocument xslt = xsltTemplate;
-
             Dictionary<string, string> allXslVars = new Dictionary<string, string>();
             Dictionary<string, string> paramVars = new Dictionary<string, string>();
 
-            ReportHelper.GetVars(xslt.ChildNodes, "tractt:field", ref allXslVars);
+            ReportHelper.GetVars(xsltTemplate.ChildNodes, "tractt:field", ref allXslVars);
 
             foreach (KeyValuePair<string, string> k in allXslVars)
             {
