@@ -78,14 +78,14 @@ namespace MediaPlanner.Reports
             foreach (Account account in component.DataAccessor.GetAccounts(SelectedCovenantee))
             {
                 decimal sum = account.Sum ?? 0;
-                decimal payed = account.PaymentsSum(component.DataAccessor);
+                decimal paid = account.PaymentsSum(component.DataAccessor);
                 XmlNode item = table.AppendChild(result.CreateElement("item"));
                 item.AppendChild(ReportHelper.CreateColumn(result, "number", account.Number));
                 item.AppendChild(ReportHelper.CreateColumn(result, "date", account.Date != null ? account.Date.Value.ToShortDateString() : string.Empty));
                 item.AppendChild(ReportHelper.CreateColumn(result, "mediaplan", account.Mediaplan != null ? account.Mediaplan.Name : string.Empty));
                 item.AppendChild(ReportHelper.CreateColumn(result, "sum", sum.ToString("N2")));
-                item.AppendChild(ReportHelper.CreateColumn(result, "payed", payed.ToString("N2")));
-                item.AppendChild(ReportHelper.CreateColumn(result, "debt", (sum - payed).ToString("N2")));
+                item.AppendChild(ReportHelper.CreateColumn(result, "payed", paid.ToString("N2")));
+                item.AppendChild(ReportHelper.CreateColumn(result, "debt", (sum - paid).ToString("N2")));
             }
             return result;
         }
