@@ -112,9 +112,9 @@ namespace MediaPlanner.Reports
             parent.InsertChild(new NodeData("name", (SchedulesList.SelectedItem as Schedule).Name));
 
             DateTime currentDate = beginDatePicker.Value.Date;
-            DateTime StartDate = endDatePicker.Value.Date;
+            DateTime endDate = endDatePicker.Value.Date;
 
-            TimeSpan ts = new TimeSpan(StartDate.Ticks - currentDate.Ticks);
+            TimeSpan ts = new TimeSpan(endDate.Ticks - currentDate.Ticks);
 
             int curr_value = 0;
             OnUpdateProgress(DaysProgressBar, 0, 0);
@@ -122,7 +122,7 @@ namespace MediaPlanner.Reports
             // ts.Days is 2 and three days are processed.
             OnUpdateProgress(DaysProgressBar, 1, ts.Days + 1);
 
-            while (currentDate <= StartDate)
+            while (currentDate <= endDate)
             {
                 NodeData curNode = parent.InsertChild(new NodeData("date"));
 
