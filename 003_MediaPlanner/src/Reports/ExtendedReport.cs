@@ -328,10 +328,8 @@ namespace MediaPlanner.Reports
             res.Add("exit_in_play_list", 0);
             res.Add("exit_in_play_list_by_period", 0);
 
-            DateTime temp = beginDatePicker.Value.Date;
-            DateTime BeginDate = temp;
-            temp = endDatePicker.Value.Date;
-            DateTime EndDate = temp;
+            DateTime BeginDate = beginDatePicker.Value.Date;
+            DateTime EndDate = endDatePicker.Value.Date;
 
             MediaGridView gridView = new MediaGridView(grid, plan, null, plan.BeginDate, plan.EndDate);
             
