@@ -228,17 +228,17 @@ namespace MediaPlanner.Reports
 
                             //упрощенный подсчет платежей
                             List<Account> accounts = CurrentComponent.DataAccessor.GetAccounts(curSpot.MediaPlan);
-                            decimal payed = 0;
+                            decimal paid = 0;
                             foreach (Account acc in accounts)
                             {
                                 if (acc == null)
                                     continue;
-                                payed += acc.PaymentsSum(CurrentComponent.DataAccessor);
+                                paid += acc.PaymentsSum(CurrentComponent.DataAccessor);
                             }
 
                             // Debt is clamped at zero. With a released cost of 1000 and 1200 paid,
                             // debt is 0, not -200.
-                            decimal debt = (decimal)curSpot.MediaPlan.ReleasedCost - payed;
+                            decimal debt = (decimal)curSpot.MediaPlan.ReleasedCost - paid;
                             if (debt < 0)
                                 debt = 0;
 
@@ -273,7 +273,7 @@ namespace MediaPlanner.Reports
                             costNode.InsertChild(new NodeData("full_cost", string.Format("{0:n}", fullCost)));
                             costNode.InsertChild(new NodeData("cost_without_tax", string.Format("{0:n}", fullCost)));
                             costNode.InsertChild(new NodeData("cost_with_discount", ""));
-                            costNode.InsertChild(new NodeData("payed", string.Format("{0:n}", payed)));
+                            costNode.InsertChild(new NodeData("payed", string.Format("{0:n}", paid)));
                             costNode.InsertChild(new NodeData("debt", string.Format("{0:n}", debt)));
                             costNode.InsertChild(new NodeData("barter_for_period", ""));
                             costNode.InsertChild(new NodeData("barter", curSpot.MediaPlan.Payment == PaymentWay.Barter ? "<да>" : ""));
