@@ -155,9 +155,9 @@ namespace MediaPlanner.Reports
 
             MediaGridView gridView = new MediaGridView(grid, currentPlan, null, currentPlan.BeginDate, currentPlan.EndDate);
             
-            // GetSpotInfo filters on version 1 as a literal, so a change to this number must be
+            // GetSpotInfo filters on VERSION_FORMAL itself, so a change to this version must be
             // made there too.
-            int version = 1;
+            int version = MediaPlanBlockVersion.VERSION_FORMAL;
             gridView.MakeVersion(version);
 
             gridView.StatusFilterMode = MediaGridStatusFilterMode.Others;
@@ -349,7 +349,7 @@ namespace MediaPlanner.Reports
                         if (refItem == null)
                             continue;
 
-                        if ((int)refItem["version"] != 1)
+                        if ((int)refItem["version"] != MediaPlanBlockVersion.VERSION_FORMAL)
                             continue;
 
                         Phonogram spot = refItem.Value;
