@@ -25,7 +25,7 @@ namespace MediaPlanner.Reports
             this.component = component;
             this.mediaPlan = mediaPlan;
             mediaPlanLabel.Text = mediaPlan.Name;
-            versionComboBox.Items.AddRange(new object[] { 0, 1 });
+            versionComboBox.Items.AddRange(new object[] { MediaPlanBlockVersion.VERSION_MANAGER, MediaPlanBlockVersion.VERSION_FORMAL });
             versionComboBox.SelectedIndex = 0;
             versionComboBox.Enabled = selectVersion;
         }
