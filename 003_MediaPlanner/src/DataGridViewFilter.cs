@@ -195,22 +195,22 @@ namespace MediaPlanner
       DataGridViewComboBoxColumn[] cols = new DataGridViewComboBoxColumn[this.originalColumns.Length];
       for (int i = 0; i < cols.Length; i++)
       {
-        DataGridViewComboBoxColumn dgvtc = new DataGridViewComboBoxColumn();
-        cols[i] = dgvtc;
+        DataGridViewComboBoxColumn comboColumn = new DataGridViewComboBoxColumn();
+        cols[i] = comboColumn;
         DataGridViewColumn original = this.originalColumns[i];
-        dgvtc.DataPropertyName = original.DataPropertyName;
-        dgvtc.HeaderText = original.HeaderText;
-        dgvtc.Width = original.Width;
-        dgvtc.Visible = original.Visible;
-        dgvtc.AutoSizeMode = original.AutoSizeMode;
-        dgvtc.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
-        dgvtc.DefaultCellStyle.BackColor = System.Drawing.SystemColors.Info;
+        comboColumn.DataPropertyName = original.DataPropertyName;
+        comboColumn.HeaderText = original.HeaderText;
+        comboColumn.Width = original.Width;
+        comboColumn.Visible = original.Visible;
+        comboColumn.AutoSizeMode = original.AutoSizeMode;
+        comboColumn.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
+        comboColumn.DefaultCellStyle.BackColor = System.Drawing.SystemColors.Info;
         // The leading empty item lets the user clear a column's criterion; empty cells are skipped
         // when the filter is built.
-        dgvtc.Items.Add("");
+        comboColumn.Items.Add("");
         foreach (string value in gridValues[i].Keys)
         {
-          dgvtc.Items.Add(value);
+          comboColumn.Items.Add(value);
         }
       }
 
