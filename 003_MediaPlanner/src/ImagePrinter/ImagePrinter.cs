@@ -25,7 +25,7 @@ namespace ImagePrinter
 		{
 			float height = 0;
 			float width = 0;
-			int pos = 0;
+			int lineCount = 0;
 			// A screen Graphics is used only for measuring before the bitmap exists.
 			Graphics g = Graphics.FromHwnd(IntPtr.Zero); 
 			foreach (string line in lines)
@@ -34,10 +34,10 @@ namespace ImagePrinter
 				
 				height = Math.Max(height, sizef.Height);
 				width = Math.Max(width, sizef.Width);
-				pos++;
+				lineCount++;
 			}
 			g.Dispose();
-			Image result = new Bitmap((int)Math.Ceiling(width) + 10, pos * (int)Math.Ceiling(height) + 10);
+			Image result = new Bitmap((int)Math.Ceiling(width) + 10, lineCount * (int)Math.Ceiling(height) + 10);
 			g = Graphics.FromImage(result);
 			using (Brush background = new SolidBrush(System.Drawing.Color.White))
 				g.FillRectangle(background, new Rectangle(0, 0, result.Width, result.Height));
