@@ -4,11 +4,11 @@ using System.Collections.Generic;
 namespace MediaPlanner.Reports
 {
 	/// <summary>
-	/// Report tree node. recursivePos is its depth, set by InsertChild from the parent's depth.
+	/// Report tree node. Its depth is set by InsertChild from the parent's depth.
 	/// </summary>
 	public class NodeData
 	{
-		public int recursivePos = 0;
+		public int depth = 0;
 		public string nodeName = string.Empty;
 		public string nodeValue = string.Empty;
 
@@ -40,7 +40,7 @@ namespace MediaPlanner.Reports
 
 		public NodeData InsertChild(NodeData data)
 		{
-			data.recursivePos = recursivePos + 1;
+			data.depth = depth + 1;
 			internalNodes.Add(data);
 			return internalNodes[internalNodes.Count - 1];
 		}
