@@ -19,7 +19,7 @@ namespace MediaPlanner.Reports
     private List<Position> positions;
     int total_released;
     int total_not_released;
-    private DateTime nowDate;
+    private DateTime reportDate;
     private Schedule selectedSchedule;
 
     public TechnicalReportForm(MediaPlannerControl component)
@@ -57,7 +57,7 @@ namespace MediaPlanner.Reports
      if (!this.cached)
       {
         selectedSchedule = (Schedule)schedulesComboBox.SelectedItem;
-        nowDate = datePicker.Value;    
+        reportDate = datePicker.Value;    
 
         positions = component.DataAccessor.GetPositions();
         total_released = 0;
@@ -67,9 +67,9 @@ namespace MediaPlanner.Reports
         {  
           // Only positions on the picked calendar day count, with the time of day ignored, and
           // only those whose plan has the selected schedule.
-          if( p.Date.Day == nowDate.Day &&
-                 p.Date.Month == nowDate.Month &&
-                   p.Date.Year == nowDate.Year &&
+          if( p.Date.Day == reportDate.Day &&
+                 p.Date.Month == reportDate.Month &&
+                   p.Date.Year == reportDate.Year &&
                    selectedSchedule == p.MediaPlan.Schedule 
                     )           
           {
@@ -93,7 +93,7 @@ namespace MediaPlanner.Reports
       switch (key)
       {
         case "analys-date":
-            return nowDate.ToShortDateString();        
+            return reportDate.ToShortDateString();        
 
         case "schedule":
            if (selectedSchedule != null)
@@ -118,7 +118,7 @@ namespace MediaPlanner.Reports
     /// </summary>
     public XmlDocument GetTable()
     {
-      DateTime nowDate = datePicker.Value; 
+      DateTime reportDate = datePicker.Value; 
       Schedule selectedSchedule = (Schedule)schedulesComboBox.SelectedItem;
 
       List<Position> positions = component.DataAccessor.GetPositions();
@@ -135,9 +135,9 @@ namespace MediaPlanner.Reports
 
         foreach (Position p in positions)
         {
-          if (p.Date.Day == nowDate.Day &&
-               p.Date.Month == nowDate.Month &&
-                 p.Date.Year == nowDate.Year &&
+          if (p.Date.Day == reportDate.Day &&
+               p.Date.Month == reportDate.Month &&
+                 p.Date.Year == reportDate.Year &&
                  selectedSchedule == p.MediaPlan.Schedule
                  )
           {
