@@ -90,9 +90,8 @@ namespace MediaPlanner.ObjectModel
 
         public static ReportApplication GetApplicationByType(ApplicationTypes type)
         {
-            List<ReportApplication> apps = GetApplications();
             // Returns null when no entry has the given type.
-            return apps.Find(delegate(ReportApplication application){ return application.ApplicationType == type; });
+            return GetApplications().Find(delegate(ReportApplication application){ return application.ApplicationType == type; });
         }
     }
 }
