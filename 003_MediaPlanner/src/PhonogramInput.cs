@@ -64,7 +64,7 @@ namespace MediaPlanner
                 {
                     // Every external phonogram is logged after OK, including ones that were
                     // already there before the edit.
-                    foreach (ExternalPhonogram external in phonogram.GetExternalPhomograms())
+                    foreach (ExternalPhonogram external in phonogram.GetExternalPhonograms())
                     {
                         WriteLog(component, external, Actions.ChangeSponsoringProps);
                     }

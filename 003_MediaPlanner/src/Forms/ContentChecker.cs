@@ -40,7 +40,7 @@ namespace MediaPlanner.Controls
 			Dictionary<Phonogram, string> errors = new Dictionary<Phonogram, string>();
 			foreach (Phonogram phonogram in (List<Phonogram>)e.Argument)
 			{
-				foreach (ExternalPhonogram external in phonogram.GetExternalPhomograms())
+				foreach (ExternalPhonogram external in phonogram.GetExternalPhonograms())
 				{
 					if (external.RemovedFlag)
 						errors[phonogram] = Properties.Resources.Str_PhonogramMarkedDeleted;

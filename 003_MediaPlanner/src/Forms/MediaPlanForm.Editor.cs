@@ -784,7 +784,7 @@ namespace MediaPlanner.Forms
 		{
 			if (phonogram == null || phonogram.Type == TrailerShowType.Sponsoring)
 				return;
-			foreach (ExternalPhonogram external in phonogram.GetExternalPhomograms())
+			foreach (ExternalPhonogram external in phonogram.GetExternalPhonograms())
 				component.CallbackTable.PlayTrailer(Handle.ToInt32(), external.Id);
 		}
 

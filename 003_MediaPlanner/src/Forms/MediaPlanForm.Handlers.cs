@@ -329,7 +329,7 @@ namespace MediaPlanner.Forms
 			// its external phonograms carries the removed flag.
 			if (ph != null && ph.InnerPhonograms.Count > 0)
 			{
-				foreach (ExternalPhonogram external in ph.GetExternalPhomograms())
+				foreach (ExternalPhonogram external in ph.GetExternalPhonograms())
 				{
 					if (external.RemovedFlag)
 					{
@@ -753,7 +753,7 @@ namespace MediaPlanner.Forms
 		private void PrintGridReport()
 		{
 			ScheduleReportForm printForm = new ScheduleReportForm(component);
-			printForm.SeletedMediaGridView(mediaGridView, beginPeriodPicker.Value, endPeriodPicker.Value);
+			printForm.SelectMediaGridView(mediaGridView, beginPeriodPicker.Value, endPeriodPicker.Value);
 			printForm.BlockOccupationType = mediaGridView.BlockOccupationType;
 			ReportHelper.CallReport(component, ReportTypes.Schedule, printForm, true);
 		}

@@ -190,7 +190,7 @@ namespace MediaPlanner.ObjectModel
 		{
 			get
 			{
-				foreach (ExternalPhonogram extPhonogram in GetExternalPhomograms())
+				foreach (ExternalPhonogram extPhonogram in GetExternalPhonograms())
 				{
 					if (extPhonogram.RemovedFlag)
 						return true;
@@ -233,7 +233,7 @@ namespace MediaPlanner.ObjectModel
 			IPhonogramItem[] phItems = Wintellect.PowerCollections.Algorithms.ToArray<IPhonogramItem>(innerPhonograms.Items);
 			return (ExternalPhonogram)phItems[0];
 		}
-		public IEnumerable GetExternalPhomograms()
+		public IEnumerable GetExternalPhonograms()
 		{
 			// Enumerates over a snapshot array, so the set can change while the caller iterates.
 			foreach (IPhonogramItem phItem in Wintellect.PowerCollections.Algorithms.ToArray(innerPhonograms.Items))

@@ -8,7 +8,7 @@ namespace MediaPlanner.Reports
         /// The media plan editor's grid report: the schedule of the view's plan over the editor's
         /// period.
         /// </summary>
-        public void SeletedMediaGridView(MediaGridView view, DateTime begin, DateTime end)
+        public void SelectMediaGridView(MediaGridView view, DateTime begin, DateTime end)
         {
             SelectedSchedule = view.MediaPlan.Schedule;
             SelectPeriod(begin, end);
